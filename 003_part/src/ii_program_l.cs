@@ -1,0 +1,388 @@
+using System.Collections;
+using System.Windows.Forms;
+using System.IO.Ports;
+
+public partial class ii_program_l {
+	public ii_data_l set_data_data_n;
+	public string set_data_data_s;
+
+	public char set_data_type_c;
+	public int find_name_i;
+	public ii_data_l find_name_data_n;
+	public string find_name_kind_s;
+	private string[] sx;
+	private string[] o_insert_update_sx;
+//--ループ
+	private int i;
+	private int j;
+	private ii_zz_l w_s_n;
+	private ii_zz_l i_n;
+	private ii_zz_l j_n;
+//--ループ
+	private string section_nld_kind_s;
+	private string sql_select_s;
+//--画面右下検索
+	public string find_char_s;
+	public string find_char_not_s;
+	public string find_char_last_s;
+	public string find_char_last_not_s;
+	public string find_count_s;
+	public string find_repeat_s;
+	public string find_string_s;
+	public string find_string_not_s;
+	public string find_string_last_s;
+	public string find_string_last_not_s;
+	public string restore_db_s;
+	public string o_into_s;
+	public string o_sql_s;
+	public string o_where_s;
+	public string continue_s;
+	public string and_space_s;
+	public string[] text_sx;
+	public string[] opt_org_sx;
+	public string[] o_table_sx;
+//--画面右下検索
+	public bool sw_esc_b;
+	public bool sw_click_program_b;
+	public bool sw_resize_b;
+	public bool sw_set_input_b;
+	public bool sw_set_key_input_b;
+	public bool sw_security_b;
+	public bool sw_text_b;
+	public int rc;
+	public int save_now_cnt;
+	public int now_cnt;
+	public int exit_cnt;
+	public int click_now_cnt;
+	public int keyboard_cnt;
+	public int keyboard_start_cnt;
+	public int sw_program_next;
+	public int sw_x_scroll;
+	public int scroll_x_offset;
+	public int scroll_x_offset_now;
+	public int scroll_y_offset;
+	public int scroll_y_offset_now;
+	public int scroll_cnt;
+	public int data_input_end_cnt;
+	public int set_input_end_cnt;
+	public int set_input_start;
+	public int click_set_top;
+	public int click_set_bottom;
+	public int click_data_top;
+	public int click_data_bottom;
+	public int form_max;
+	public int form_x_max;
+	public int form_y_max;
+	public int form_right_max;
+	public int line_cnt;
+	public int click_line_cnt;
+	public int line_max;
+	public int line_default;
+	public int line_start;
+	public int line_occurs;
+	public int line_offset;
+	public int column_cnt;
+	public int click_column_cnt;
+	public int column_max;
+	public int column_occurs;
+	public int cancel;
+	public int data_key_cnt;
+	public int form_column_offset;
+	public int column_offset;
+	public int scroll_cnt_start;
+	public int scroll_cnt_max;
+	public int scroll_x_line_top;
+	public int scroll_y_line_top;
+	public int sw_y_scroll;
+	public int page_now;
+	public int page_max;
+	public int sw_msg;
+	public int skip_cnt;
+	public int line_now;
+	public int record_cnt;
+	public int record_start_cnt;
+	public int y_maximum;
+	public int y_largechange;
+	public int file_record_cnt;
+	public int file_column_cnt;
+	public int sql_limit_org;
+	public int order_count;
+	public int output_record_cnt;
+	public int output_column_cnt;
+	public int random_i;
+	public int[] sql_record_cnt_ix;
+	public int[] sql_cnt_ix;
+	public int[] sql_column_cnt_ix;
+	public int[] sw_sql_ix;
+	private ii_zz_l w_data_dummy_s_n;
+
+	public string save_now_kind_s;
+	public string now_kind_s;
+	public string program_s;
+	public string wmi_s;
+	public string code_s;
+	public string date_s;
+	public string date_good_s;
+	public string date_time_good_s;
+	public string code39_s;
+	public string digit11_s;
+	public string jan_s;
+	public string full_size_s;
+
+	public string login_password_s;
+	public string login_id_s;
+	public string page_s;
+	public string table_s;
+	public string table_alias_s;
+	public string table_edit_s;
+	public string program_name_key_s;
+	public string program_name_key_sep_s;
+	public string program_name_data_s;
+	public string program_name_data_sep_s;
+	public string data_all_s;
+	public string data_all_sql_s;
+	public string edit_s;
+	public string date_time_s;
+	public string edit_error_s;
+	public string having_s;
+	public string environment_s;
+	public string space_s;
+	public string space_erase_s;
+	public string next_s;
+	public string where_and_s;
+	public string order_by_s;
+	public string group_by_s;
+	public string cube_rollup_s;
+	public string program_permission_s;
+	public string upper_s;
+	public string lower_s;
+	public string o_o_s;
+	public string arg_s;
+	public string sql_permission_s;
+	public string job_permission_s;
+	public string job_permission_default_s;
+//--JOIN
+	public string join_cmd_s;
+	public string join_table_s;
+	public string join_key_s;
+	public string join_on_s;
+	public string modori_now_kind_s;
+	public string url_s;
+//--JOIN
+
+	public ArrayList set_a;
+	public ArrayList data_a;
+	public ArrayList work_a;
+	public ArrayList etc_a;
+	public ArrayList form_a;
+	public ArrayList form_data_a;
+	public ArrayList name_a;
+	public ArrayList name_start_a;
+	public ArrayList name_end_a;
+	public ArrayList save_now_a;
+	public ArrayList now_a;
+	public ArrayList Font_name_a;
+	public ArrayList font_a;
+	public ArrayList sql0_a;
+	public ArrayList sql1_a;
+	public ArrayList sql2_a;
+	public ArrayList sql3_a;
+	public ArrayList msg_a;
+
+	public ArrayList table_a;
+	public ArrayList join_alias_my_a;
+	public ArrayList join_alias_other_a;
+	public ArrayList join_key_my_a;
+	public ArrayList join_key_othor_a;
+	public ArrayList join_a;
+
+	public ArrayList keep_table_a;
+	public ArrayList keep_alias_a;
+
+	public readonly int START;
+	public readonly int PERSON;
+	public readonly int PASSWORD;
+	public readonly int BEGIN;
+	public readonly int STOP_BEFORE;
+	public readonly int STOP_AFTER;
+	public readonly int END;
+	public readonly int SQL;
+	public readonly int COLOR;
+	public readonly int JUDGE;
+	public ii_data_l data_n;
+	public ii_data_l now_n;
+	public ii_section_l section_n;
+	public ii_read_l[] read_nx;
+	public ii_write_l[] write_nx;
+	public ii_dir_l dir_n;
+	public ii_dir_l dir_dir_n;
+	public ii_serialport_l[] serialport_nx;
+	private ii_z_l z_n;
+	private ii_z_mt_l z_mt_n;
+	private ii_data_l section_data_n;
+	private ii_data_l w_data_n;
+	private int modori_prog;
+	private readonly int SW_WORK;
+	private readonly int SW_NON;
+	private readonly int SW_BEGIN_END;
+	private readonly int SW_ETC;
+	public ii_data_l msg_data_n;
+	private int sw_data;
+	private int sw_comment;
+	private int sw_comment2;
+	private int name_start;
+	private int name2_start;
+	private int repeat_start;
+	private int repeat_max;
+	private int repeat_cnt;
+	private int repeat2_start;
+	private int repeat2_max;
+	private int repeat2_cnt;
+	private int repeat0_start;
+	private int repeat0_max;
+	private int repeat0_cnt;
+	private int program_cnt;
+	public int column;
+	public int begin_line;
+	public int line;
+	public int record_max;
+	private ArrayList copy_end_a;
+	private ArrayList copy_save_a;
+	private string cmd_s;
+	private string seq_s;
+	private ii_zz_l name_name_n;
+	private ii_zz_l name2_name_n;
+	private readonly string[] CONTROL_SX;
+	public readonly int[] CONTROL_IX;
+	public readonly int C_0;
+	public readonly int C_1;
+	public readonly int C_2;
+	public readonly int C_3;
+	public readonly int C_BEGIN_ENTER;
+	public readonly int C_ERROR;
+	public readonly int C_ERROR_SQL;
+	public readonly int C_IF_ERROR;
+	public readonly int C_JUDGE;
+	public readonly int C_MAX;
+	public readonly int C_PROGRAM;
+	public readonly int C_PROGRAM_ERROR;
+	public readonly int C_PROGRAM_TEST;
+	public readonly int C_SAME;
+	public readonly int C_SCROLL;
+	public readonly int C_SMTP;
+//--SQL の コマンド名称
+	public readonly int C_SQL_DBO;
+	public readonly int C_SQL_D;
+	public readonly int C_SQL_OUT;
+	public readonly int C_SQL_O;
+	public readonly int C_SQL_LOGIN;
+	public readonly int C_SQL_TEST;
+	public readonly int C_WIDTH;
+	public readonly int C_HIGH;
+//--
+	public readonly int C_2_KEY;
+	public readonly int C_1_TABLE;
+	public readonly int C_1_PROGRAM;
+	public readonly int C_2_PROGRAM;
+	public readonly int C_3_PROGRAM;
+	public readonly int C_RESTORE_DB;
+//--
+	public readonly int C_ROLLUP;
+	public readonly int C_CUBE;
+//--
+	public string sel_s;
+	public string sel_test_s;
+//--システム終了() と メッセージ()
+	private int sw_data_save;
+	private ii_zz_l name_copy_s_n;
+//--システム終了() と メッセージ()
+	public string _pmx_wp_s() {
+		return _pmx_s("_WP",z_n.real_test_s,z_n.inp_out_s,job_permission_s);
+	}
+	public string _pmx_s(string s_si,string real_test_si,string inp_out_si,string permission_si) {
+		// A name shorter than three characters, or whose character at position 2 (as get_c counts)
+		// is neither M nor W, gets one more leading underscore.
+		if (z_n.length(s_si)<3 || !z_n.equal_b(z_n.get_c(s_si,2),'M','W')) s_si="_"+s_si;
+		// Anything other than REAL, including null or empty, is treated as TEST.
+		if (!z_n.equal_b(real_test_si,"REAL")) real_test_si="TEST";
+		// OUT and O are both passed on unchanged; every other value becomes I.
+		if (!z_n.equal_b(inp_out_si,"OUT","O")) inp_out_si="I";
+		return z_mt_n.db_n.db_s(s_si,real_test_si,inp_out_si,permission_si,z_n.part_s,z_n.db_c,z_n);
+	}
+
+	/// <summary>
+	/// Reads a comma-separated pair of expressions from the script line, starting at prog_n.i. It
+	/// returns false as soon as one of them fails to compute.
+	/// </summary>
+	private bool repeat_set_b(ii_zz_l i_ni,ii_zz_l j_ni) {
+		z_mt_n.edit_b(z_n.prog_s_n,z_n.prog_s_n.s);
+		ii_zz_l w_datas_n=new ii_zz_l();
+		w_datas_n.s=z_n.substring_s(z_n.prog_s_n.s,z_n.prog_n.i);
+		z_mt_n.space_cut_v(w_datas_n);
+		sx=z_n.split_sx(w_datas_n.s,',');
+		// These are the defaults. When the line holds only one value, j_n keeps 1.
+		i_n.i=0;
+		j_n.i=1;
+		if (!compute_b(i_ni,z_n.trim_s(sx[0]))) return false;
+		// The second value is optional, and anything after it is ignored.
+		if (1<z_n.count(sx)) {
+			if (!compute_b(j_n,z_n.trim_s(sx[1]))) return false;
+		}
+		return true;
+	}
+	/// <summary>
+	/// Turns the pending JOIN settings into one clause and appends it to join_a. For example, LEFT2
+	/// with keys A to B gives "LEFT OUTER JOIN t x" followed by "ON x.A=y.B", with no cancel
+	/// filter.
+	/// </summary>
+	private void join_after_v() {
+		string and_sq_s=" ON  ";
+		// Each non-blank entry replaces the other-side key at the same position, and blank entries
+		// keep the old one. For example, "K1,,K3" changes positions 0 and 2 only.
+		sx=z_n.split_sx(join_key_s,',');
+		for (i=0;i<z_n.count(sx);i++) {
+			if (!z_n.equal_b(z_n.trim_s(sx[i]),"")) {
+				z_n.remove_v(join_key_othor_a,i);
+				z_n.insert_v(join_key_othor_a,i,z_n.trim_s(sx[i]));
+			}
+		}
+		// Only the most recently added alias pair is used. The alias lists are not cleared
+		// afterwards.
+		j=z_n.count(join_alias_my_a)-1;
+		string wk_s=(string)z_n.get_n(join_alias_my_a,j);
+		// A trailing "2" is stripped from the keyword, and it also turns off the Z_CANCEL filter.
+		w_s_n.s=z_n.ends_with_b(join_cmd_s,"2") ? z_n.substring_s(join_cmd_s,0,z_n.length(join_cmd_s)-1) : join_cmd_s;
+		// COMMA gives a plain ", table alias" with no ON clause. INNER stays INNER JOIN, and any
+		// other keyword gets OUTER added.
+		w_s_n.s=(z_n.equal_b(join_cmd_s,"COMMA") ? ",":w_s_n.s+(!z_n.equal_b(w_s_n.s,"INNER") ? " OUTER":"")+" JOIN ")+join_table_s+" "+wk_s+z_n.new_line_s();
+		if (!z_n.equal_b(join_cmd_s,"COMMA")) {
+			for (i=0;i<z_n.count(join_key_my_a);i++) {
+				// Keys are paired by position, so join_key_my_a[i] is matched with
+				// join_key_othor_a[i].
+				w_s_n.s=w_s_n.s+and_sq_s+(string)z_n.get_n(join_alias_my_a,j)+"."+(string)z_n.get_n(join_key_my_a,i)+"="+(string)z_n.get_n(join_alias_other_a,j)+"."+(string)z_n.get_n(join_key_othor_a,i)+z_n.new_line_s();
+				// The first condition starts with ON and every later one with AND. With no keys,
+				// the first condition that follows is the one that opens ON.
+				and_sq_s=" AND ";
+			}
+			if (!z_n.equal_b(z_n.trim_s(join_on_s),"")) {
+				// The parentheses keep any OR inside the extra condition from binding with the
+				// surrounding ANDs.
+				w_s_n.s=w_s_n.s+and_sq_s+"("+join_on_s+")"+z_n.new_line_s();
+				and_sq_s=" AND ";
+			}
+			// Filters out cancelled rows on the alias at index j of join_alias_my_a. When there
+			// are neither keys nor an extra condition, this filter alone forms the ON clause.
+			if (!z_n.ends_with_b(join_cmd_s,"2")) {
+				w_s_n.s=w_s_n.s+and_sq_s+(string)z_n.get_n(join_alias_my_a,j)+".Z_CANCEL=' '"+z_n.new_line_s();
+			}
+		}
+		z_n.add_v(join_a,w_s_n.s);
+		// This clears the settings for the next JOIN. join_table_s and the aliases are left as
+		// they are.
+		join_cmd_s="";
+		join_key_s="";
+		join_on_s="";
+		z_n.clear_v(join_key_my_a);
+		z_n.clear_v(join_key_othor_a);
+	}
+}
