@@ -14,6 +14,9 @@ using IBM.Data.DB2Types;
 using FirebirdSql.Data.FirebirdClient;
 using Npgsql;
 
+public delegate int sql(ArrayList data_ai, string command_si, string user_id_si, string passwd_si, string sql_si, string file_si, string add_si, string encode_si);
+public delegate void close_v(int commit_ii);
+
 public class  ii_sql_l
 {
 

@@ -1,0 +1,5 @@
+using System;
+using System.Collections;
+
+public class ii_keyboard_l {
+}

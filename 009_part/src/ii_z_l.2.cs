@@ -1,0 +1,5 @@
+using System;
+using System.Collections;
+
+public partial class ii_z_l {
+}
