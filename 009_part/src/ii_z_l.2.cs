@@ -73,7 +73,7 @@ public partial class ii_z_l {
     public string message_s(Exception e_ni) {
         string s = e_ni.Message;
         for (Exception e = e_ni.InnerException; null != e; e = e.InnerException) s += " / " + e.Message;
-        return replace_s(replace_s(s, '\r', ' '), '\n', ' ');
+        return replace_s(replace_s(replace_s(s, "\r\n", " "), '\r', ' '), '\n', ' ');
     }
 
     // (g) DB-related. db_c ' ' means no product chosen yet ("not ready"). COMMIT commits, any other
