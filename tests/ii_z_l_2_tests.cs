@@ -104,7 +104,7 @@ public class ii_z_l_2_tests {
         Assert.Equal("/", z_n.type_s("MCHAR"));
         Assert.Equal("E", z_n.type_s("TIMESTAMP"));
         Assert.Equal("-", z_n.type_s("DECIMAL"));
-        Assert.NotEqual(-1, z_n.index(z_n.TYPE1_NCHAR_S, z_n.type_s("NCHAR")[0]));
+        Assert.Contains(z_n.type_s("NCHAR"), z_n.TYPE1_NCHAR_S);
     }
 
     [Fact]

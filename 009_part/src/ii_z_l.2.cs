@@ -100,7 +100,7 @@ public partial class ii_z_l {
     /// </summary>
     public string type_s(string s_si) {
         string s = upper_s(trim_s(s_si ?? ""));
-        if (-1 != index(s, "CHAR")) return starts_with_b(s, "N") || starts_with_b(s, "M") ? "/" : " ";
+        if (s.Contains("CHAR")) return starts_with_b(s, "N") || starts_with_b(s, "M") ? "/" : " ";
         return equal_b(s, "DATE", "DATETIME", "TIMESTAMP") ? "E" : "-";
     }
 
