@@ -7,7 +7,7 @@ public partial class ii_z_l {
     // (j) the machine and the program
     public string main_program_s = "", dir_s = "", os_drive_s = "", os_ver_s = "", computer_s = "",
         exe_name_s = "", exe_path_s = "", exe_param_s = "", exe_option_s = "", service_name_s = "", server_name_s = "";
-    // the I of I21SRVCW4: iv_s, program, os_c, FRAMEWORK_C
+    // I21SRVCW4 is iv_s + program + os_c + FRAMEWORK_C
     public string iv_s = "I21";
     public char os_c = 'U';
     public readonly int BUFFER_SIZE = 1024, SERVICE_PORT_NO = 20021;
@@ -572,7 +572,7 @@ public partial class ii_z_l {
         }
         string out_s = get_tmp_path_s(dir_s, "TIME");
         return run('W' == os_c ? "cmd.exe" : "/bin/sh",
-            ('W' == os_c ? "/c \"\"" + bat_s + "\" " : shell_s(bat_s) + " ") + arg_s, true,
+            'W' == os_c ? "/c \"\"" + bat_s + "\" " + arg_s + "\"" : shell_s(bat_s) + " " + arg_s, true,
             null == out_s ? null : out_s + work_si + ".TXT");
     }
 
