@@ -160,7 +160,7 @@ using System.IO.Compression;
 
 			if (-1 == (opr_i = z_n.index_any(s_si, opr_c)))
 			{
-				if (!get_data_b(temp_zz_n, data_n, s_si))
+				if (!set_data_b(temp_zz_n, data_n, s_si))
 				{
 					z_n.err_s = "not found (data name) (" + s_si + ") ";
 					return false;
@@ -181,7 +181,7 @@ using System.IO.Compression;
 					return false;
 				}
 				dataname_sx = z_n.split_sx(s_si, z_n.get_c(s_si,opr_i));
-				if (!get_data_b(temp_zz_n, data_n, dataname_sx[0]))
+				if (!set_data_b(temp_zz_n, data_n, dataname_sx[0]))
 				{
 					z_n.err_s = "not found (data name) (" + dataname_sx[0] + ") ";
 					return false;
@@ -194,7 +194,7 @@ using System.IO.Compression;
 					z_n.err_s = "not numeric (" + z_n.trim_s(temp_zz_n.s)+ ")";
 					return false;
 				}
-				if (!get_data_b(temp_zz_n, data_n, dataname_sx[1]))
+				if (!set_data_b(temp_zz_n, data_n, dataname_sx[1]))
 				{
 					z_n.err_s = "not found (data name) (" + dataname_sx[1] + ") ";
 					return false;
