@@ -494,6 +494,53 @@ class ii_password_l {
         return new string(pwd_c);
     }
 
+    // A sign-in password: 16 chars, as ZZZZZZ_PASSWORD is compared after padding to 16.
+    public static string pwd_s(string person_si, string setup_si, string password_si, ii_z_l z_ni) {
+        return z_ni.pad_end_s(pwd15_s(person_si, setup_si, password_si, z_ni), 16);
+    }
+
+    // The 64-char setup key: its first 15 chars are the check of the other 49. "OK" or "NG".
+    public static string pwd64_s(string s64_si, ii_z_l z_ni) {
+        return z_ni.equal_b(z_ni.substring_s(s64_si, 0, 15), pwd15_setup_s(z_ni, z_ni.substring_s(s64_si, 15))) ? "OK" : "NG";
+    }
+
+    // The option file's check field: 15 chars from the setup key, "32", then 15 chars checking
+    // fields 0-9 and the key part. Field 0 is written from lang_s and read into lang_system_s.
+    public static string pwd32set_s(string s64_si, ii_z_l z_ni) {
+        return pwd32_s(pwd15_s("PWD32_SALT_PLACEHOLDER", z_ni.setup_s, s64_si, z_ni), z_ni.lang_s, z_ni);
+    }
+
+    public static bool pwd32check_b(string s32_si, ii_z_l z_ni) {
+        return 32 == z_ni.length(s32_si) && z_ni.equal_b(s32_si, pwd32_s(z_ni.substring_s(s32_si, 0, 15), z_ni.lang_system_s, z_ni));
+    }
+
+    static string pwd32_s(string key_si, string lang_si, ii_z_l z_ni) {
+        return key_si + "32" + pwd15_s("PWD32_SALT_PLACEHOLDER" + key_si, z_ni.setup_s, lang_si + "\t" + z_ni.server_name_s + "\t" + z_ni.system_s
+            + "\t" + z_ni.db_soft_s + "\t" + z_ni.setup_s + "\t" + z_ni.instance_s + "\t" + z_ni.system_name_s + "\t" + z_ni.password_real_s
+            + "\t" + z_ni.password_test_s + "\t" + z_ni.password_link_s, z_ni);
+    }
+
+    // A database password for the option file, keyed by its name (_PASSWORD_REAL, ...): "IN"
+    // gives 4 hex digits a char, each char XORed with the name's pwd15 chars; "OUT" reverses it.
+    public static string pwddb_s(string s_si, string name_si, ii_z_l z_ni, string in_out_si) {
+        string key_s = pwd15_s("DB_SALT_PLACEHOLDER", z_ni.upper_s(name_si), "", z_ni);
+        string s_so = "";
+        int i, k, c;
+        if (z_ni.equal_b(in_out_si, "IN")) {
+            for (i = 0; z_ni.length(s_si) > i; i++)
+                s_so += (z_ni.get_c(s_si, i) ^ (z_ni.get_c(key_s, i % 15) * (i + 1) & 0xffff)).ToString("X4");
+            return s_so;
+        }
+        for (i = 0; z_ni.length(s_si) / 4 > i; i++) {
+            for (c = k = 0; 4 > k; k++) {
+                if (0 > z_ni.hex(z_ni.get_c(s_si, i * 4 + k))) return "";
+                c = c * 16 + z_ni.hex(z_ni.get_c(s_si, i * 4 + k));
+            }
+            s_so += (char)(c ^ (z_ni.get_c(key_s, i % 15) * (i + 1) & 0xffff));
+        }
+        return s_so;
+    }
+
 }
 
 
