@@ -19,6 +19,7 @@ public class ii_z_mt_l
 
 	public string window_s = "00";
 	public string pass_date_s = "";
+	public string restore_db_s = "";
 
 	public ii_socket_l socket_n = null;
 
@@ -1064,5 +1065,10 @@ public class ii_z_mt_l
 	{
 		return program_n.job_permission_s + "__" + z_n.substring_s(z_n.inp_out_s, 0, 1) + "T" + z_n.job_s
 					+ z_n.hh_s + z_n.mm_s;
+	}
+
+	public string work_table_s()
+	{
+		return program_n._pmx_wp_s() + "M" + z_n.computer_s + window_s;
 	}
 }
