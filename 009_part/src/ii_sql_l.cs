@@ -1267,9 +1267,9 @@ public int set_dictionary(ArrayList a_ai, string data_names_si, string usr_si)
 /// <summary>
 /// Publishes a whole table's field set under "&amp;name." (or "&amp;" for an empty name). This
 /// covers all, key and data column lists, work names, create strings, per-field dictionary data, up
-/// to 10 index slots and Z_ column flags.
+/// to 10 index slots and Z_ column flags. sw_ii is 0 from every caller of this version.
 /// </summary>
-public int set_table(ArrayList a_ai, string name_si, string table_si, string usr_si)
+public int set_table(ArrayList a_ai, string name_si, string table_si, string usr_si, int sw_ii = 0)
 {
     int rc_ii  = 0;
     int i = 0;
@@ -1458,6 +1458,52 @@ public int set_table(ArrayList a_ai, string name_si, string table_si, string usr
     for (j = 0; j < z_n.count(z_value_sx); j++)
         {
         set_table_add_v(a_ai, name_si + Z_NAME_SX[j], "" + z_value_sx[j], "+");
+        }
+    return  0;
+    }
+/// <summary>
+/// Choice 1 (cancel) check: another table of table_si's schema that holds every key column
+/// (keys_si) and a live row with the current program's key values keeps the row. Returns 1 with
+/// err_s naming that table, 0 when none does, or the SQL return code with sw_err set to abort.
+/// </summary>
+public int table_1(string keys_si, string table_si)
+{
+    ArrayList a_a = new ArrayList();
+    string[] keys_sx = z_n.split_sx(keys_si, ',');
+    string in_s = "";
+    int rc_ii = 0;
+    define_table_b(table_si, z_n.inp_out_s);
+    for (int i = 0; z_n.count(keys_sx) > i; i++)
+        {
+        in_s += (0 < i ? "," : "") + "'" + z_n.replace_s(z_n.trim_s(keys_sx[i]), "'", "''") + "'";
+        }
+    rc_ii = sql(a_a, "SQL", "REAL", z_n.inp_out_s, "", z_n.db_c != 'F'
+            ? "SELECT C.ZZZZZZ_NAME FROM " + (z_n.db_c != 'L' ? define_table_top_sys_s : z_n.lower_s(define_table_top_sys_s))
+            + "ZZZZZZ_" + z_n.substring_s(define_table_mast_work_s, 0, 1) + "_" + define_table_permission_s + "_COLUMN_VIEW C"
+            + " WHERE C.ZZZZZZ_DATA_NAME IN(" + in_s + ") AND C.ZZZZZZ_NAME<>'" + define_table_name_s + "'"
+            + (z_n.equal_b(define_table_user_s, "") ? "" : " AND C.ZZZZZZ_USER='" + define_table_user_s + "'")
+            + " GROUP BY C.ZZZZZZ_NAME HAVING COUNT(*)=" + z_n.count(keys_sx)
+            : "SELECT T.TABLE_NAME" + f_column_view_s() + " WHERE C.COLUMN_NAME IN(" + in_s + ") AND T.TABLE_NAME<>'" + define_table_name_s + "'"
+            + f_where_db_schema_s() + " GROUP BY T.TABLE_NAME HAVING COUNT(*)=" + z_n.count(keys_sx), "", "", "");
+    if (rc_ii != 0)
+       {
+       z_mt_n.sw_err = z_n.SW_ABORT;
+       return  rc_ii;
+       }
+    string where_s = z_mt_n.program_n.sql_data_all_s(" AND ", 'K', 1, "");
+    for (int i = 0; z_n.count(a_a) > i; i++)
+        {
+        rc_ii = sql_usr("SELECT Z_CANCEL FROM " + define_table_top_s + (string)z_n.get_n(a_a, i) + " WHERE" + where_s + " AND Z_CANCEL=' '", z_n.inp_out_s);
+        if (rc_ii != 0)
+           {
+           z_mt_n.sw_err = z_n.SW_ABORT;
+           return  rc_ii;
+           }
+        if (z_n.db_record_cnt != 0)
+           {
+           z_n.err_s = "used (" + (string)z_n.get_n(a_a, i) + ")";
+           return  1;
+           }
         }
     return  0;
     }
