@@ -61,7 +61,7 @@ public class ii_sql2p_l
 		connection0_s =
 				"Server=" + z_n.server_name_s + ";" +
 				"Database=" + "i_" + z_n.lower_s(z_n.system_s) + ";" +
-				"Encoding=UNICODE;" +
+				"Encoding=UTF8;" +
 				"Timeout=" + z_n.timeout_connect + ";";
 		sw_sql = OFF;
 	}
@@ -390,10 +390,11 @@ public class ii_sql2p_l
 	{
 		z_n.err_s = "";
 		z_n.db_i_error_s = "ERROR";
-		z_n.err_s = "(" + e_ni.Position.ToString() + ")" + e_ni.Message;
+		PostgresException p_n = e_ni as PostgresException;
+		z_n.err_s = "(" + (null != p_n ? p_n.Position : 0).ToString() + ")" + e_ni.Message;
 		// The code is the SQLSTATE prefixed by db_c; the lists below compare against "P" plus the
 		// state.
-		z_n.db_error_s = "" + z_n.db_c + e_ni.Code;
+		z_n.db_error_s = "" + z_n.db_c + (null != p_n ? p_n.SqlState : "");
 		if (z_n.equal_b(z_n.db_error_s,
 			//----- EXIST
 			"P42710",
