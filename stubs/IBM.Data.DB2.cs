@@ -3,7 +3,6 @@
 // the connection takes its string and refuses to open, with the DB2Exception that ii_sql2i_l
 // reports, so engine 'I' ends in its own error path.
 using System;
-using System.Collections;
 using System.Data;
 
 namespace IBM.Data.DB2 {
@@ -12,8 +11,10 @@ namespace IBM.Data.DB2 {
         public DB2Error(int native_error_i) { NativeError = native_error_i; }
     }
 
+    public class DB2ErrorCollection : System.Collections.Generic.List<DB2Error> { }
+
     public class DB2Exception : Exception {
-        public ArrayList Errors = new ArrayList();
+        public DB2ErrorCollection Errors = new DB2ErrorCollection();
         public DB2Exception(string message_s, int native_error_i) : base(message_s) { Errors.Add(new DB2Error(native_error_i)); }
     }
 
