@@ -244,6 +244,7 @@ public partial class ii_program_l
         // below, so it must match the position of " JUDGE".
         z_n.add_v(etc_a, new ii_data_l(" BEGIN", z_n));
         keyboard_n = new ii_keyboard_l(z_n, z_mt_n);
+        paint_list_n = new ii_paint_list_l(z_mt_n);
         z_n.add_v(data_a, new ii_data_l("_START", z_n));
         ((ii_data_l)z_n.get_n(data_a, 0)).length0 = ((ii_data_l)z_n.get_n(data_a, 0)).length1 = 1;
         ((ii_data_l)z_n.get_n(data_a, 0)).title_s = "_START";

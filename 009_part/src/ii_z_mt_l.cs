@@ -42,6 +42,32 @@ public class ii_z_mt_l
 	private string now_time = "";
 	private int countup = 0;
 
+	// ---- screen: the window is set by the screen program; without one these stay null ----
+	public ii_form_l form_n = null;
+	public ii_form_l sc_n = null;
+	public ii_listbox_l listbox_n = null;
+	public ii_data_l mouse_paint_n = null;
+	public readonly int BACKCOLOR = 0;
+	// Indexes into z_n.lang_a; the person and password prompts are drawn txt_*_cnt wide.
+	public readonly int txt_ok_0 = 0, txt_ok_1 = 1, txt_ok_2 = 2, txt_ok_3 = 3,
+		txt_ng_1 = 4, txt_ng_data = 5, txt_ng_find = 6, txt_ng_none = 7, txt_ng_same = 8,
+		txt_ng_xxxx = 9, txt_xx_1 = 10, txt_run = 11, txt_person = 12, txt_password = 13;
+	public readonly int txt_person_cnt = 10, txt_password_cnt = 10;
+	public int form_x_desktop;
+	public int form_y_desktop;
+	public int font_org_i = 0;
+	public int sw_keyboard = 0;
+	public int sw_on_keyboard = 0;
+	public string time_s = "";
+
+	public void title_bar_v()
+	{
+		if (null == form_n) return;
+		form_n.Text = z_n.system_name_s + " " + z_n.job_s + " "
+			+ ('M' != program_c ? z_n.job_name_s : z_n.title_s);
+	}
+	// ---- end screen ----
+
 	public ii_z_mt_l(ii_z_l z_ni)
 	{
 		set_v(z_ni);
@@ -50,6 +76,8 @@ public class ii_z_mt_l
 	private void set_v(ii_z_l z_ni)
 	{
 		z_n = z_ni;
+		listbox_n = new ii_listbox_l(z_n, this);
+		form_x_desktop = z_n.X_MAX; form_y_desktop = z_n.Y_MAX;
 
 		sql_n = new ii_sql_l(z_n, this);
 		url_n = new ii_url_l(z_n);

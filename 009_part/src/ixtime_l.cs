@@ -582,6 +582,10 @@ public class ii_data_l {
   public string input_s = "";
   public char   type2_c    = ' ';
   // ----------
+  public System.Drawing.Font  Font_n;
+  public System.Drawing.Brush Brush_n;
+  public System.Drawing.Brush org_Brush_n;
+  public System.Drawing.Brush save_Brush_n;
   public ii_data_l() {}
   public ii_data_l(ii_z_l z_ni) {init_v(z_ni);}
   public ii_data_l(
@@ -625,11 +629,20 @@ public class ii_data_l {
     length1	     = length1_ii;
     length2	     = length2_ii;
   }
-  private void init_v(ii_z_l z_ni) {}
+  // A field starts as an input field ('W') in the program's font.
+  private void init_v(ii_z_l z_ni) {
+    font_s = z_ni.font_s;
+    Font_n = z_ni.Font_n;
+    org_color_v("W", z_ni);
+  }
+  // The colour code (first character) picks the brush; the current and saved brushes follow it.
   public void org_color_v(
       string s_si,
     ii_z_l z_ni
-                          ) {}
+                          ) {
+    org_Brush_n  = z_ni.Brush_n(z_ni.get_c(s_si, 0));
+    save_Brush_n = Brush_n = org_Brush_n;
+  }
   public bool compare_save_b(
       string s_si,
     ii_z_l z_ni

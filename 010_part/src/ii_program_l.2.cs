@@ -30,7 +30,7 @@ public partial class ii_program_l
         }
         return true;
     }
-    private void form_high_v(int i_ii)
+    public void form_high_v(int i_ii)
     {
         if (CONTROL_IX[C_HIGH] == 0)
         {
@@ -48,7 +48,7 @@ public partial class ii_program_l
         }
         sw_y_scroll = 1;
     }
-    private void form_width_v(int i_ii)
+    public void form_width_v(int i_ii)
     {
         if (CONTROL_IX[C_WIDTH] == 0)
         {
