@@ -601,8 +601,4 @@ public partial class ii_z_l {
         }
     }
 
-    // Part 2 holds these; here only so that the service builds on its own.
-    public string err_s = "", lang_system_s = "", setup_s = "", system_s = "", test_s = "";
-    public string message_s(Exception e) { return e.Message; }
-    public bool return_b = false;
 }
