@@ -643,6 +643,165 @@ public class ii_socket_l {
 
         return rc;
     }
+
+#if !SRVC
+    //-----------------------------------------------------------------------------
+    // SERVER_GET/SERVER_PUT/SERVER_BAT: one request to the service of server_name_s (the service build has no ii_z_mt_l)
+    public int client(string proc_si, string name_si, string data_si, ii_z_l z_ni, ii_z_mt_l z_mt_ni) {
+        string text_s = " " + proc_si + " " + name_si + z_mt_ni.bat_param_s() + data_si;
+        int rc;
+
+        System.Net.Sockets.Socket Socket_n = open_n(z_ni.server_name_s, z_ni.SERVICE_PORT_NO,
+            ii_password_l.pwd15_server_name_s(z_ni, text_s + z_ni.substring_s(z_ni.date_time_s(z_ni.date_time_now_s(), 0), 8, 6))
+            + text_s, z_ni);
+
+        if (null == Socket_n) return 5;
+
+        if (z_ni.equal_b(proc_si, "SERVER_GET")) {
+            if (0 == (rc = write(Socket_n, z_mt_ni.get_tmp_file_s(data_si), z_ni)))
+                rc = put_i(Socket_n, "0", z_ni);    // eof answer
+        } else if (0 == (rc = answer_i(Socket_n, z_ni)) && z_ni.equal_b(proc_si, "SERVER_PUT"))
+            rc = read(Socket_n, z_mt_ni.get_tmp_file_s(data_si), z_ni);
+
+        close_v(Socket_n);
+        return 0 == rc ? 0 : 5;
+    }
+#endif
+
+    //-----------------------------------------------------------------------------
+    // SEND{nn}{to}{text}: to the screen program of computer to_si ("":server_name_s), see receive_b
+    public int send(string no_si, string to_si, string text_si, ii_z_l z_ni) {
+        System.Net.Sockets.Socket Socket_n = open_n(z_ni.equal_b(to_si, "") ? z_ni.server_name_s : to_si,
+            z_ni.SERVICE_PORT_NO + 1, no_si + "\t" + z_ni.system_s + "\t" + z_ni.person_s + "\t" + z_ni.lang_s
+            + "\t" + z_ni.job_s + "\t" + z_ni.computer_s + "\t" + text_si, z_ni);
+
+        if (null == Socket_n) return 5;
+
+        int rc = answer_i(Socket_n, z_ni);
+
+        close_v(Socket_n);
+        return 0 == rc ? 0 : 5;
+    }
+
+    //-----------------------------------------------------------------------------
+    ii_z_l z_n = null;
+    System.Net.Sockets.Socket receive_Socket_n = null;
+
+    // screen program: SEND's messages fill z_n.receive_* (receive_sw_s:nn last)
+    public bool receive_b(ii_z_l z_ni) {
+        z_n = z_ni;
+
+        try {
+            receive_Socket_n = new System.Net.Sockets.Socket(System.Net.Sockets.AddressFamily.InterNetwork,
+                System.Net.Sockets.SocketType.Stream, System.Net.Sockets.ProtocolType.Tcp);
+            receive_Socket_n.Bind(new System.Net.IPEndPoint(System.Net.IPAddress.Any, z_n.SERVICE_PORT_NO + 1));
+            receive_Socket_n.Listen(10);
+        } catch (System.Exception er1) {
+            z_n.err_s = "receive/" + z_n.message_s(er1);
+            return false;
+        }
+
+        Thread Thread_n = new Thread(new ThreadStart(receive_go_v));
+        Thread_n.IsBackground = true;
+        Thread_n.Start();
+        return true;
+    }
+
+    void receive_go_v() {
+        byte[] get_yx = new byte[z_n.BUFFER_SIZE + 2];
+        System.Net.Sockets.Socket Socket_n;
+        int get_count, i, k;
+
+        while (true) {
+            try {
+                Socket_n = receive_Socket_n.Accept();
+            } catch (System.Exception ) {
+                return;
+            }
+
+            try {
+                get_count = Socket_n.Receive(get_yx, z_n.BUFFER_SIZE + 2, System.Net.Sockets.SocketFlags.None);
+                string get_s = z_n.to_utf8_s(get_yx, 1, get_count - 1);
+                string[] get_sx = z_n.split_sx(get_s, '\t');
+
+                if (0x30 != get_yx[0] || z_n.count(get_sx) < 7) {
+                    put_i(Socket_n, "9receive error", z_n);
+                } else {
+                    for (i = k = 0; 6 > k; k++) i += z_n.length(get_sx[k]) + 1;
+                    z_n.receive_system_s = get_sx[1];
+                    z_n.receive_person_s = get_sx[2];
+                    z_n.receive_lang_s = get_sx[3];
+                    z_n.receive_job_s = get_sx[4];
+                    z_n.receive_computer_name_s = get_sx[5];
+                    z_n.receive_s = z_n.substring_s(get_s, i);
+                    z_n.receive_sw_s = get_sx[0];
+                    put_i(Socket_n, "0", z_n);
+                    if (2 == z_n.sw_beep) z_n.beep_v();     // RECEIVE_BEEP
+                }
+            } catch (System.Exception ) {
+            }
+            close_v(Socket_n);
+        }
+    }
+
+    // a new or closed program: the message not yet taken is dropped
+    public void receive_cancel() {
+        if (null != z_n) z_n.receive_sw_s = "";
+    }
+
+    //-----------------------------------------------------------------------------
+    System.Net.Sockets.Socket open_n(string host_si, int port_i, string text_si, ii_z_l z_ni) {
+        System.Net.Sockets.Socket Socket_n;
+
+        try {
+            Socket_n = new System.Net.Sockets.TcpClient(host_si, port_i).Client;
+        } catch (System.Exception er1) {
+            z_ni.err_s = "connect(" + host_si + ")/" + z_ni.message_s(er1);
+            return null;
+        }
+
+        if (0 == put_i(Socket_n, "0" + text_si, z_ni)) return Socket_n;
+        close_v(Socket_n);
+        return null;
+    }
+
+    // '0'+text, or '9'+error text
+    int put_i(System.Net.Sockets.Socket Socket_ni, string text_si, ii_z_l z_ni) {
+        byte[] put_yx = z_ni.to_utf8_yx(text_si);
+
+        try {
+            Socket_ni.Send(put_yx, put_yx.Length, System.Net.Sockets.SocketFlags.None);
+        } catch (System.Exception er1) {
+            z_ni.err_s = "send/" + z_ni.message_s(er1);
+            return 1;
+        }
+        return 0;
+    }
+
+    // '0' or "9"+error text
+    int answer_i(System.Net.Sockets.Socket Socket_ni, ii_z_l z_ni) {
+        byte[] get_yx = new byte[z_ni.BUFFER_SIZE + 2];
+        int get_count;
+
+        try {
+            get_count = Socket_ni.Receive(get_yx, z_ni.BUFFER_SIZE + 2, System.Net.Sockets.SocketFlags.None);
+        } catch (System.Exception er1) {
+            z_ni.err_s = "receive/" + z_ni.message_s(er1);
+            return 1;
+        }
+
+        if (0 < get_count && 0x30 == get_yx[0]) return 0;
+        z_ni.err_s = 1 < get_count ? z_ni.to_utf8_s(get_yx, 1, get_count - 1) : "no answer";
+        return 1;
+    }
+
+    void close_v(System.Net.Sockets.Socket Socket_ni) {
+        try {
+            Socket_ni.Shutdown(System.Net.Sockets.SocketShutdown.Both);
+            Socket_ni.Close();
+        } catch (System.Exception ) {
+        }
+    }
 }
 
 
