@@ -1,11 +1,14 @@
 #!/usr/bin/env bash
 # Makes what a time-job run needs on PostgreSQL, from the SQL files beside this script: the
 # logins and database of one system, the framework's tables, the version rows and the sample
-# job group DEMO5001. Run as root; running it again changes nothing but the shipped rows.
+# job group DEMO5001, and the option file. Run as root; running it again changes nothing but the
+# shipped rows.
 #   I_SYSTEM          system name (default DEMO): database i_<sys>, schemas i_<sys>_<r|t>_m_zzzz
 #   I_PASSWORD_REAL   password of the REAL logins i_<sys>_r_<d|i|o>_zzzz (default demo_real)
 #   I_PASSWORD_TEST   password of the TEST logins i_<sys>_t_<d|i|o>_zzzz (default demo_test)
 #   I_DRIVE           installation drive, as for the programs: the root is $I_DRIVE/I
+#   option file fields: I_DB_HOST (default localhost), I_SETUP (SETUP), I_SYSTEM_NAME (DEMO SYSTEM),
+#   I_SETUP_KEY (the setup key given to pwd32set_s, default blank); IXTIME_EXE the built runner
 set -euo pipefail
 cd "$(dirname "$0")"
 sys=$(printf '%s' "${I_SYSTEM:-DEMO}" | tr '[:upper:]' '[:lower:]')
@@ -21,12 +24,20 @@ psql_v() { PGOPTIONS=--client-min-messages=warning runuser -u postgres -- psql -
 psql_v -d postgres -v pw_real="$pw_real" -v pw_test="$pw_test" < pg_roles.sql
 for f in pg_tables.sql pg_etc.sql pg_sample.sql; do psql_v -d "i_$sys" < "$f"; done
 
-# The option file <SERVER>_<SYSTEM>.I in $I_DRIVE/I/BIN: one line of 11 tab-separated fields,
-#   lang  server(DB host)  system  db_soft  setup  instance  system_name  real  test  link  check
-#   e.g.  EN  localhost  DEMO  P15  ...
-# The three passwords are stored encoded with ii_password_l.pwddb_s(...,"IN") and the check field
-# is ii_password_l.pwd32set_s, which ii_password_l.pwd32check_b tests (009_part/src/ii_z_mt_l.cs
-# option_b). OPEN STEP: those functions are not in the build yet, so this script writes no
-# option file; once they are, write the line here with them.
+# The option file <SERVER>_<SYSTEM>.I in $I_DRIVE/I/BIN (009_part/src/ii_z_mt_l.cs option_b): one
+# line of 11 tab-separated fields, lang server(DB host) system db_soft setup instance system_name
+# real test link check, written by option_file.cs with ii_password_l.pwddb_s and pwd32set_s of a
+# built ixtime.exe (IXTIME_EXE). Without one, this step is left for later.
 mkdir -p "${I_DRIVE:-}/I/BIN"
-echo "PostgreSQL ready: database i_$sys, logins i_${sys}_<r|t>_<d|i|o>_zzzz; option file not written (see above)."
+ixtime=${IXTIME_EXE:-../build/ixtime/bin/Debug/net48/ixtime.exe}
+if [ -f "$ixtime" ]; then
+    tmp=$(mktemp -d)
+    mcs -nologo -r:"$ixtime" -out:"$tmp/option_file.exe" option_file.cs
+    MONO_PATH=$(cd "$(dirname "$ixtime")" && pwd) mono "$tmp/option_file.exe" EN "${I_DB_HOST:-localhost}" \
+        "$(printf '%s' "$sys" | tr '[:lower:]' '[:upper:]')" P15 "${I_SETUP:-SETUP}" "" "${I_SYSTEM_NAME:-DEMO SYSTEM}" \
+        "$pw_real" "$pw_test" "" "${I_SETUP_KEY:-}"
+    rm -rf "$tmp"
+else
+    echo "OPEN STEP: no $ixtime yet, so no option file: build it, then run this script again."
+fi
+echo "PostgreSQL ready: database i_$sys, logins i_${sys}_<r|t>_<d|i|o>_zzzz."
