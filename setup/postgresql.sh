@@ -1,0 +1,43 @@
+#!/usr/bin/env bash
+# Makes what a time-job run needs on PostgreSQL, from the SQL files beside this script: the
+# logins and database of one system, the framework's tables, the version rows and the sample
+# job group DEMO5001, and the option file. Run as root; running it again changes nothing but the
+# shipped rows.
+#   I_SYSTEM          system name (default DEMO): database i_<sys>, schemas i_<sys>_<r|t>_m_zzzz
+#   I_PASSWORD_REAL   password of the REAL logins i_<sys>_r_<d|i|o>_zzzz (default demo_real)
+#   I_PASSWORD_TEST   password of the TEST logins i_<sys>_t_<d|i|o>_zzzz (default demo_test)
+#   I_DRIVE           installation drive, as for the programs: the root is $I_DRIVE/I
+#   option file fields: I_DB_HOST (default localhost), I_SETUP (SETUP), I_SYSTEM_NAME (DEMO SYSTEM),
+#   I_SETUP_KEY (the setup key given to pwd32set_s, default blank); IXTIME_EXE the built runner
+set -euo pipefail
+cd "$(dirname "$0")"
+sys=$(printf '%s' "${I_SYSTEM:-DEMO}" | tr '[:upper:]' '[:lower:]')
+pw_real=${I_PASSWORD_REAL:-demo_real}
+pw_test=${I_PASSWORD_TEST:-demo_test}
+
+# The cluster: Debian's server, started if it is down.
+command -v pg_lsclusters >/dev/null || { apt-get update -qq && apt-get install -y -qq postgresql >/dev/null; }
+read -r ver name _ < <(pg_lsclusters -h | head -n 1)
+pg_lsclusters -h | grep -q " online" || pg_ctlcluster "$ver" "$name" start
+
+psql_v() { PGOPTIONS=--client-min-messages=warning runuser -u postgres -- psql -X -q -v ON_ERROR_STOP=1 -v sys="$sys" "$@"; }
+psql_v -d postgres -v pw_real="$pw_real" -v pw_test="$pw_test" < pg_roles.sql
+for f in pg_tables.sql pg_etc.sql pg_sample.sql; do psql_v -d "i_$sys" < "$f"; done
+
+# The option file <SERVER>_<SYSTEM>.I in $I_DRIVE/I/BIN (009_part/src/ii_z_mt_l.cs option_b): one
+# line of 11 tab-separated fields, lang server(DB host) system db_soft setup instance system_name
+# real test link check, written by option_file.cs with ii_password_l.pwddb_s and pwd32set_s of a
+# built ixtime.exe (IXTIME_EXE). Without one, this step is left for later.
+mkdir -p "${I_DRIVE:-}/I/BIN"
+ixtime=${IXTIME_EXE:-../build/ixtime/bin/Debug/net48/ixtime.exe}
+if [ -f "$ixtime" ]; then
+    tmp=$(mktemp -d)
+    mcs -nologo -r:"$ixtime" -out:"$tmp/option_file.exe" option_file.cs
+    MONO_PATH=$(cd "$(dirname "$ixtime")" && pwd) mono "$tmp/option_file.exe" EN "${I_DB_HOST:-localhost}" \
+        "$(printf '%s' "$sys" | tr '[:lower:]' '[:upper:]')" P15 "${I_SETUP:-SETUP}" "" "${I_SYSTEM_NAME:-DEMO SYSTEM}" \
+        "$pw_real" "$pw_test" "" "${I_SETUP_KEY:-}"
+    rm -rf "$tmp"
+else
+    echo "OPEN STEP: no $ixtime yet, so no option file: build it, then run this script again."
+fi
+echo "PostgreSQL ready: database i_$sys, logins i_${sys}_<r|t>_<d|i|o>_zzzz."
