@@ -600,5 +600,4 @@ public partial class ii_z_l {
             return 5;
         }
     }
-
 }
