@@ -119,7 +119,7 @@ public class ii_form_l : Form {
         }
         ii_keyboard_l keyboard_n = program_n.keyboard_n;
         if (0 != keyboard_n.sw_caret && null != keyboard_n.data_n) {
-            e_ni.Graphics.FillRectangle(Brushes.Black,
+            e_ni.Graphics.FillRectangle(ii_paint_list_l.text_Brush_n(keyboard_n.data_n.Brush_n),
                 (keyboard_n.caret_column() - 1 - program_n.offset_x_i(keyboard_n.line)) * cell_w,
                 (keyboard_n.line - 1 - program_n.offset_y_i(keyboard_n.line, keyboard_n.column)) * cell_h,
                 2, cell_h);

@@ -23,8 +23,8 @@ public class ii_paint_list_l {
         ii_data_l data_n;
         for (int i = z_ni.count(a) - 1; 0 <= i; i--) {
             data_n = (ii_data_l)z_ni.get_n(a, i);
-            if (data_n.line == line_ii
-            &&  data_n.column < column_ii + length_ii && column_ii < data_n.column + data_n.length0) {
+            if (data_n.line == line_ii && (data_n.column == column_ii
+            ||  data_n.column < column_ii + length_ii && column_ii < data_n.column + data_n.length0)) {
                 z_ni.remove_v(a, i);
             }
         }
@@ -55,9 +55,9 @@ public class ii_paint_list_l {
 
     /// <summary>
     /// Draws the items on cells of cell_w_ii by cell_h_ii pixels, shifted by the current program's
-    /// scroll offsets: the brush fills the cells, the text goes on top one character per cell
-    /// (two for full-width ones) and is cut at the item's width. Items scrolled above
-    /// scroll_y_line_top are not drawn.
+    /// scroll offsets: the brush fills the cells, the text goes on top in black or white, whichever
+    /// stands out from the fill, one character per cell (two for full-width ones), cut at the
+    /// item's width. Items scrolled above scroll_y_line_top are not drawn.
     /// </summary>
     public void paint_v(Graphics g_ni, int cell_w_ii, int cell_h_ii, ii_z_l z_ni, ii_z_mt_l z_mt_ni) {
         ii_program_l program_n = z_mt_ni.program_n;
@@ -71,13 +71,21 @@ public class ii_paint_list_l {
                 g_ni.FillRectangle(data_n.Brush_n, x, y, data_n.length0 * cell_w_ii, cell_h_ii);
             }
             if (null == data_n.Font_n) { continue; }
+            Brush text_n = text_Brush_n(data_n.Brush_n);
             for (int pos = 0, len = 0; z_ni.length(data_n.data_s) > pos; pos++) {
                 char c = z_ni.get_c(data_n.data_s, pos);
                 if (data_n.length0 < len + z_ni.form_length(c)) { break; }
-                g_ni.DrawString(c.ToString(), data_n.Font_n, Brushes.Black, x + len * cell_w_ii, y,
+                g_ni.DrawString(c.ToString(), data_n.Font_n, text_n, x + len * cell_w_ii, y,
                     StringFormat.GenericTypographic);
                 len += z_ni.form_length(c);
             }
         }
+    }
+
+    /// <summary>Black, or white on a dark fill (luminance under half).</summary>
+    public static Brush text_Brush_n(Brush Brush_ni) {
+        if (!(Brush_ni is SolidBrush)) { return Brushes.Black; }
+        Color c = ((SolidBrush)Brush_ni).Color;
+        return 128 * 1000 > 299 * c.R + 587 * c.G + 114 * c.B ? Brushes.White : Brushes.Black;
     }
 }
