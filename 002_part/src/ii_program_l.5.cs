@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Windows.Forms;
 
 public partial class ii_program_l
@@ -226,6 +227,42 @@ public partial class ii_program_l
     {
         z_n = z_ni;
         z_mt_n = z_mt_ni;
+        find_char_s = find_char_not_s = find_char_last_s = find_char_last_not_s = find_count_s = "";
+        find_string_s = find_string_not_s = find_string_last_s = find_string_last_not_s = "";
+        restore_db_s = o_into_s = o_sql_s = o_where_s = continue_s = "";
+        sw_esc_b = sw_text_b = true;
+        line_offset = 1;
+        sw_msg = skip_cnt = -1;
+        sql_record_cnt_ix = new int[6];
+        sql_cnt_ix = new int[6];
+        sql_column_cnt_ix = new int[6];
+        sw_sql_ix = new int[6];
+        w_data_dummy_s_n = new ii_zz_l();
+        program_s = wmi_s = date_s = date_good_s = date_time_good_s = code39_s = digit11_s = jan_s = full_size_s = "";
+        code_s = "1";
+        login_password_s = login_id_s = page_s = table_s = table_edit_s = "";
+        table_alias_s = "X1";
+        program_name_key_s = program_name_key_sep_s = program_name_data_s = program_name_data_sep_s = data_all_s = data_all_sql_s = "";
+        edit_s = date_time_s = edit_error_s = having_s = environment_s = space_s = space_erase_s = next_s = cube_rollup_s = "";
+        where_and_s = "WHERE";
+        order_by_s = "ORDER BY ";
+        group_by_s = "GROUP BY ";
+        program_permission_s = "ZZZY";
+        sql_permission_s = job_permission_s = job_permission_default_s = "ZZZZ";
+        upper_s = lower_s = o_o_s = arg_s = join_cmd_s = join_table_s = join_key_s = join_on_s = modori_now_kind_s = url_s = "";
+        sql_s = sql_select_s = sel_test_s = "";
+        set_a = new ArrayList(); data_a = new ArrayList(); work_a = new ArrayList(); etc_a = new ArrayList(); form_a = new ArrayList(); form_data_a = new ArrayList();
+        name_a = new ArrayList(); name_start_a = new ArrayList(); name_end_a = new ArrayList(); copy_end_a = new ArrayList(); copy_save_a = new ArrayList();
+        save_now_a = new ArrayList(); now_a = new ArrayList(); Font_name_a = new ArrayList(); font_a = new ArrayList();
+        sql0_a = new ArrayList(); sql1_a = new ArrayList(); sql2_a = new ArrayList(); sql3_a = new ArrayList(); msg_a = new ArrayList();
+        table_a = new ArrayList(); join_alias_my_a = new ArrayList(); join_alias_other_a = new ArrayList(); join_key_my_a = new ArrayList();
+        join_key_othor_a = new ArrayList(); join_a = new ArrayList(); keep_table_a = new ArrayList(); keep_alias_a = new ArrayList();
+        w_s_n = new ii_zz_l(); i_n = new ii_zz_l(); j_n = new ii_zz_l();
+        name_name_n = new ii_zz_l(); name2_name_n = new ii_zz_l(); name_copy_s_n = new ii_zz_l();
+        w_sya_n = new ii_zz_l(); w_at_n = new ii_zz_l(); w_ast_n = new ii_zz_l(); w_amp_n = new ii_zz_l();
+        read_nx = new ii_read_l[2]; write_nx = new ii_write_l[2]; serialport_nx = new ii_serialport_l[2];
+        // Choice 3 stays off until fetch_b meets a plain DATA field (or CONTROL=3 keeps it off).
+        CONTROL_IX[C_3] = 2;
         sw_sql_ix[3] = sw_sql_ix[2] = sw_sql_ix[1] = sw_sql_ix[0] = sw_sql_ix[4] = 0;
         text_sx = new string[9];
         opt_org_sx = new string[9];

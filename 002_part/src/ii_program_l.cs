@@ -250,16 +250,16 @@ public partial class ii_program_l
     public ArrayList keep_table_a;
     public ArrayList keep_alias_a;
 
-    public readonly int START;
-    public readonly int PERSON;
-    public readonly int PASSWORD;
-    public readonly int BEGIN;
-    public readonly int STOP_BEFORE;
-    public readonly int STOP_AFTER;
-    public readonly int END;
-    public readonly int SQL;
-    public readonly int COLOR;
-    public readonly int JUDGE;
+    public readonly int START = 0;
+    public readonly int PERSON = 0;
+    public readonly int PASSWORD = 1;
+    public readonly int BEGIN = 0;
+    public readonly int STOP_BEFORE = 1;
+    public readonly int STOP_AFTER = 2;
+    public readonly int END = 3;
+    public readonly int SQL = 4;
+    public readonly int COLOR = 5;
+    public readonly int JUDGE = 6;
 
     public ii_data_l data_n;
     public ii_data_l now_n;
@@ -279,13 +279,13 @@ public partial class ii_program_l
 
     private int modori_prog;
 
-    private readonly int SW_WORK;
+    private readonly int SW_WORK = 6;
 
-    private readonly int SW_NON;
+    private readonly int SW_NON = 0;
 
-    private readonly int SW_BEGIN_END;
+    private readonly int SW_BEGIN_END = 2;
 
-    private readonly int SW_ETC;
+    private readonly int SW_ETC = 3;
 
     public ii_data_l msg_data_n;
 
@@ -317,58 +317,58 @@ public partial class ii_program_l
     private ii_zz_l name_name_n;
     private ii_zz_l name2_name_n;
 
-    private readonly string[] CONTROL_SX;
-    public readonly int[] CONTROL_IX;
-    public readonly int C_0;
+    private readonly string[] CONTROL_SX = { "0", "1", "2", "3", "BEGIN_ENTER", "ERROR", "ERROR_SQL", "IF_ERROR", "JUDGE", "MAX", "PROGRAM", "PROGRAM_ERROR", "PROGRAM_TEST", "SAME", "SCROLL", "SMTP", "SQL_DBO", "SQL_D", "SQL_OUT", "SQL_O", "SQL_LOGIN", "SQL_TEST", "WIDTH", "HIGH", "2_KEY", "1_TABLE", "1_PROGRAM", "2_PROGRAM", "3_PROGRAM", "RESTORE_DB", "ROLLUP", "CUBE" };
+    public readonly int[] CONTROL_IX = new int[32];
+    public readonly int C_0 = 0;
 
-    public readonly int C_1;
-    public readonly int C_2;
+    public readonly int C_1 = 1;
+    public readonly int C_2 = 2;
 
-    public readonly int C_3;
-    public readonly int C_BEGIN_ENTER;
+    public readonly int C_3 = 3;
+    public readonly int C_BEGIN_ENTER = 4;
 
-    public readonly int C_ERROR;
+    public readonly int C_ERROR = 5;
 
-    public readonly int C_ERROR_SQL;
+    public readonly int C_ERROR_SQL = 6;
 
-    public readonly int C_IF_ERROR;
+    public readonly int C_IF_ERROR = 7;
 
-    public readonly int C_JUDGE;
+    public readonly int C_JUDGE = 8;
 
-    public readonly int C_MAX;
+    public readonly int C_MAX = 9;
 
-    public readonly int C_PROGRAM;
+    public readonly int C_PROGRAM = 10;
 
-    public readonly int C_PROGRAM_ERROR;
+    public readonly int C_PROGRAM_ERROR = 11;
 
-    public readonly int C_PROGRAM_TEST;
+    public readonly int C_PROGRAM_TEST = 12;
 
-    public readonly int C_SAME;
+    public readonly int C_SAME = 13;
 
-    public readonly int C_SCROLL;
+    public readonly int C_SCROLL = 14;
 
-    public readonly int C_SMTP;
+    public readonly int C_SMTP = 15;
 
-    public readonly int C_SQL_DBO;
-    public readonly int C_SQL_D;
+    public readonly int C_SQL_DBO = 16;
+    public readonly int C_SQL_D = 17;
 
-    public readonly int C_SQL_OUT;
+    public readonly int C_SQL_OUT = 18;
 
 
-    public readonly int C_SQL_O;
+    public readonly int C_SQL_O = 19;
 
-    public readonly int C_SQL_LOGIN;
-    public readonly int C_SQL_TEST;
-    public readonly int C_WIDTH;
-    public readonly int C_HIGH;
-    public readonly int C_2_KEY;
-    public readonly int C_1_TABLE;
-    public readonly int C_1_PROGRAM;
-    public readonly int C_2_PROGRAM;
-    public readonly int C_3_PROGRAM;
-    public readonly int C_RESTORE_DB;
-    public readonly int C_ROLLUP;
-    public readonly int C_CUBE;
+    public readonly int C_SQL_LOGIN = 20;
+    public readonly int C_SQL_TEST = 21;
+    public readonly int C_WIDTH = 22;
+    public readonly int C_HIGH = 23;
+    public readonly int C_2_KEY = 24;
+    public readonly int C_1_TABLE = 25;
+    public readonly int C_1_PROGRAM = 26;
+    public readonly int C_2_PROGRAM = 27;
+    public readonly int C_3_PROGRAM = 28;
+    public readonly int C_RESTORE_DB = 29;
+    public readonly int C_ROLLUP = 30;
+    public readonly int C_CUBE = 31;
 
     public string sel_s;
     public string sel_test_s;
@@ -395,9 +395,9 @@ public partial class ii_program_l
     private int record_down_limit;
     private string sql_s;
 
-    private readonly int SW_DATA;
-    private readonly int SW_SET;
-    private readonly int SW_START;
+    private readonly int SW_DATA = 4;
+    private readonly int SW_SET = 5;
+    private readonly int SW_START = 1;
 
     public ii_paint_list_l paint_list_n;
 
