@@ -15,7 +15,7 @@ public class service_fixture : IDisposable {
         Environment.SetEnvironmentVariable("I_DRIVE", drive_s);
         z_n = new ii_z_l("TIME");
         Directory.CreateDirectory(Path.Combine(drive_s, "I", "BIN"));
-        string exe_s = Path.Combine(Path.GetDirectoryName(typeof(ii_z_l).Assembly.Location), "ixsrvc.exe");
+        string exe_s = Path.Combine(Path.GetDirectoryName(new Uri(typeof(ii_z_l).Assembly.CodeBase).LocalPath), "ixsrvc.exe");
         ProcessStartInfo info_n = new ProcessStartInfo("mono-service", "--no-daemon -l:" + drive_s + "/srvc.lock " + exe_s);
         info_n.UseShellExecute = false;
         info_n.EnvironmentVariables["I_DRIVE"] = drive_s;
