@@ -1562,14 +1562,14 @@ public partial class ii_section_l
                         if (CONTINUE_NORMAL != return_i) { section_i = SECTION_NEXT; continue; }
                         if (!(-1 == z_n.index(opt1_s, z_n.dir_s)))
                         { z_n.err_s = "ERASE_DIR/(" + opt1_s + ") '" + z_n.dir_s + "' found"; sw_fix = 5; }
-                        if (!z_n.delete_dir_b(z_n.get_tmp_path_s(z_n.dir_s) + opt1_s, cmd2_s + "{")) sw_fix = 5;
+                        else if (!z_n.delete_dir_b(z_n.get_tmp_path_s(z_n.dir_s) + opt1_s, cmd2_s + "{")) sw_fix = 5;
                         section_i = SECTION_RESULT;
                         continue;
                     case "ERASE_FILE":
                         if (CONTINUE_NORMAL != return_i) { section_i = SECTION_NEXT; continue; }
                         if (!(-1 == z_n.index(opt1_s, z_n.dir_s)))
                         { z_n.err_s = "ERASE_FILE/(" + opt1_s + ") '" + z_n.dir_s + "' found"; sw_fix = 5; }
-                        if (!z_n.delete_file_b(z_n.get_tmp_path_s(z_n.dir_s) + opt1_s, cmd2_s + "{")) sw_fix = 5;
+                        else if (!z_n.delete_file_b(z_n.get_tmp_path_s(z_n.dir_s) + opt1_s, cmd2_s + "{")) sw_fix = 5;
                         section_i = SECTION_RESULT;
                         continue;
                     case "ERROR":

@@ -353,6 +353,7 @@ public partial class ii_section_l
             if ('}' == edit_c) break;
         }
         z_mt_n.program_n.output_record_cnt++;
+        z_mt_n.program_n.sql_column_cnt_ix[0] = z_mt_n.program_n.output_column_cnt;
 
         return 0;
     }
