@@ -13,7 +13,7 @@ public class ii_password_l_tests {
         Assert.NotEqual(pwd_s, ii_password_l.pwddb_s(db_s, "_PASSWORD_TEST", z_n, "OUT"));
 
         string body_s = "KEY BODY".PadRight(49);
-        string key_s = ii_password_l.pwd15_setup_s(z_n, body_s) + body_s;
+        string key_s = ii_password_l.pwd15_setup_s(z_n, "PWD64_SALT_PLACEHOLDER" + body_s) + body_s;
         Assert.Equal("OK", ii_password_l.pwd64_s(key_s, z_n));
         Assert.Equal("NG", ii_password_l.pwd64_s(key_s.Substring(0, 15) + "X" + body_s.Substring(1), z_n));
 

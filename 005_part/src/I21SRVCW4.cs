@@ -496,18 +496,18 @@ class ii_password_l {
 
     // A sign-in password: 16 chars, as ZZZZZZ_PASSWORD is compared after padding to 16.
     public static string pwd_s(string person_si, string setup_si, string password_si, ii_z_l z_ni) {
-        return z_ni.pad_end_s(pwd15_s(person_si, setup_si, password_si, z_ni), 16);
+        return z_ni.pad_end_s(pwd15_s(person_si, setup_si, "PWD_SALT_PLACEHOLDER" + password_si, z_ni), 16);
     }
 
     // The 64-char setup key: its first 15 chars are the check of the other 49. "OK" or "NG".
     public static string pwd64_s(string s64_si, ii_z_l z_ni) {
-        return z_ni.equal_b(z_ni.substring_s(s64_si, 0, 15), pwd15_setup_s(z_ni, z_ni.substring_s(s64_si, 15))) ? "OK" : "NG";
+        return z_ni.equal_b(z_ni.substring_s(s64_si, 0, 15), pwd15_setup_s(z_ni, "PWD64_SALT_PLACEHOLDER" + z_ni.substring_s(s64_si, 15))) ? "OK" : "NG";
     }
 
     // The option file's check field: 15 chars from the setup key, "32", then 15 chars checking
     // fields 0-9 and the key part. Field 0 is written from lang_s and read into lang_system_s.
     public static string pwd32set_s(string s64_si, ii_z_l z_ni) {
-        return pwd32_s(pwd15_s("PWD32_SALT_PLACEHOLDER", z_ni.setup_s, s64_si, z_ni), z_ni.lang_s, z_ni);
+        return pwd32_s(pwd15_setup_s(z_ni, "PWD32_SALT_PLACEHOLDER" + s64_si), z_ni.lang_s, z_ni);
     }
 
     public static bool pwd32check_b(string s32_si, ii_z_l z_ni) {
@@ -515,7 +515,7 @@ class ii_password_l {
     }
 
     static string pwd32_s(string key_si, string lang_si, ii_z_l z_ni) {
-        return key_si + "32" + pwd15_s("PWD32_SALT_PLACEHOLDER" + key_si, z_ni.setup_s, lang_si + "\t" + z_ni.server_name_s + "\t" + z_ni.system_s
+        return key_si + "32" + pwd15_s(key_si, z_ni.setup_s, "PWD32_SALT_PLACEHOLDER\t" + lang_si + "\t" + z_ni.server_name_s + "\t" + z_ni.system_s
             + "\t" + z_ni.db_soft_s + "\t" + z_ni.setup_s + "\t" + z_ni.instance_s + "\t" + z_ni.system_name_s + "\t" + z_ni.password_real_s
             + "\t" + z_ni.password_test_s + "\t" + z_ni.password_link_s, z_ni);
     }
