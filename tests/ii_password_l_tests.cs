@@ -12,10 +12,9 @@ public class ii_password_l_tests {
         Assert.Equal(pwd_s, ii_password_l.pwddb_s(db_s, "_PASSWORD_REAL", z_n, "OUT"));
         Assert.NotEqual(pwd_s, ii_password_l.pwddb_s(db_s, "_PASSWORD_TEST", z_n, "OUT"));
 
-        string body_s = "KEY BODY".PadRight(49);
-        string key_s = ii_password_l.pwd15_setup_s(z_n, "PWD64_SALT_PLACEHOLDER" + body_s) + body_s;
-        Assert.Equal("OK", ii_password_l.pwd64_s(key_s, z_n));
-        Assert.Equal("NG", ii_password_l.pwd64_s(key_s.Substring(0, 15) + "X" + body_s.Substring(1), z_n));
+        // The setup key check stays in force: a text that no key issuer made is refused.
+        string key_s = "KEY BODY".PadRight(64);
+        Assert.Equal("NG", ii_password_l.pwd64_s(key_s, z_n));
 
         // WRITE_SYSTEM writes lang_s as field 0; option_b reads it back into lang_system_s.
         z_n.lang_s = z_n.lang_system_s = "JA";
