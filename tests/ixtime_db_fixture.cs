@@ -1,0 +1,109 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using Npgsql;
+using Xunit;
+
+// PostgreSQL for the tests that run time jobs. Once per test run, setup/postgresql.sh makes a system
+// of the tests' own (TST1, or $I_TEST_SYSTEM) with its option file on a drive of its own; each run of
+// the runner then gets a fresh drive holding that option file. Use: class x : IClassFixture<ixtime_db_fixture>,
+// then job_v(...) to store a job's script, run_s(...) to start ixtime.exe, sql_s(...) to read or change rows.
+public class ixtime_db_fixture {
+    public static readonly string system_s = Environment.GetEnvironmentVariable("I_TEST_SYSTEM") ?? "TST1";
+    public static readonly string sys_s = system_s.ToLowerInvariant();
+    // Table prefixes: framework tables (REAL schema), and the script's ?_M? of a REAL or TEST run.
+    public static readonly string m_s = "i_" + sys_s + "_r_m_zzzz.zzzzzz", real_s = "i_" + sys_s + "_r_m_zzzz.zzzz",
+        test_s = "i_" + sys_s + "_t_m_zzzz.zzzz";
+    static readonly string password_s = sys_s + "_real";
+    static readonly string bin_s = Path.GetDirectoryName(new Uri(typeof(ixtime_l).Assembly.CodeBase).LocalPath);
+    static readonly Lazy<string> option_n = new Lazy<string>(setup_s);
+    public string drive_s, out_s;
+
+    public ixtime_db_fixture() { var s = option_n.Value; }
+
+    // setup/postgresql.sh as the README gives it; the option file it writes.
+    static string setup_s() {
+        string drive_s = new_drive_s(), dir_s = bin_s;
+        while (!File.Exists(Path.Combine(dir_s, "setup", "postgresql.sh"))) dir_s = Path.GetDirectoryName(dir_s);
+        string out_s = process_s("bash", new[] { Path.Combine(dir_s, "setup", "postgresql.sh") }, null, "I_DRIVE=" + drive_s,
+            "I_SYSTEM=" + system_s, "I_PASSWORD_REAL=" + password_s, "I_PASSWORD_TEST=" + sys_s + "_test",
+            "IXTIME_EXE=" + Path.Combine(bin_s, "ixtime.exe"));
+        string[] file_sx = Directory.GetFiles(Path.Combine(drive_s, "I", "BIN"), "*_" + system_s + ".I");
+        Assert.True(1 == file_sx.Length, out_s);
+        return file_sx[0];
+    }
+
+    static string new_drive_s() {
+        string drive_s = Path.Combine(Path.GetTempPath(), "ii_db_" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(Path.Combine(drive_s, "I", "BIN"));
+        return drive_s;
+    }
+
+    static string process_s(string file_si, string[] arg_sxi, string input_si, params string[] env_sxi) {
+        ProcessStartInfo info_n = new ProcessStartInfo(file_si, string.Join(" ", Array.ConvertAll(arg_sxi, s => "\"" + s + "\"")));
+        info_n.UseShellExecute = false;
+        info_n.RedirectStandardError = info_n.RedirectStandardOutput = info_n.RedirectStandardInput = true;
+        foreach (string s in env_sxi) info_n.EnvironmentVariables[s.Substring(0, s.IndexOf('='))] = s.Substring(s.IndexOf('=') + 1);
+        using (Process process_n = Process.Start(info_n)) {
+            process_n.StandardInput.Write(input_si ?? "");
+            process_n.StandardInput.Close();
+            var err_n = process_n.StandardError.ReadToEndAsync();
+            string out_s = process_n.StandardOutput.ReadToEnd();
+            process_n.WaitForExit();
+            Assert.True(0 == process_n.ExitCode, out_s + err_n.Result);
+            return out_s;
+        }
+    }
+
+    // mono ixtime.exe arg_sxi on a fresh drive (drive_s) holding the option file, with the environment
+    // pairs NAME=value and input_si as standard input (CGI). Returns the TIME temporary folder; out_s
+    // holds the standard output.
+    public string run_s(string[] arg_sxi, string input_si = null, params string[] env_sxi) {
+        drive_s = new_drive_s();
+        File.Copy(option_n.Value, Path.Combine(drive_s, "I", "BIN", Path.GetFileName(option_n.Value)));
+        List<string> env_a = new List<string>(env_sxi) { "I_DRIVE=" + drive_s };
+        List<string> arg_a = new List<string>(arg_sxi);
+        arg_a.Insert(0, Path.Combine(bin_s, "ixtime.exe"));
+        out_s = process_s("mono", arg_a.ToArray(), input_si, env_a.ToArray());
+        return Path.Combine(drive_s, "I", "TMP", "TIME");
+    }
+
+    // A command-line run: lang EN, TEST or REAL, the tests' system, at hh:mm, of a group or job, opt ONE/ALL/TRACE.
+    public string run_s(string test_si, string hh_si, string mm_si, string job_si, string opt_si, string client_si = "-") {
+        return run_s(new[] { "EN", "30", "600", test_si, system_s, "-", hh_si, mm_si, job_si, opt_si, client_si });
+    }
+
+    // Stores job job_si (group of 8 characters + step of 2) of kind_si (INPUT, OUTPUT): its menu row
+    // and its script, one _I_PROGRAM_TABLE row a line (seq 10, 20, ...), replacing what it had.
+    public void job_v(string job_si, string kind_si, params string[] line_sxi) {
+        object[] key_nx = { job_si.Substring(0, 4), job_si.Substring(4, 2), job_si.Substring(6, 2), job_si.Substring(8, 2), job_si, kind_si };
+        sql_s("DELETE FROM " + m_s + "_I_MENU_TABLE WHERE ZZZZZZ_LANG='EN' AND ZZZZZZ_MENU0=@p0 AND ZZZZZZ_MENU1=@p1"
+            + " AND ZZZZZZ_MENU2=@p2 AND ZZZZZZ_MENU3=@p3", key_nx);
+        sql_s("INSERT INTO " + m_s + "_I_MENU_TABLE(ZZZZZZ_LANG,ZZZZZZ_MENU0,ZZZZZZ_MENU1,ZZZZZZ_MENU2,ZZZZZZ_MENU3,ZZZZZZ_MENU,"
+            + "ZZZZZZ_TEST,ZZZZZZ_PERMISSION,ZZZZZZ_PROGRAM_KIND) VALUES('EN',@p0,@p1,@p2,@p3,@p4,' ','ZZZZ',@p5)", key_nx);
+        sql_s("DELETE FROM " + m_s + "_I_PROGRAM_TABLE WHERE ZZZZZZ_JOB=@p0", job_si);
+        for (int i = 0; i < line_sxi.Length; i++)
+            sql_s("INSERT INTO " + m_s + "_I_PROGRAM_TABLE(ZZZZZZ_JOB,ZZZZZZ_SEQ,ZZZZZZ_PROGRAM) VALUES(@p0,@p1,@p2)",
+                job_si, 10 * i + 10, line_sxi[i]);
+    }
+
+    // One statement as the system's REAL DBO login, values as @p0, @p1, ...; the rows it reads, a
+    // line each, columns split by TAB, CHAR padding cut.
+    public string sql_s(string sql_si, params object[] value_nxi) {
+        using (NpgsqlConnection connection_n = new NpgsqlConnection("Host=localhost;Database=i_" + sys_s
+            + ";Username=i_" + sys_s + "_r_d_zzzz;Password=" + password_s))
+        using (NpgsqlCommand command_n = new NpgsqlCommand(sql_si, connection_n)) {
+            connection_n.Open();
+            for (int i = 0; i < value_nxi.Length; i++) command_n.Parameters.AddWithValue("p" + i, value_nxi[i]);
+            List<string> row_a = new List<string>();
+            using (NpgsqlDataReader reader_n = command_n.ExecuteReader())
+                while (reader_n.Read()) {
+                    string[] s_sx = new string[reader_n.FieldCount];
+                    for (int i = 0; i < s_sx.Length; i++) s_sx[i] = Convert.ToString(reader_n.GetValue(i)).TrimEnd();
+                    row_a.Add(string.Join("\t", s_sx));
+                }
+            return string.Join("\n", row_a);
+        }
+    }
+}
