@@ -8,7 +8,8 @@ using Xunit;
 // PostgreSQL for the tests that run time jobs. Once per test run, setup/postgresql.sh makes a system
 // of the tests' own (TST1, or $I_TEST_SYSTEM) with its option file on a drive of its own; each run of
 // the runner then gets a fresh drive holding that option file. Use: class x : IClassFixture<ixtime_db_fixture>,
-// then job_v(...) to store a job's script, run_s(...) to start ixtime.exe, sql_s(...) to read or change rows.
+// then job_v(...) to store a job's script (a group of your own: RULE5001, DEMO5001/5002 are taken),
+// run_s(...) to start ixtime.exe, script_v(...) for both, read_s(...) and sql_s(...) to see what it did.
 public class ixtime_db_fixture {
     public static readonly string system_s = Environment.GetEnvironmentVariable("I_TEST_SYSTEM") ?? "TST1";
     public static readonly string sys_s = system_s.ToLowerInvariant();
@@ -86,6 +87,18 @@ public class ixtime_db_fixture {
         for (int i = 0; i < line_sxi.Length; i++)
             sql_s("INSERT INTO " + m_s + "_I_PROGRAM_TABLE(ZZZZZZ_JOB,ZZZZZZ_SEQ,ZZZZZZ_PROGRAM) VALUES(@p0,@p1,@p2)",
                 job_si, 10 * i + 10, line_sxi[i]);
+    }
+
+    // Stores job_si (kind INPUT) with the script lines and runs it alone (TEST, ONE, at 00:00).
+    public void script_v(string job_si, params string[] line_sxi) {
+        job_v(job_si, "INPUT", line_sxi);
+        run_s("TEST", "00", "00", job_si, "ONE");
+    }
+
+    // A file of the last run's TIME folder; its trace when the run left no such file.
+    public string read_s(string file_si) {
+        string path_s = Path.Combine(drive_s, "I", "TMP", "TIME", file_si);
+        return File.ReadAllText(File.Exists(path_s) ? path_s : Path.Combine(Path.GetDirectoryName(path_s), "_TRACE.TXT"));
     }
 
     // One statement as the system's REAL DBO login, values as @p0, @p1, ...; the rows it reads, a
