@@ -1193,7 +1193,7 @@ public int set_dictionary2(ArrayList a_ai, int i, string name_si, string usr_s)
                     (string)z_n.get_n(table_a, i + ZZZZZZ_DEFAULT_TYPE)
                     + (!z_n.equal_b(dd_type1_c, 'C', 'N', 'V', 'D') ? "" :
                        ("(" + (string)z_n.get_n(table_a, i + ZZZZZZ_DEFAULT_LENGTH1) 
-                        + (z_n.get_c((string)z_n.get_n(table_a, i + ZZZZZZ_DEFAULT_LENGTH1), 0) != 'D' ? "" :
+                        + (dd_type1_c != 'D' ? "" :
                         ("," + (string)z_n.get_n(table_a, i + ZZZZZZ_DEFAULT_LENGTH2))) 
                         + ")")), "");
     if (z_n.equal_b((string)z_n.get_n(table_a, i + ZZZZZZ_CHECK), "CHECK", "CHECK1"))

@@ -332,9 +332,11 @@ public partial class ii_z_l {
             return 0;
         }
     }
-    // mode_ci '-' allows a sign, '+' does not.
+    // mode_ci '-' allows a sign, '+' does not. An empty text gives the default (PROGRAM's read of no
+    // row, a short CSV line or SQL row set numeric names from "").
     public decimal to_decimal_d(string s_si, char mode_ci, decimal default_di, int report_ii) {
         decimal d;
+        if (return_b = equal_b(trim_s(s_si), "")) return default_di;
         return_b = decimal.TryParse(s_si, NumberStyles.AllowDecimalPoint | ('-' == mode_ci ? NumberStyles.AllowLeadingSign : 0),
             CultureInfo.InvariantCulture, out d);
         if (return_b) return d;
@@ -343,6 +345,7 @@ public partial class ii_z_l {
     }
     public double to_double_o(string s_si, double default_oi, int report_ii) {
         double o;
+        if (return_b = equal_b(trim_s(s_si), "")) return default_oi;
         return_b = double.TryParse(s_si, NumberStyles.AllowLeadingSign | NumberStyles.AllowDecimalPoint | NumberStyles.AllowExponent,
             CultureInfo.InvariantCulture, out o) && !double.IsInfinity(o);
         if (return_b) return o;
