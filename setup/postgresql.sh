@@ -22,7 +22,7 @@ pg_lsclusters -h | grep -q " online" || pg_ctlcluster "$ver" "$name" start
 
 psql_v() { PGOPTIONS=--client-min-messages=warning runuser -u postgres -- psql -X -q -v ON_ERROR_STOP=1 -v sys="$sys" "$@"; }
 psql_v -d postgres -v pw_real="$pw_real" -v pw_test="$pw_test" < pg_roles.sql
-for f in pg_tables.sql pg_etc.sql pg_sample.sql pg_commands2.sql; do psql_v -d "i_$sys" < "$f"; done
+for f in pg_tables.sql pg_etc.sql pg_sample.sql pg_commands1.sql pg_commands2.sql; do psql_v -d "i_$sys" < "$f"; done
 
 # The option file <SERVER>_<SYSTEM>.I in $I_DRIVE/I/BIN (009_part/src/ii_z_mt_l.cs option_b): one
 # line of 11 tab-separated fields, lang server(DB host) system db_soft setup instance system_name
@@ -40,4 +40,9 @@ if [ -f "$ixtime" ]; then
 else
     echo "OPEN STEP: no $ixtime yet, so no option file: build it, then run this script again."
 fi
+# In BIN the batch of the samples' BAT_SERVER{DEMO} and the stand-in of the chart and print programs
+# that ICHART and IPRINT start (stubs/ii_ichart_iprint_l.cs, as ICHARTU4.EXE and IPRINTU4.EXE).
+install -m 755 DEMO.sh "${I_DRIVE:-}/I/BIN/DEMO.sh"
+mcs -nologo -out:"${I_DRIVE:-}/I/BIN/ICHARTU4.EXE" ../stubs/ii_ichart_iprint_l.cs
+cp "${I_DRIVE:-}/I/BIN/ICHARTU4.EXE" "${I_DRIVE:-}/I/BIN/IPRINTU4.EXE"
 echo "PostgreSQL ready: database i_$sys, logins i_${sys}_<r|t>_<d|i|o>_zzzz."
