@@ -57,17 +57,19 @@ public class ixtime_db_fixture {
         }
     }
 
-    // mono ixtime.exe arg_sxi on a fresh drive (drive_s) holding the option file, with the environment
+    // mono ixtime.exe arg_sxi on a fresh drive (drive_s) whose BIN holds setup's (the option file, the
+    // samples' batch, the ICHART/IPRINT stand-in), with the environment
     // pairs NAME=value and input_si as standard input (CGI). Returns the TIME temporary folder; out_s
     // holds the standard output.
     public string run_s(string[] arg_sxi, string input_si = null, params string[] env_sxi) {
-        drive_s = new_drive_s();
-        File.Copy(option_n.Value, Path.Combine(drive_s, "I", "BIN", Path.GetFileName(option_n.Value)));
-        List<string> env_a = new List<string>(env_sxi) { "I_DRIVE=" + drive_s };
+        string d_s = drive_s = new_drive_s();
+        foreach (string file_s in Directory.GetFiles(Path.GetDirectoryName(option_n.Value)))
+            File.Copy(file_s, Path.Combine(d_s, "I", "BIN", Path.GetFileName(file_s)));
+        List<string> env_a = new List<string>(env_sxi) { "I_DRIVE=" + d_s };
         List<string> arg_a = new List<string>(arg_sxi);
         arg_a.Insert(0, Path.Combine(bin_s, "ixtime.exe"));
         out_s = process_s("mono", arg_a.ToArray(), input_si, env_a.ToArray());
-        return Path.Combine(drive_s, "I", "TMP", "TIME");
+        return Path.Combine(d_s, "I", "TMP", "TIME");
     }
 
     // A command-line run: lang EN, TEST or REAL, the tests' system, at hh:mm, of a group or job, opt ONE/ALL/TRACE.
