@@ -13,9 +13,7 @@ public class ixtime_commands1_tests : IClassFixture<ixtime_db_fixture> {
     string file_s(string tmp_si, string file_si) { return File.ReadAllText(Path.Combine(tmp_si, file_si)).TrimStart('\uFEFF'); }
 
     // The sample group at 06:<mm_si>; its TIME folder.
-    string group_s(string mm_si, string group_si, params string[] env_sxi) {
-        return f_n.run_s(new[] { "EN", "30", "600", "TEST", ixtime_db_fixture.system_s, "-", "06", mm_si, group_si, "ALL", "-" }, null, env_sxi);
-    }
+    string group_s(string mm_si, string group_si) { return f_n.run_s("TEST", "06", mm_si, group_si, "ALL"); }
 
     // The error a run ended with, from its trace, its drive's path left out.
     string error_s(string tmp_si) {
