@@ -1,6 +1,10 @@
+using System.IO;
 using Xunit;
 
-// SEND and the screen program's receiving side, on this machine's name (loopback).
+// The service listens on one fixed port: test classes that start it must not overlap.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// SEND and the screen program's receiving side, and SERVER_GET with the service down; this machine's name (loopback).
 public class socket_tests {
     [Fact]
     public void send_reaches_the_receiving_program_or_ends_with_an_error() {
@@ -18,5 +22,65 @@ public class socket_tests {
                            z_r.receive_lang_s, z_r.receive_job_s, z_r.receive_computer_name_s });
         receive_n.receive_cancel();
         Assert.Equal("", z_r.receive_sw_s);
+    }
+
+    [Fact]
+    public void client_with_the_service_down_ends_with_an_error() {
+        socket_client_tests t_n = new socket_client_tests(null);
+        Assert.Equal(5, t_n.client_i("SERVER_GET", "PAY", "get.bin"));
+        Assert.StartsWith("connect(" + t_n.z_n.server_name_s + ")", t_n.z_n.err_s);
+    }
+}
+
+// SERVER_GET, SERVER_PUT and SERVER_BAT as the scripts call them, against the running service.
+public class socket_client_tests : IClassFixture<service_fixture> {
+    service_fixture f_n;
+    public ii_z_l z_n = new ii_z_l("TIME");
+    ii_z_mt_l z_mt_n;
+
+    public socket_client_tests(service_fixture f_ni) {
+        f_n = f_ni;
+        z_n.os_drive_s = Path.GetTempPath() + "ii_client";      // the runner's own TMP, apart from the service's
+        z_mt_n = new ii_z_mt_l(z_n);
+        z_mt_n.program_list_n = new ii_program_list_l(z_n, z_mt_n);
+        z_mt_n.program_c = 'T';
+        z_n.lang_system_s = "EN"; z_n.system_s = "SYS"; z_n.job_s = "ZTST500101"; z_n.hh_s = "06"; z_n.mm_s = "30";
+    }
+
+    public int client_i(string proc_si, string name_si, string data_si) {
+        return z_mt_n.socket_n.client(proc_si, name_si, data_si, z_n, z_mt_n);
+    }
+
+    byte[] data_yx(int seed_i) {
+        byte[] data_yx = new byte[3000];
+        new System.Random(seed_i).NextBytes(data_yx);
+        return data_yx;
+    }
+
+    [Fact]
+    public void get_brings_the_stored_file_byte_for_byte() {
+        Directory.CreateDirectory(f_n.path_s("PAY_TEST"));
+        File.WriteAllBytes(f_n.path_s("PAY_TEST", "get.bin"), data_yx(1));
+        Assert.Equal(0, client_i("SERVER_GET", "PAY", "get.bin"));
+        Assert.Equal(data_yx(1), File.ReadAllBytes(z_n.get_tmp_path_s(z_n.dir_s) + "get.bin"));
+
+        Assert.Equal(5, client_i("SERVER_GET", "PAY", "missing.bin"));
+        Assert.Contains("missing.bin", z_n.err_s);
+    }
+
+    [Fact]
+    public void put_stores_the_file_in_the_service_tmp() {
+        File.WriteAllBytes(z_n.get_tmp_path_s(z_n.dir_s) + "put.bin", data_yx(2));
+        Assert.Equal(0, client_i("SERVER_PUT", "TMP", "put.bin"));
+        Assert.Equal(data_yx(2), File.ReadAllBytes(f_n.path_s("TMP", "TIME", "put.bin")));
+    }
+
+    [Fact]
+    public void bat_runs_the_batch_with_the_step_and_its_arguments() {
+        File.WriteAllText(f_n.path_s("BIN", "echo3.sh"), "echo \"$@\" > \"$I_DRIVE/I/bat3.txt\"\n");
+        Assert.Equal(0, client_i("SERVER_BAT", "echo3", "a1 a2"));
+        Assert.Equal("I21 EN TEST SYS ZZZZ__OTZTST5001010630 a1 a2\n", File.ReadAllText(f_n.path_s("bat3.txt")));
+        Assert.Equal(5, client_i("SERVER_BAT", "nobat", ""));
+        Assert.StartsWith("not found(", z_n.err_s);
     }
 }
