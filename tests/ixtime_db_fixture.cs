@@ -6,22 +6,34 @@ using Npgsql;
 using Xunit;
 
 // PostgreSQL for the tests that run time jobs. Once per test run, setup/postgresql.sh makes a system
-// of the tests' own (TST1, or $I_TEST_SYSTEM) with its option file on a drive of its own; each run of
-// the runner then gets a fresh drive holding that option file. Use: class x : IClassFixture<ixtime_db_fixture>,
+// of the tests' own (T and 3 hex digits of the checkout's path, or $I_TEST_SYSTEM) with its option
+// file on a drive of its own; each run of the runner then gets a fresh drive holding that option
+// file. Use: [Collection("ixtime_db")] class x : IClassFixture<ixtime_db_fixture> (the collection runs
+// alone, after the others: every run sends BEGIN/END to the port the socket tests receive on),
 // then job_v(...) to store a job's script (a group of your own: RULE5001, DEMO5001/5002 are taken),
 // run_s(...) to start ixtime.exe, script_v(...) for both, read_s(...) and sql_s(...) to see what it did.
+[CollectionDefinition("ixtime_db", DisableParallelization = true)]
+public class ixtime_db_collection { }
+
 public class ixtime_db_fixture {
-    public static readonly string system_s = Environment.GetEnvironmentVariable("I_TEST_SYSTEM") ?? "TST1";
+    static readonly string bin_s = Path.GetDirectoryName(new Uri(typeof(ixtime_l).Assembly.CodeBase).LocalPath);
+    public static readonly string system_s = Environment.GetEnvironmentVariable("I_TEST_SYSTEM") ?? system_of_s(bin_s);
     public static readonly string sys_s = system_s.ToLowerInvariant();
     // Table prefixes: framework tables (REAL schema), and the script's ?_M? of a REAL or TEST run.
     public static readonly string m_s = "i_" + sys_s + "_r_m_zzzz.zzzzzz", real_s = "i_" + sys_s + "_r_m_zzzz.zzzz",
         test_s = "i_" + sys_s + "_t_m_zzzz.zzzz";
     static readonly string password_s = sys_s + "_real";
-    static readonly string bin_s = Path.GetDirectoryName(new Uri(typeof(ixtime_l).Assembly.CodeBase).LocalPath);
     static readonly Lazy<string> option_n = new Lazy<string>(setup_s);
     public string drive_s, out_s;
 
     public ixtime_db_fixture() { var s = option_n.Value; }
+
+    // T and three hex digits of the checkout's path, so that checkouts sharing a cluster keep apart.
+    static string system_of_s(string path_si) {
+        int i = 0;
+        foreach (char c in path_si) i = i * 31 + c;
+        return "T" + (i & 0xFFF).ToString("X3");
+    }
 
     // setup/postgresql.sh as the README gives it; the option file it writes.
     static string setup_s() {

@@ -2,6 +2,7 @@ using System.IO;
 using Xunit;
 
 // The shipped groups (setup/pg_sample.sql) run by ixtime.exe against PostgreSQL.
+[Collection("ixtime_db")]
 public class ixtime_job_tests : IClassFixture<ixtime_db_fixture> {
     ixtime_db_fixture f_n;
     public ixtime_job_tests(ixtime_db_fixture f_ni) { f_n = f_ni; }

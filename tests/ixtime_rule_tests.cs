@@ -2,6 +2,7 @@ using Xunit;
 
 // The parser (fetch_b) and section rules that time jobs rest on, through scripts the runner runs
 // (TEST, ONE) against PostgreSQL; each script writes what it found to OUT.TXT.
+[Collection("ixtime_db")]
 public class ixtime_rule_tests : IClassFixture<ixtime_db_fixture> {
     ixtime_db_fixture f_n;
     public ixtime_rule_tests(ixtime_db_fixture f_ni) { f_n = f_ni; }
