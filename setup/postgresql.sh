@@ -22,7 +22,7 @@ pg_lsclusters -h | grep -q " online" || pg_ctlcluster "$ver" "$name" start
 
 psql_v() { PGOPTIONS=--client-min-messages=warning runuser -u postgres -- psql -X -q -v ON_ERROR_STOP=1 -v sys="$sys" "$@"; }
 psql_v -d postgres -v pw_real="$pw_real" -v pw_test="$pw_test" < pg_roles.sql
-for f in pg_tables.sql pg_etc.sql pg_sample.sql; do psql_v -d "i_$sys" < "$f"; done
+for f in pg_tables.sql pg_etc.sql pg_sample.sql pg_cgi.sql; do psql_v -d "i_$sys" < "$f"; done
 
 # The option file <SERVER>_<SYSTEM>.I in $I_DRIVE/I/BIN (009_part/src/ii_z_mt_l.cs option_b): one
 # line of 11 tab-separated fields, lang server(DB host) system db_soft setup instance system_name
