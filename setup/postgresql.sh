@@ -1,8 +1,8 @@
 #!/usr/bin/env bash
 # Makes what a time-job run needs on PostgreSQL, from the SQL files beside this script: the
-# logins and database of one system, the framework's tables, the version rows and the sample
-# job group DEMO5001, the CGI step DEMO800101 and the option file. Run as root; running it again changes nothing but the
-# shipped rows.
+# logins and database of one system, the framework's tables, the version rows, the sample job
+# group DEMO5001, the CGI step DEMO800101 and the option file. Run as root; running it again
+# changes nothing but the shipped rows.
 #   I_SYSTEM          system name (default DEMO): database i_<sys>, schemas i_<sys>_<r|t>_m_zzzz
 #   I_PASSWORD_REAL   password of the REAL logins i_<sys>_r_<d|i|o>_zzzz (default demo_real)
 #   I_PASSWORD_TEST   password of the TEST logins i_<sys>_t_<d|i|o>_zzzz (default demo_test)
