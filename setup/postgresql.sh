@@ -1,8 +1,8 @@
 #!/usr/bin/env bash
 # Makes what a time-job run needs on PostgreSQL, from the SQL files beside this script: the
-# logins and database of one system, the framework's tables, the version rows and the sample
-# job group DEMO5001, and the option file. Run as root; running it again changes nothing but the
-# shipped rows.
+# logins and database of one system, the framework's tables, the version rows, the sample job
+# group DEMO5001, the CGI step DEMO800101 and the option file. Run as root; running it again
+# changes nothing but the shipped rows.
 #   I_SYSTEM          system name (default DEMO): database i_<sys>, schemas i_<sys>_<r|t>_m_zzzz
 #   I_PASSWORD_REAL   password of the REAL logins i_<sys>_r_<d|i|o>_zzzz (default demo_real)
 #   I_PASSWORD_TEST   password of the TEST logins i_<sys>_t_<d|i|o>_zzzz (default demo_test)
@@ -22,7 +22,7 @@ pg_lsclusters -h | grep -q " online" || pg_ctlcluster "$ver" "$name" start
 
 psql_v() { PGOPTIONS=--client-min-messages=warning runuser -u postgres -- psql -X -q -v ON_ERROR_STOP=1 -v sys="$sys" "$@"; }
 psql_v -d postgres -v pw_real="$pw_real" -v pw_test="$pw_test" < pg_roles.sql
-for f in pg_tables.sql pg_etc.sql pg_sample.sql; do psql_v -d "i_$sys" < "$f"; done
+for f in pg_tables.sql pg_etc.sql pg_sample.sql pg_cgi.sql; do psql_v -d "i_$sys" < "$f"; done
 
 # The option file <SERVER>_<SYSTEM>.I in $I_DRIVE/I/BIN (009_part/src/ii_z_mt_l.cs option_b): one
 # line of 11 tab-separated fields, lang server(DB host) system db_soft setup instance system_name
