@@ -9,6 +9,7 @@
 #   I_DRIVE           installation drive, as for the programs: the root is $I_DRIVE/I
 #   option file fields: I_DB_HOST (default localhost), I_SETUP (SETUP), I_SYSTEM_NAME (DEMO SYSTEM),
 #   I_SETUP_KEY (the setup key given to pwd32set_s, default blank); IXTIME_EXE the built runner
+#   I_PERSON, I_PERSON_PASSWORD   the screen program's sign-in (default DEMO, demo), with its rows
 set -euo pipefail
 cd "$(dirname "$0")"
 sys=$(printf '%s' "${I_SYSTEM:-DEMO}" | tr '[:upper:]' '[:lower:]')
@@ -36,6 +37,11 @@ if [ -f "$ixtime" ]; then
     MONO_PATH=$(cd "$(dirname "$ixtime")" && pwd) mono "$tmp/option_file.exe" EN "${I_DB_HOST:-localhost}" \
         "$(printf '%s' "$sys" | tr '[:lower:]' '[:upper:]')" P15 "${I_SETUP:-SETUP}" "" "${I_SYSTEM_NAME:-DEMO SYSTEM}" \
         "$pw_real" "$pw_test" "" "${I_SETUP_KEY:-}"
+    # The screen program's rows (pg_screen.sql): the person's password as pwd_s makes it.
+    mcs -nologo -r:"$ixtime" -out:"$tmp/person_password.exe" person_password.cs
+    person_pwd=$(MONO_PATH=$(cd "$(dirname "$ixtime")" && pwd) mono "$tmp/person_password.exe" "${I_PERSON:-DEMO}" \
+        "${I_SETUP:-SETUP}" "${I_PERSON_PASSWORD:-demo}")
+    psql_v -d "i_$sys" -v person="${I_PERSON:-DEMO}" -v person_pwd="$person_pwd" < pg_screen.sql
     rm -rf "$tmp"
 else
     echo "OPEN STEP: no $ixtime yet, so no option file: build it, then run this script again."

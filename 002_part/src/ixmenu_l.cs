@@ -1,0 +1,97 @@
+using System;
+using System.Collections;
+using System.Windows.Forms;
+
+// The screen program: the menu ('M', a job ending in "00") and the job screens it starts ('J').
+// Arguments as process_i passes them: lang, timeout_connect, option file <SERVER>_<SYSTEM>.I, job,
+// REAL or TEST, then NAME=value pairs for the job's common data.
+internal class ixmenu_l {
+  static ii_z_l z_n;
+  static ii_z_mt_l z_mt_n;
+  static ii_form_l form_n;
+  static int rc = 0;
+
+  [STAThread]
+  public static void Main(string[] arg_sxi) {
+    menu_v(arg_sxi, new ii_z_l("MENU"));
+    Environment.Exit(rc);
+  }
+
+  public static void menu_v(string[] arg_sxi, ii_z_l z_ni) {
+    z_n = z_ni;
+    z_mt_n = new ii_z_mt_l(z_n);
+    if (ii_version_l.version_b(arg_sxi, z_n)) { return; }
+    z_mt_n.common_counter_v();
+    if (5 > z_n.count(arg_sxi)) { z_n.err_s = "ARG. length=" + z_n.count(arg_sxi); err_v(); return; }
+    z_n.lang_s = z_n.lang_system_s = z_n.upper_s(arg_sxi[0]);
+    z_n.timeout_connect = z_n.to_int(arg_sxi[1], '+', 30, 0);
+    if (!z_mt_n.option_b(arg_sxi[2])) { err_v(); return; }
+    z_n.job_s = z_n.upper_s(arg_sxi[3]);
+    z_n.test_s = z_n.equal_b(z_n.upper_s(arg_sxi[4]), "REAL") ? "REAL" : "TEST";
+    ii_zz_l name_n = new ii_zz_l(), value_n = new ii_zz_l();
+    for (int i = 5; z_n.count(arg_sxi) > i; i++) {
+      if (z_mt_n.name_value_b(name_n, value_n, arg_sxi[i])) { z_mt_n.common_set_data_n(name_n.s, value_n.s); }
+    }
+    form_n = new ii_form_l(z_n, z_mt_n);
+    form_n.KeyDown += key_down_v;
+    z_mt_n.program_list_n = new ii_program_list_l(z_n, z_mt_n);
+    z_mt_n.program_c = z_n.ends_with_b(z_n.job_s, "00") ? 'M' : 'J';
+    // The screen's texts are the _ETC_TABLE rows ZZZZZZ_<lang>, in the order of their KEY2.
+    ArrayList a = new ArrayList();
+    if (!z_mt_n.program_n.read_etc_b() || 0 != z_mt_n.sql_n.select_etc(a, z_n.lang_s)) { err_v(); return; }
+    foreach (ii_data_l data_n in a) { z_n.add_v(z_n.lang_a, data_n.data_s); }
+    // Sign-in: PERSON after its prompt at (2,4), PASSWORD (shown as '*') after its prompt.
+    z_n.add_v(z_n.security_a, new ii_data_l("PERSON", "", " ", 2, 4 + z_mt_n.txt_person_cnt, 8, 8, 0, z_n));
+    z_n.add_v(z_n.security_a, new ii_data_l("PASSWORD", "", " ", 2, 14 + z_mt_n.txt_person_cnt + z_mt_n.txt_password_cnt, 10, 10, 0, z_n));
+    ((ii_data_l)z_n.get_n(z_n.security_a, 1)).type2_c = '*';
+    if (!z_mt_n.read_program_b()) { err_v(); return; }
+    form_n.Shown += (o_ni, e_ni) => {
+      if (!z_mt_n.program_n.fetch_b()) { err_v(); form_n.fin_v(); return; }
+      host_v();
+    };
+    Application.Run(form_n);
+  }
+
+  // Keys go to the list box while it is shown, else to the field's editor; a key that ends the
+  // field goes on to main_v.
+  static void key_down_v(object o_ni, KeyEventArgs e_ni) {
+    ii_program_l program_n = z_mt_n.program_n;
+    if (null == program_n) { return; }
+    e_ni.Handled = true;
+    if (0 != z_mt_n.listbox_n.sw ? z_mt_n.listbox_n.key_down_b(e_ni.KeyData)
+        : 0 == program_n.keyboard_n.key_down_v(e_ni.KeyCode, e_ni.Shift, e_ni.Control)) {
+      program_n.main_v(e_ni.KeyCode, e_ni.Shift, 1);
+      host_v();
+    }
+  }
+
+  // After each call into the program: an abort closes the screen, sw_program -2 opens the next
+  // PROGRAM block, 0 and up closes programs down to that many and resumes the one left.
+  static void host_v() {
+    for (;;) {
+      if (z_n.SW_ABORT == z_mt_n.sw_err) { err_v(); form_n.fin_v(); return; }
+      if (-2 == z_n.sw_program) {
+        z_mt_n.program_list_n.add_last_v();
+        if (!z_mt_n.program_n.fetch_b()) { err_v(); form_n.fin_v(); return; }
+        continue;
+      }
+      if (0 > z_n.sw_program) { return; }
+      int i = z_n.sw_program;
+      z_n.sw_program = -1;
+      while (z_n.count(z_mt_n.program_list_n.a) > i) { z_mt_n.program_list_n.del_last_v(); }
+      if (null == z_mt_n.program_n) { form_n.fin_v(); return; }
+      form_n.resize_v(0);
+      z_mt_n.title_bar_v();
+      z_mt_n.program_n.main_v(Keys.None, false, 0);
+    }
+  }
+
+  // The error goes to ERROR_<job>.TXT in the temporary folder, as ixtime_l writes it.
+  static void err_v() {
+    rc = 9;
+    string s = z_n.set_form_length_s(z_n.err_s + " " + z_n.err2_s + " " + z_n.err3_s, 200);
+    z_mt_n.trace_v(1, "(ERROR):" + s);
+    z_n.log_file_v(0, "ERROR(" + z_n.job_s + ")" + s, "ERROR_" + z_n.job_s + ".TXT");
+    Console.Error.WriteLine(s);
+  }
+}
