@@ -51,6 +51,8 @@ public class ii_form_l : Form {
         int h = program_n.form_y_max * cell_h;
         int bar_w = 0 != program_n.sw_y_scroll ? SystemInformation.VerticalScrollBarWidth : 0;
         int bar_h = 0 != program_n.sw_x_scroll ? SystemInformation.HorizontalScrollBarHeight : 0;
+        // The size first: an anchored bar placed beyond the old edge would move with the new one.
+        ClientSize = new Size(w + bar_w, h + bar_h);
         if (0 != program_n.sw_y_scroll) {
             y_scroll_n.scroll_n.SetBounds(w, 0, bar_w, h);
             if (1 == program_n.sw_y_scroll) { y_scroll_n.set_max_large_v(program_n.y_maximum, program_n.y_largechange); }
@@ -67,7 +69,6 @@ public class ii_form_l : Form {
         } else {
             x_scroll_n.hide_v();
         }
-        ClientSize = new Size(w + bar_w, h + bar_h);
         Invalidate();
     }
 

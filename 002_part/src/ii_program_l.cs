@@ -277,7 +277,7 @@ public partial class ii_program_l
     private ii_data_l section_data_n;
     private ii_data_l w_data_n;
 
-    private int modori_prog;
+    public int modori_prog;
 
     private readonly int SW_WORK = 6;
 

@@ -45,6 +45,7 @@ internal class ixmenu_l {
     z_n.add_v(z_n.security_a, new ii_data_l("PASSWORD", "", " ", 2, 14 + z_mt_n.txt_person_cnt + z_mt_n.txt_password_cnt, 10, 10, 0, z_n));
     ((ii_data_l)z_n.get_n(z_n.security_a, 1)).type2_c = '*';
     if (!z_mt_n.read_program_b()) { err_v(); return; }
+    z_n.title_s = z_n.job_name_s;
     form_n.Shown += (o_ni, e_ni) => {
       if (!z_mt_n.program_n.fetch_b()) { err_v(); form_n.fin_v(); return; }
       host_v();
@@ -66,7 +67,7 @@ internal class ixmenu_l {
   }
 
   // After each call into the program: an abort closes the screen, sw_program -2 opens the next
-  // PROGRAM block, 0 and up closes programs down to that many and resumes the one left.
+  // PROGRAM block, 0 and up closes programs down to that many and takes back the one left.
   static void host_v() {
     for (;;) {
       if (z_n.SW_ABORT == z_mt_n.sw_err) { err_v(); form_n.fin_v(); return; }
@@ -82,7 +83,9 @@ internal class ixmenu_l {
       if (null == z_mt_n.program_n) { form_n.fin_v(); return; }
       form_n.resize_v(0);
       z_mt_n.title_bar_v();
-      z_mt_n.program_n.main_v(Keys.None, false, 0);
+      // A program left by a jump goes on with its section; one that finished starts again.
+      if (0 < z_mt_n.program_n.modori_prog) { z_mt_n.program_n.main_v(Keys.None, false, 0); }
+      else { z_mt_n.program_n.begin2_v(); }
     }
   }
 
