@@ -1,0 +1,101 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Threading;
+using Xunit;
+
+// The screen program ixmenu.exe on the samples of setup/pg_screen.sql (TEST run), in an Xvfb of
+// each test's own, with keys that xdotool sends to its window.
+public class screen_program_tests : IClassFixture<ixtime_db_fixture>, IDisposable {
+    ixtime_db_fixture f_n;
+    Process x_n;
+    string display_s;
+    static readonly string customer_s = ixtime_db_fixture.test_s + "_CUSTOMER";
+
+    public screen_program_tests(ixtime_db_fixture f_ni) {
+        f_n = f_ni;
+        f_n.run_s(new[] { "VERSION", "VERSION" });    // a fresh drive holding the option file
+        x_n = start_n("Xvfb", "-displayfd 1 -screen 0 1024x768x24 -nolisten tcp", true);
+        display_s = ":" + x_n.StandardOutput.ReadLine();
+        f_n.sql_s("DELETE FROM " + customer_s + "_TABLE WHERE CUSTNO IN('C00055','C00088')");
+        f_n.sql_s("DELETE FROM " + customer_s + "_LOG_TABLE WHERE CUSTNO='C00088'");
+        f_n.sql_s("UPDATE " + ixtime_db_fixture.m_s + "_I_SECURITY_TABLE SET ZZZZZZ_ERROR_COUNT=0");
+    }
+
+    public void Dispose() { x_n.Kill(); }
+
+    Process start_n(string file_si, string arg_si, bool out_bi = false) {
+        ProcessStartInfo info_n = new ProcessStartInfo(file_si, arg_si);
+        info_n.UseShellExecute = false;
+        info_n.RedirectStandardOutput = out_bi;
+        info_n.EnvironmentVariables["I_DRIVE"] = f_n.drive_s;
+        if (null != display_s) info_n.EnvironmentVariables["DISPLAY"] = display_s;
+        return Process.Start(info_n);
+    }
+
+    // mono ixmenu.exe with the arguments process_i gives a job: lang, timeout, option file, job, TEST.
+    Process menu_n(string job_si) {
+        string bin_s = Path.GetDirectoryName(new Uri(typeof(ixtime_l).Assembly.CodeBase).LocalPath);
+        return start_n("mono", Path.Combine(bin_s, "ixmenu.exe") + " EN 30 "
+            + Path.GetFileName(Directory.GetFiles(Path.Combine(f_n.drive_s, "I", "BIN"))[0]) + " " + job_si + " TEST");
+    }
+
+    // Keys for the window of job_si, once it is there and has started: key names (Tab, shift+Tab,
+    // Return ...) and "=text" for the characters of a text.
+    void keys_v(string job_si, string keys_si) {
+        string s = "";
+        foreach (string t in keys_si.Split(' '))
+            s += " " + (t.StartsWith("=") ? string.Join(" ", Array.ConvertAll(t.Substring(1).ToCharArray(), c => c.ToString())) : t);
+        Process p_n = start_n("xdotool", "search --sync --name " + job_si + " windowfocus --sync sleep 2 key --delay 60" + s);
+        Assert.True(p_n.WaitForExit(60000) && 0 == p_n.ExitCode, "xdotool" + s);
+    }
+
+    // Waits until the SQL reads want_si.
+    void wait_v(string want_si, string sql_si) {
+        string s = null;
+        for (int i = 0; 40 > i && want_si != (s = f_n.sql_s(sql_si)); i++) Thread.Sleep(500);
+        string trace_s = Path.Combine(f_n.drive_s, "I", "TMP", "MENU", "_TRACE.TXT");
+        Assert.True(want_si == s, s + "\n" + (File.Exists(trace_s) ? File.ReadAllText(trace_s) : ""));
+    }
+
+    const string sign_in_s = "=DEMO Tab =demo Return ";
+    static readonly string errors_s = "SELECT ZZZZZZ_ERROR_COUNT FROM " + ixtime_db_fixture.m_s + "_I_SECURITY_TABLE WHERE ZZZZZZ_PERSON='DEMO'";
+
+    [Fact]
+    public void the_menu_starts_a_job_whose_sign_in_refuses_a_wrong_password() {
+        Process menu_n = this.menu_n("DEMO600100");
+        keys_v("DEMO600100", "=01 Return");
+        keys_v("DEMO600101", "=DEMO Tab =wrong Return");
+        wait_v("1", errors_s);
+        keys_v("DEMO600101", "Tab =demo Return");
+        wait_v("0", errors_s);
+        keys_v("DEMO600101", "Escape");
+        keys_v("DEMO600100", "Escape");
+        Assert.True(menu_n.WaitForExit(20000) && 0 == menu_n.ExitCode);
+    }
+
+    [Fact]
+    public void keys_type_into_fields_and_move_between_them() {
+        menu_n("DEMO600101");
+        // A refused number, a list box choice, Shift+Tab back to it, Up to another choice, the
+        // caret moved left within a field.
+        keys_v("DEMO600101", sign_in_s + "=B1 Tab BackSpace BackSpace =C00055 Tab =FIRST Tab"
+            + " Down Down Return =12 shift+Tab Up Tab =34 Left Left =9 Return Return");
+        wait_v("C00055\tFIRST\tA\t934", "SELECT CUSTNO,CUSTNAME,RANK,CREDIT FROM " + customer_s + "_TABLE WHERE CUSTNO='C00055'");
+        Assert.Contains("*?(ERROR)?*CUSTOMER NO STARTS WITH C", File.ReadAllText(Path.Combine(f_n.drive_s, "I", "TMP", "MENU", "_TRACE.TXT")));
+    }
+
+    [Fact]
+    public void the_judge_saves_a_new_record_and_updates_it() {
+        Process menu_n = this.menu_n("DEMO600101");
+        string row_s = "SELECT CUSTNAME,RANK,CREDIT,(SELECT COUNT(*) FROM " + customer_s + "_LOG_TABLE L WHERE L.CUSTNO=C.CUSTNO)"
+            + " FROM " + customer_s + "_TABLE C WHERE CUSTNO='C00088'";
+        // CREDIT 0 becomes 1000 in STOP_BEFORE; STOP_AFTER logs; the log list opens and Esc closes it.
+        keys_v("DEMO600101", sign_in_s + "=C00088 Tab =NEW Tab =C Tab =0 Return Return");
+        wait_v("NEW\tC\t1000\t1", row_s);
+        keys_v("DEMO600101", "Escape =C00088 Tab =OLD Tab =B Tab =2500 Return Return");
+        wait_v("OLD\tB\t2500\t2", row_s);
+        keys_v("DEMO600101", "Escape Escape");
+        Assert.True(menu_n.WaitForExit(20000) && 0 == menu_n.ExitCode);
+    }
+}
