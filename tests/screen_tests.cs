@@ -76,4 +76,25 @@ public class screen_tests {
             name_n.column, note_n.line, note_n.column, program_n.form_y_max });
         Assert.Equal(new string[] { "Code", "Customer name", "Note" }, new string[] { text_at_s(4, 1), text_at_s(4, 13), text_at_s(5, 1) });
     }
+
+    [Fact]
+    public void the_list_box_offers_check2_pairs_and_fills_the_field() {
+        ii_data_l rank_n = field_n("RANK", "Rank", " ", 1);
+        rank_n.line = 1; rank_n.column = 20; rank_n.check2_s = "A,GOLD,B,SILVER,C";
+        program_n.now_n = rank_n;
+        program_n.form_y_max = 4;
+        program_n.keyboard_n.keyboard_v(rank_n, 3, 0, 0, 0, "DATA");
+        ii_listbox_l list_n = z_mt_n.listbox_n;
+        Assert.Equal(0, list_n.listbox(3, 0, Keys.Tab));
+        Assert.Equal(new object[] { "A", "GOLD", "B", "SILVER", "C", "" }, list_n.data_a.ToArray());
+        // Below the field (line 5) there is no room in 4 lines: the list stands above it.
+        Assert.Equal("A GOLD", ((ii_data_l)list_n.paint_list_n.a[0]).data_s);
+        Assert.Equal(new int[] { 1, 20 }, new int[] { ((ii_data_l)list_n.paint_list_n.a[0]).line, ((ii_data_l)list_n.paint_list_n.a[0]).column });
+        Assert.False(list_n.key_down_b(Keys.Down));
+        Assert.Equal(0, list_n.select_i);
+        Assert.False(list_n.key_down_b(Keys.B | Keys.Shift));   // typed text selects its entry
+        Assert.Equal(1, list_n.select_i);
+        Assert.True(list_n.key_down_b(Keys.Return));
+        Assert.Equal(new object[] { "B", "SILVER", 0 }, new object[] { rank_n.data_s, list_n.comment_s, list_n.sw });
+    }
 }
