@@ -1,0 +1,8 @@
+-- Rows every run needs, for MariaDB (run by root; token {sys}): the version rows that read_etc_b
+-- checks in the _ETC_TABLE of each mode (see pg_etc.sql).
+INSERT INTO i_{sys}_r_m_zzzz.ZZZZZZ_ETC_TABLE(ZZZZZZ_KEY1,ZZZZZZ_KEY2,ZZZZZZ_ETC)
+  VALUES ('ZZZZZZ_@','ZZZZZZ_VERSION1','17'),('ZZZZZZ_@','ZZZZZZ_VERSION2','1')
+  ON DUPLICATE KEY UPDATE ZZZZZZ_ETC=VALUES(ZZZZZZ_ETC),Z_CANCEL=' ';
+INSERT INTO i_{sys}_t_m_zzzz.ZZZZZZ_ETC_TABLE(ZZZZZZ_KEY1,ZZZZZZ_KEY2,ZZZZZZ_ETC)
+  VALUES ('ZZZZZZ_@','ZZZZZZ_VERSION1','17'),('ZZZZZZ_@','ZZZZZZ_VERSION2','1')
+  ON DUPLICATE KEY UPDATE ZZZZZZ_ETC=VALUES(ZZZZZZ_ETC),Z_CANCEL=' ';
