@@ -173,8 +173,9 @@ public int set_b(char db_ci,string system_si,string db_soft_si,ii_z_l z_ni)
         week1_s="DAYOFWEEK(";week2_s=")";
         mod1_s="MOD(";mod2_s=",";mod3_s=")";
         }
-   else if('P'==db_ci)
+   else if('P'==db_ci||'X'==db_ci)
         { 
+        // X (ODBC, ii_sql2x_l) reaches PostgreSQL through its ODBC driver and speaks its SQL.
         m_real1_s="I_"+system_si+"_R_M";m_real2_s=".";m_test1_s="I_"+system_si+"_T_M";m_test2_s=".";
         w_real1_s="I_"+system_si+"_R_W";w_real2_s=".";w_test1_s="I_"+system_si+"_T_W";w_test2_s=".";
         link_s="...";c_s="||";end_s=";";ec_s=";";cursor1_s="CURSOR";cursor2_s="IS";set1_s="";set2_s="=";

@@ -2870,7 +2870,7 @@ public partial class ii_section_l
                             + (z_n.equal_b(z_n.db_c, 'O', 'I', 'H')
                                 ? (1 == z_n.count(update_sx) ? "" : "(") + opt2_s + (1 == z_n.count(update_sx) ? "" : ")") + "=(SELECT " + opt3_s + " FROM " + opt4_s + ")"
                                 : "");
-                        if (z_n.equal_b(z_n.db_c, 'P', 'M'))
+                        if (z_n.equal_b(z_n.db_c, 'P', 'M', 'X'))
                         {
                             for (i_i = 0; i_i < z_n.count(update_sx); i_i++)
                             {

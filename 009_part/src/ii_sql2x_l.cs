@@ -53,10 +53,10 @@ public class ii_sql2x_l
 		//----- トランザクションのclose
 		if (OFF != sw_sql) close_v(z_n.COMMIT);
 		//----- コネクション文字列の作成
+		// The default data source, which unixODBC gives only when it prompts; server and database come
+		// from settings, the user and password are appended when the first call connects.
 		connection0_s =
-				"Server=" + z_n.server_name_s + ";";
-		// Only server and database come from settings; the user and password are appended when the
-		// first call connects.
+				"DSN=DEFAULT;Server=" + z_n.server_name_s + ";";
 		connection0_s +=
 				"Database=" + z_n.system_s + ";";
 		sw_sql = OFF;
@@ -109,7 +109,7 @@ public class ii_sql2x_l
 			{
 				sw_sql = ON;
 				//データベースへの接続文字列作成
-				connection_s = connection0_s + "User ID=" + user_id_si + ";"+
+				connection_s = connection0_s + "UID=" + user_id_si + ";"+
 											"Password=" + z_mt_n.sql_char_s(passwd_si) + ";";
 				exception_s = "ConnectionString";
 				Connection_n.ConnectionString = connection_s;
