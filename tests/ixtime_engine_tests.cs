@@ -72,6 +72,7 @@ public class ixtime_engine_tests {
                 + "DEMO500102\tSTOP\tDEMO CHECK\nDEMO5001\tEND\tALL", sql_s(c_n, "SELECT ZZZZZZ_JOB,ZZZZZZ_MARK,ZZZZZZ_LOG FROM " + m_si
                 + "_I_TIME_LOG_TABLE WHERE ZZZZZZ_HH='06' AND ZZZZZZ_MIN='30' ORDER BY ZZZZZZ_COUNT"));
         }
+        Directory.Delete(drive_s, true);
     }
 
     [server_fact("/usr/sbin/mariadbd")]
