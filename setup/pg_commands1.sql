@@ -8,7 +8,7 @@
 --     (the output and input of REPLACE_...), in both schemas.
 --   DEMO6101 (06:41) files and folders   DEMO6201 (06:42) text   DEMO6301 (06:43) outside programs
 --   DEMO6401 (06:44) system values: mono ixtime.exe EN 30 600 TEST <SYS> - 06 41 DEMO6101 ALL -
--- INSERT_FILE reads the catalog views of pg_commands2.sql; BAT_SERVER{DEMO} runs BIN/DEMO.sh.
+-- INSERT_FILE reads the catalog views of pg_tables.sql; BAT_SERVER{DEMO} runs BIN/DEMO.sh.
 SELECT 'i_' || :'sys' || '_r_m_zzzz' AS s_r, 'i_' || :'sys' || '_t_m_zzzz' AS s_t,
        'i_' || :'sys' || '_r_d_zzzz' AS r_d, 'i_' || :'sys' || '_r_i_zzzz' AS r_i,
        'i_' || :'sys' || '_r_o_zzzz' AS r_o, 'i_' || :'sys' || '_t_d_zzzz' AS t_d,
