@@ -8,9 +8,10 @@
 --     ZZZZZZ_IX is the index number (the last character of <TABLE><n>, index 0 the primary key);
 --     ZZZZZZ_NO is a column's place in the index, counted from 0 in a unique index and from 1 in
 --     any other (create_table and set_table read a 0 as UNIQUE).
---   The logins of permission DEMO (no login right), for GRANT_PERMISSION / REVOKE_PERMISSION.
---   Settings ZZZZZZ_@ ZZZZZZ_SMTP_SERVER / ZZZZZZ_SMTP_PORT (SMTP{}{}...) and ZZZZZZ_WEB_URL (the
---     sample's web server) in both _ETC_TABLEs.
+--   The logins of permission DEMO (no login right), for GRANT_PERMISSION / REVOKE_PERMISSION, and
+--   the work schemas I_<SYS>_<R|T>_W_ZZZZ (SQL_CURSOR's function).
+--   Settings ZZZZZZ_@ ZZZZZZ_SMTP_SERVER / ZZZZZZ_SMTP_PORT (SMTP{}{}...), ZZZZZZ_WEB_URL and
+--     ZZZZZZ_SERIAL_PORT (the samples' web server and serial port) in both _ETC_TABLEs.
 SELECT 'i_' || :'sys' || '_r_m_zzzz' AS s_r, 'i_' || :'sys' || '_t_m_zzzz' AS s_t,
        'i_' || :'sys' || '_r_d_zzzz' AS r_d, 'i_' || :'sys' || '_r_i_zzzz' AS r_i,
        'i_' || :'sys' || '_r_o_zzzz' AS r_o, 'i_' || :'sys' || '_t_d_zzzz' AS t_d,
@@ -49,11 +50,11 @@ CREATE TABLE IF NOT EXISTS :"s_r".ZZZZZZ_I_PERMISSION_TABLE(
 GRANT ALL PRIVILEGES ON :"s_r".ZZZZZZ_I_DICTIONARY_TABLE,:"s_r".ZZZZZZ_I_PERMISSION_TABLE TO :"r_d";
 GRANT SELECT ON :"s_r".ZZZZZZ_I_DICTIONARY_TABLE,:"s_r".ZZZZZZ_I_PERMISSION_TABLE TO :"r_i",:"r_o",:"t_d",:"t_i",:"t_o";
 
--- The link logins of ZZZZ (GRANT revokes from them) and the logins of the permission DEMO, all
--- without login right: grants only.
+-- The logins of the permission DEMO, without login right: GRANT_PERMISSION / REVOKE_PERMISSION
+-- grant to them and revoke from them.
 SELECT format('CREATE ROLE %I', n)
-  FROM (SELECT 'i_' || :'sys' || '_' || rt || '_' || u || '_' || p AS n
-          FROM (VALUES ('r'), ('t')) a(rt), (VALUES ('d', 'demo'), ('i', 'demo'), ('o', 'demo'), ('l', 'demo'), ('l', 'zzzz')) b(u, p)) x
+  FROM (SELECT 'i_' || :'sys' || '_' || rt || '_' || u || '_demo' AS n
+          FROM (VALUES ('r'), ('t')) a(rt), (VALUES ('d'), ('i'), ('o'), ('l')) b(u)) x
  WHERE NOT EXISTS (SELECT 1 FROM pg_roles WHERE rolname = x.n)
 \gexec
 
@@ -96,16 +97,18 @@ SELECT format(v, s) FROM (VALUES (:'s_r'), (:'s_t')) a(s), (VALUES
 INSERT INTO :"s_r".ZZZZZZ_ETC_TABLE(ZZZZZZ_KEY1,ZZZZZZ_KEY2,ZZZZZZ_ETC)
   SELECT 'ZZZZZZ_@',k,v FROM (VALUES ('ZZZZZZ_SMTP_SERVER','localhost'),('ZZZZZZ_SMTP_PORT','25'),
     ('ZZZZZZ_WEB_URL','http://127.0.0.1:8070/'),('ZZZZZZ_SERIAL_PORT','/tmp/ii_demo_tty')) a(k,v)
-  ON CONFLICT (ZZZZZZ_KEY1,ZZZZZZ_KEY2) DO NOTHING;
+  ON CONFLICT (ZZZZZZ_KEY1,ZZZZZZ_KEY2) DO UPDATE SET ZZZZZZ_ETC=EXCLUDED.ZZZZZZ_ETC,Z_CANCEL=' ';
 INSERT INTO :"s_t".ZZZZZZ_ETC_TABLE(ZZZZZZ_KEY1,ZZZZZZ_KEY2,ZZZZZZ_ETC)
   SELECT 'ZZZZZZ_@',k,v FROM (VALUES ('ZZZZZZ_SMTP_SERVER','localhost'),('ZZZZZZ_SMTP_PORT','25'),
     ('ZZZZZZ_WEB_URL','http://127.0.0.1:8070/'),('ZZZZZZ_SERIAL_PORT','/tmp/ii_demo_tty')) a(k,v)
-  ON CONFLICT (ZZZZZZ_KEY1,ZZZZZZ_KEY2) DO NOTHING;
+  ON CONFLICT (ZZZZZZ_KEY1,ZZZZZZ_KEY2) DO UPDATE SET ZZZZZZ_ETC=EXCLUDED.ZZZZZZ_ETC,Z_CANCEL=' ';
 -- Dictionary entries of the sample's columns (CREATE_TABLE{..}{WCNAME,*,...}, SET_DICTIONARY).
 INSERT INTO :"s_r".ZZZZZZ_I_DICTIONARY_TABLE(ZZZZZZ_LANG,ZZZZZZ_DATA_NAME,ZZZZZZ_DEFAULT_TYPE,ZZZZZZ_DEFAULT_LENGTH1,
     ZZZZZZ_DEFAULT_LENGTH2,ZZZZZZ_TITLE,ZZZZZZ_MESSAGE)
   VALUES ('EN','WCNAME','VARCHAR',40,0,'ITEM NAME','NAME OF THE ITEM'),('EN','W2PRICE','DECIMAL',9,2,'PRICE','UNIT PRICE')
-  ON CONFLICT (ZZZZZZ_LANG,ZZZZZZ_DATA_NAME) DO NOTHING;
+  ON CONFLICT (ZZZZZZ_LANG,ZZZZZZ_DATA_NAME) DO UPDATE SET ZZZZZZ_DEFAULT_TYPE=EXCLUDED.ZZZZZZ_DEFAULT_TYPE,
+    ZZZZZZ_DEFAULT_LENGTH1=EXCLUDED.ZZZZZZ_DEFAULT_LENGTH1,ZZZZZZ_DEFAULT_LENGTH2=EXCLUDED.ZZZZZZ_DEFAULT_LENGTH2,
+    ZZZZZZ_TITLE=EXCLUDED.ZZZZZZ_TITLE,ZZZZZZ_MESSAGE=EXCLUDED.ZZZZZZ_MESSAGE,Z_CANCEL=' ';
 
 -- The sample job groups, one step each, of kind INPUT (script SQL as I_<SYS>_<R|T>_I_ZZZZ, DBO_
 -- commands as ..._D_ZZZZ), started at 07:01 .. 07:04:
@@ -162,9 +165,12 @@ INSERT INTO :"s_r".ZZZZZZ_I_PROGRAM_TABLE(ZZZZZZ_JOB,ZZZZZZ_SEQ,ZZZZZZ_PROGRAM) 
  ('DEMO700101',330,$$=SET_TABLE{IT}{?_M?_ITEM2_TABLE};$$),
  ('DEMO700101',340,$$=SET_DICTIONARY{WCNAME,W2PRICE};$$),
  ('DEMO700101',350,$$=WRITE1_OPEN{DEMO7001.TXT}{OT}{UTF-8};$$),
- ('DEMO700101',360,$$=SET{WCA='A1',WCB='KEY ?&IT.KEY?',WCC='INDEX1 ?&IT.INDEX_1?',WCD='TITLE ?&TITLE&WCNAME?'};$$),
+ ('DEMO700101',360,$$=SET{WCA='A1',WCB='KEY ?&IT.KEY?',WCC='INDEX1 ?&IT.INDEX_1?',WCD='TITLE ?&TITLE&WCNAME?',WCE='?&C3&W2PRICE?'};$$),
  ('DEMO700101',370,$$=WRITE1{WCA,WCNAME,W0QTY};$$),
- ('DEMO700101',380,$$=WRITE1{WCB,WCC,WCD};$$),
+ ('DEMO700101',380,$$=WRITE1{WCB,WCC,WCD,WCE};$$),
+ ('DEMO700101',382,$$=SET{WCCODE='Z9',W0QTY=5};$$),
+ ('DEMO700101',384,$$=PROGRAM{?_M?_ITEM_TABLE}{WCCODE}{W0QTY}{0};$$),
+ ('DEMO700101',386,$$=WRITE1{WCCODE,W0QTY};$$),
  ('DEMO700101',390,$$=SQL_REPEAT{WCR,W0R}{SELECT WCCODE,W0QTY FROM ?_M?_ITEM_VIEW ORDER BY 1};$$),
  ('DEMO700101',400,$$=WRITE1{WCR1,W0R1,WCR2,W0R2};$$),
  ('DEMO700101',410,$$=SQL1_MENU{99};$$),
