@@ -1,16 +1,14 @@
--- What the command families Tables, Mail, Serial ports and Web need, for PostgreSQL (run by postgres
--- on the database i_<sys>, after pg_tables.sql), and their sample job groups. psql variable: sys.
---   ZZZZZZ_I_DICTIONARY_TABLE, ZZZZZZ_I_PERMISSION_TABLE (REAL schema): read by ii_sql_l
---     (get_dictionary, get_table's join on PostgreSQL, get_permission of GRANT).
---   ZZZZZZ_M_ZZZZ_COLUMN_VIEW, _INDEX_VIEW, _OBJECT_VIEW in each of I_<SYS>_<R|T>_M_ZZZZ: the
---     columns, indexes and functions of that schema's tables, as ii_sql_l.get_table, get_index and
---     drop_object read them (define_table_top_sys_s + ZZZZZZ_<M|W>_<permission>_<kind>_VIEW).
---     ZZZZZZ_IX is the index number (the last character of <TABLE><n>, index 0 the primary key);
---     ZZZZZZ_NO is a column's place in the index, counted from 0 in a unique index and from 1 in
---     any other (create_table and set_table read a 0 as UNIQUE).
---   The logins of permission DEMO (no login right), for GRANT_PERMISSION / REVOKE_PERMISSION.
---   Settings ZZZZZZ_@ ZZZZZZ_SMTP_SERVER / ZZZZZZ_SMTP_PORT (SMTP{}{}...) and ZZZZZZ_WEB_URL (the
---     sample's web server) in both _ETC_TABLEs.
+-- What the command families Tables, Mail, Serial ports and Web need besides pg_tables.sql (whose
+-- dictionary table and column and index views they read), for PostgreSQL (run by postgres on the
+-- database i_<sys>, after pg_tables.sql), and their sample job groups. psql variable: sys.
+--   ZZZZZZ_I_PERMISSION_TABLE (REAL schema): the permissions a table is granted to besides its own
+--     (ii_sql_l.get_permission, GRANT).
+--   ZZZZZZ_M_ZZZZ_OBJECT_VIEW in each of I_<SYS>_<R|T>_M_ZZZZ: the argument types of that schema's
+--     functions (ii_sql_l.drop_object).
+--   The logins of permission DEMO (no login right), for GRANT_PERMISSION / REVOKE_PERMISSION, and
+--   the work schemas I_<SYS>_<R|T>_W_ZZZZ (SQL_CURSOR's function).
+--   Settings ZZZZZZ_@ ZZZZZZ_SMTP_SERVER / ZZZZZZ_SMTP_PORT (SMTP{}{}...), ZZZZZZ_WEB_URL and
+--     ZZZZZZ_SERIAL_PORT (the samples' web server and serial port) in both _ETC_TABLEs.
 SELECT 'i_' || :'sys' || '_r_m_zzzz' AS s_r, 'i_' || :'sys' || '_t_m_zzzz' AS s_t,
        'i_' || :'sys' || '_r_d_zzzz' AS r_d, 'i_' || :'sys' || '_r_i_zzzz' AS r_i,
        'i_' || :'sys' || '_r_o_zzzz' AS r_o, 'i_' || :'sys' || '_t_d_zzzz' AS t_d,
@@ -19,41 +17,20 @@ SELECT 'i_' || :'sys' || '_r_m_zzzz' AS s_r, 'i_' || :'sys' || '_t_m_zzzz' AS s_
 \gset
 \set z_create 'Z_CANCEL CHAR(17) DEFAULT '' '' NOT NULL,Z_CANCEL_PERSON CHAR(8) DEFAULT '' '' NOT NULL,Z_CHANGE CHAR(17) DEFAULT '' '' NOT NULL,Z_CHANGE_PERSON CHAR(8) DEFAULT '' '' NOT NULL,Z_ADD CHAR(17) DEFAULT '' '' NOT NULL,Z_ADD_PERSON CHAR(8) DEFAULT '' '' NOT NULL,Z_LAST_COMPUTER CHAR(15) DEFAULT '' '' NOT NULL,Z_LAST_JOB CHAR(10) DEFAULT '' '' NOT NULL'
 
-CREATE TABLE IF NOT EXISTS :"s_r".ZZZZZZ_I_DICTIONARY_TABLE(
-  :z_create,
-  ZZZZZZ_LANG CHAR(2) DEFAULT ' ' NOT NULL,
-  ZZZZZZ_DATA_NAME VARCHAR(30) DEFAULT ' ' NOT NULL,
-  ZZZZZZ_DEFAULT_TYPE VARCHAR(10) DEFAULT ' ' NOT NULL,
-  ZZZZZZ_DEFAULT_LENGTH1 DECIMAL(5,0) DEFAULT 0 NOT NULL,
-  ZZZZZZ_DEFAULT_LENGTH2 DECIMAL(5,0) DEFAULT 0 NOT NULL,
-  ZZZZZZ_TYPE1 CHAR(1) DEFAULT ' ' NOT NULL,
-  ZZZZZZ_TYPE2 CHAR(1) DEFAULT ' ' NOT NULL,
-  ZZZZZZ_LENGTH1 DECIMAL(5,0) DEFAULT 0 NOT NULL,
-  ZZZZZZ_LENGTH2 DECIMAL(5,0) DEFAULT 0 NOT NULL,
-  ZZZZZZ_TITLE VARCHAR(40) DEFAULT ' ' NOT NULL,
-  ZZZZZZ_MESSAGE VARCHAR(200) DEFAULT ' ' NOT NULL,
-  ZZZZZZ_CHECK VARCHAR(10) DEFAULT ' ' NOT NULL,
-  ZZZZZZ_CHECK61 VARCHAR(200) DEFAULT ' ' NOT NULL,
-  ZZZZZZ_CHECK62 VARCHAR(200) DEFAULT ' ' NOT NULL,
-  ZZZZZZ_CHECK63 VARCHAR(200) DEFAULT ' ' NOT NULL,
-  ZZZZZZ_CHECK64 VARCHAR(200) DEFAULT ' ' NOT NULL,
-  ZZZZZZ_CHECK65 VARCHAR(200) DEFAULT ' ' NOT NULL,
-  ZZZZZZ_CHECK66 VARCHAR(200) DEFAULT ' ' NOT NULL,
-  CONSTRAINT ZZZZZZ_I_DICTIONARY_TABLE0 PRIMARY KEY(ZZZZZZ_LANG,ZZZZZZ_DATA_NAME));
 CREATE TABLE IF NOT EXISTS :"s_r".ZZZZZZ_I_PERMISSION_TABLE(
   :z_create,
   ZZZZZZ_NAME VARCHAR(30) DEFAULT ' ' NOT NULL,
   ZZZZZZ_PERMISSION CHAR(4) DEFAULT ' ' NOT NULL,
   ZZZZZZ_USER CHAR(3) DEFAULT ' ' NOT NULL,
   CONSTRAINT ZZZZZZ_I_PERMISSION_TABLE0 PRIMARY KEY(ZZZZZZ_NAME,ZZZZZZ_PERMISSION,ZZZZZZ_USER));
-GRANT ALL PRIVILEGES ON :"s_r".ZZZZZZ_I_DICTIONARY_TABLE,:"s_r".ZZZZZZ_I_PERMISSION_TABLE TO :"r_d";
-GRANT SELECT ON :"s_r".ZZZZZZ_I_DICTIONARY_TABLE,:"s_r".ZZZZZZ_I_PERMISSION_TABLE TO :"r_i",:"r_o",:"t_d",:"t_i",:"t_o";
+GRANT ALL PRIVILEGES ON :"s_r".ZZZZZZ_I_PERMISSION_TABLE TO :"r_d";
+GRANT SELECT ON :"s_r".ZZZZZZ_I_PERMISSION_TABLE TO :"r_i",:"r_o",:"t_d",:"t_i",:"t_o";
 
--- The link logins of ZZZZ (GRANT revokes from them) and the logins of the permission DEMO, all
--- without login right: grants only.
+-- The logins of the permission DEMO, without login right: GRANT_PERMISSION / REVOKE_PERMISSION
+-- grant to them and revoke from them.
 SELECT format('CREATE ROLE %I', n)
-  FROM (SELECT 'i_' || :'sys' || '_' || rt || '_' || u || '_' || p AS n
-          FROM (VALUES ('r'), ('t')) a(rt), (VALUES ('d', 'demo'), ('i', 'demo'), ('o', 'demo'), ('l', 'demo'), ('l', 'zzzz')) b(u, p)) x
+  FROM (SELECT 'i_' || :'sys' || '_' || rt || '_' || u || '_demo' AS n
+          FROM (VALUES ('r'), ('t')) a(rt), (VALUES ('d'), ('i'), ('o'), ('l')) b(u)) x
  WHERE NOT EXISTS (SELECT 1 FROM pg_roles WHERE rolname = x.n)
 \gexec
 
@@ -64,31 +41,12 @@ CREATE SCHEMA IF NOT EXISTS :"w_t";
 GRANT USAGE,CREATE ON SCHEMA :"w_r" TO :"r_d",:"r_i",:"r_o";
 GRANT USAGE,CREATE ON SCHEMA :"w_t" TO :"t_d",:"t_i",:"t_o",:"r_d",:"r_i",:"r_o";
 
--- The views of each M schema (REAL and TEST), read by the REAL logins too; granted to every login.
+-- The functions of each M schema (REAL and TEST), as drop_object reads their argument types.
 SELECT format(v, s) FROM (VALUES (:'s_r'), (:'s_t')) a(s), (VALUES
- ($v$CREATE OR REPLACE VIEW %1$I.ZZZZZZ_M_ZZZZ_COLUMN_VIEW AS SELECT UPPER(T.RELNAME) AS ZZZZZZ_NAME,
-  'M'::TEXT AS ZZZZZZ_USER,UPPER(A.ATTNAME) AS ZZZZZZ_DATA_NAME,
-  CASE Y.TYPNAME WHEN 'bpchar' THEN 'CHAR' WHEN 'varchar' THEN 'VARCHAR' WHEN 'numeric' THEN 'DECIMAL' WHEN 'int4' THEN 'INT'
-   WHEN 'int8' THEN 'BIGINT' WHEN 'float8' THEN 'FLOAT' WHEN 'date' THEN 'DATE' WHEN 'timestamp' THEN 'TIMESTAMP'
-   ELSE UPPER(Y.TYPNAME) END AS ZZZZZZ_DEFAULT_TYPE,
-  CASE WHEN Y.TYPNAME IN('bpchar','varchar') AND A.ATTTYPMOD>4 THEN A.ATTTYPMOD-4
-   WHEN Y.TYPNAME='numeric' AND A.ATTTYPMOD>4 THEN (A.ATTTYPMOD-4)>>16 ELSE 0 END AS ZZZZZZ_DEFAULT_LENGTH1,
-  CASE WHEN Y.TYPNAME='numeric' AND A.ATTTYPMOD>4 THEN (A.ATTTYPMOD-4)&65535 ELSE 0 END AS ZZZZZZ_DEFAULT_LENGTH2,
-  COALESCE(PG_GET_EXPR(D.ADBIN,D.ADRELID),' ') AS ZZZZZZ_DEFAULT,CASE WHEN A.ATTNOTNULL THEN '0' ELSE '1' END AS ZZZZZZ_NULL,
-  A.ATTNUM AS ZZZZZZ_SEQ
-  FROM PG_ATTRIBUTE A JOIN PG_CLASS T ON T.OID=A.ATTRELID JOIN PG_NAMESPACE S ON S.OID=T.RELNAMESPACE
-  JOIN PG_TYPE Y ON Y.OID=A.ATTTYPID LEFT JOIN PG_ATTRDEF D ON D.ADRELID=A.ATTRELID AND D.ADNUM=A.ATTNUM
-  WHERE S.NSPNAME=%1$L AND T.RELKIND IN('r','p') AND A.ATTNUM>0 AND NOT A.ATTISDROPPED$v$),
- ($v$CREATE OR REPLACE VIEW %1$I.ZZZZZZ_M_ZZZZ_INDEX_VIEW AS SELECT UPPER(T.RELNAME) AS ZZZZZZ_NAME,'M'::TEXT AS ZZZZZZ_USER,
-  RIGHT(I.RELNAME,1) AS ZZZZZZ_IX,K.N-CASE WHEN X.INDISUNIQUE THEN 1 ELSE 0 END AS ZZZZZZ_NO,UPPER(A.ATTNAME) AS ZZZZZZ_DATA_NAME
-  FROM PG_INDEX X JOIN PG_CLASS I ON I.OID=X.INDEXRELID JOIN PG_CLASS T ON T.OID=X.INDRELID
-  JOIN PG_NAMESPACE S ON S.OID=T.RELNAMESPACE CROSS JOIN LATERAL UNNEST(X.INDKEY) WITH ORDINALITY K(ATTNUM,N)
-  JOIN PG_ATTRIBUTE A ON A.ATTRELID=T.OID AND A.ATTNUM=K.ATTNUM
-  WHERE S.NSPNAME=%1$L AND UPPER(I.RELNAME) LIKE UPPER(T.RELNAME)||'_'$v$),
  ($v$CREATE OR REPLACE VIEW %1$I.ZZZZZZ_M_ZZZZ_OBJECT_VIEW AS SELECT UPPER(P.PRONAME) AS ZZZZZZ_NAME,'M'::TEXT AS ZZZZZZ_USER,
   '('||PG_GET_FUNCTION_IDENTITY_ARGUMENTS(P.OID)||')' AS ZZZZZZ_TYPES
   FROM PG_PROC P JOIN PG_NAMESPACE S ON S.OID=P.PRONAMESPACE WHERE S.NSPNAME=%1$L$v$),
- ('GRANT SELECT ON %1$I.ZZZZZZ_M_ZZZZ_COLUMN_VIEW,%1$I.ZZZZZZ_M_ZZZZ_INDEX_VIEW,%1$I.ZZZZZZ_M_ZZZZ_OBJECT_VIEW TO PUBLIC')) b(v)
+ ('GRANT SELECT ON %1$I.ZZZZZZ_M_ZZZZ_OBJECT_VIEW TO PUBLIC')) b(v)
 \gexec
 
 -- Settings (both modes): the SMTP server and port that SMTP{}{}... takes, the web server and the
@@ -96,16 +54,18 @@ SELECT format(v, s) FROM (VALUES (:'s_r'), (:'s_t')) a(s), (VALUES
 INSERT INTO :"s_r".ZZZZZZ_ETC_TABLE(ZZZZZZ_KEY1,ZZZZZZ_KEY2,ZZZZZZ_ETC)
   SELECT 'ZZZZZZ_@',k,v FROM (VALUES ('ZZZZZZ_SMTP_SERVER','localhost'),('ZZZZZZ_SMTP_PORT','25'),
     ('ZZZZZZ_WEB_URL','http://127.0.0.1:8070/'),('ZZZZZZ_SERIAL_PORT','/tmp/ii_demo_tty')) a(k,v)
-  ON CONFLICT (ZZZZZZ_KEY1,ZZZZZZ_KEY2) DO NOTHING;
+  ON CONFLICT (ZZZZZZ_KEY1,ZZZZZZ_KEY2) DO UPDATE SET ZZZZZZ_ETC=EXCLUDED.ZZZZZZ_ETC,Z_CANCEL=' ';
 INSERT INTO :"s_t".ZZZZZZ_ETC_TABLE(ZZZZZZ_KEY1,ZZZZZZ_KEY2,ZZZZZZ_ETC)
   SELECT 'ZZZZZZ_@',k,v FROM (VALUES ('ZZZZZZ_SMTP_SERVER','localhost'),('ZZZZZZ_SMTP_PORT','25'),
     ('ZZZZZZ_WEB_URL','http://127.0.0.1:8070/'),('ZZZZZZ_SERIAL_PORT','/tmp/ii_demo_tty')) a(k,v)
-  ON CONFLICT (ZZZZZZ_KEY1,ZZZZZZ_KEY2) DO NOTHING;
+  ON CONFLICT (ZZZZZZ_KEY1,ZZZZZZ_KEY2) DO UPDATE SET ZZZZZZ_ETC=EXCLUDED.ZZZZZZ_ETC,Z_CANCEL=' ';
 -- Dictionary entries of the sample's columns (CREATE_TABLE{..}{WCNAME,*,...}, SET_DICTIONARY).
 INSERT INTO :"s_r".ZZZZZZ_I_DICTIONARY_TABLE(ZZZZZZ_LANG,ZZZZZZ_DATA_NAME,ZZZZZZ_DEFAULT_TYPE,ZZZZZZ_DEFAULT_LENGTH1,
     ZZZZZZ_DEFAULT_LENGTH2,ZZZZZZ_TITLE,ZZZZZZ_MESSAGE)
   VALUES ('EN','WCNAME','VARCHAR',40,0,'ITEM NAME','NAME OF THE ITEM'),('EN','W2PRICE','DECIMAL',9,2,'PRICE','UNIT PRICE')
-  ON CONFLICT (ZZZZZZ_LANG,ZZZZZZ_DATA_NAME) DO NOTHING;
+  ON CONFLICT (ZZZZZZ_LANG,ZZZZZZ_DATA_NAME) DO UPDATE SET ZZZZZZ_DEFAULT_TYPE=EXCLUDED.ZZZZZZ_DEFAULT_TYPE,
+    ZZZZZZ_DEFAULT_LENGTH1=EXCLUDED.ZZZZZZ_DEFAULT_LENGTH1,ZZZZZZ_DEFAULT_LENGTH2=EXCLUDED.ZZZZZZ_DEFAULT_LENGTH2,
+    ZZZZZZ_TITLE=EXCLUDED.ZZZZZZ_TITLE,ZZZZZZ_MESSAGE=EXCLUDED.ZZZZZZ_MESSAGE,Z_CANCEL=' ';
 
 -- The sample job groups, one step each, of kind INPUT (script SQL as I_<SYS>_<R|T>_I_ZZZZ, DBO_
 -- commands as ..._D_ZZZZ), started at 07:01 .. 07:04:
@@ -162,9 +122,12 @@ INSERT INTO :"s_r".ZZZZZZ_I_PROGRAM_TABLE(ZZZZZZ_JOB,ZZZZZZ_SEQ,ZZZZZZ_PROGRAM) 
  ('DEMO700101',330,$$=SET_TABLE{IT}{?_M?_ITEM2_TABLE};$$),
  ('DEMO700101',340,$$=SET_DICTIONARY{WCNAME,W2PRICE};$$),
  ('DEMO700101',350,$$=WRITE1_OPEN{DEMO7001.TXT}{OT}{UTF-8};$$),
- ('DEMO700101',360,$$=SET{WCA='A1',WCB='KEY ?&IT.KEY?',WCC='INDEX1 ?&IT.INDEX_1?',WCD='TITLE ?&TITLE&WCNAME?'};$$),
+ ('DEMO700101',360,$$=SET{WCA='A1',WCB='KEY ?&IT.KEY?',WCC='INDEX1 ?&IT.INDEX_1?',WCD='TITLE ?&TITLE&WCNAME?',WCE='?&C3&W2PRICE?'};$$),
  ('DEMO700101',370,$$=WRITE1{WCA,WCNAME,W0QTY};$$),
- ('DEMO700101',380,$$=WRITE1{WCB,WCC,WCD};$$),
+ ('DEMO700101',380,$$=WRITE1{WCB,WCC,WCD,WCE};$$),
+ ('DEMO700101',382,$$=SET{WCCODE='Z9',W0QTY=5};$$),
+ ('DEMO700101',384,$$=PROGRAM{?_M?_ITEM_TABLE}{WCCODE}{W0QTY}{0};$$),
+ ('DEMO700101',386,$$=WRITE1{WCCODE,W0QTY};$$),
  ('DEMO700101',390,$$=SQL_REPEAT{WCR,W0R}{SELECT WCCODE,W0QTY FROM ?_M?_ITEM_VIEW ORDER BY 1};$$),
  ('DEMO700101',400,$$=WRITE1{WCR1,W0R1,WCR2,W0R2};$$),
  ('DEMO700101',410,$$=SQL1_MENU{99};$$),
