@@ -1,11 +1,14 @@
+using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
 using Xunit;
 
 // The command families Files and folders, Text, Outside programs and System values: the shipped
-// groups DEMO6101-6401 (setup/pg_commands1.sql) and scripts of mistaken operands, run by ixtime.exe
-// (TEST) against PostgreSQL.
+// groups DEMO6101-6401 and job screens DEMO610201, DEMO630201 (setup/pg_commands1.sql) and scripts of
+// mistaken operands, run by ixtime.exe or the screen program ixmenu.exe (TEST) against PostgreSQL.
 public class ixtime_commands1_tests : IClassFixture<ixtime_db_fixture> {
     ixtime_db_fixture f_n;
     public ixtime_commands1_tests(ixtime_db_fixture f_ni) { f_n = f_ni; }
@@ -28,6 +31,20 @@ public class ixtime_commands1_tests : IClassFixture<ixtime_db_fixture> {
             .ToArray().Select(t => error_s(t.Result)).ToArray();
     }
 
+    // The job screen job_si in the screen program (under xvfb-run) on a fresh drive; its TMP/MENU
+    // folder once the files name_sxi are there (programs it started may write them later).
+    string screen_s(string job_si, params string[] name_sxi) {
+        f_n.run_s(new[] { "VERSION", "VERSION" });
+        string bin_s = Path.GetDirectoryName(new Uri(typeof(ixtime_l).Assembly.CodeBase).LocalPath), tmp_s = Path.Combine(f_n.drive_s, "I", "TMP", "MENU");
+        ProcessStartInfo info_n = new ProcessStartInfo("xvfb-run", "-a -s \"-screen 0 1024x768x24\" mono " + Path.Combine(bin_s, "ixmenu.exe")
+            + " EN 30 " + Path.GetFileName(Directory.GetFiles(Path.Combine(f_n.drive_s, "I", "BIN"), "*.I")[0]) + " " + job_si + " TEST");
+        info_n.UseShellExecute = false;
+        info_n.EnvironmentVariables["I_DRIVE"] = f_n.drive_s;
+        using (Process p_n = Process.Start(info_n)) Assert.True(p_n.WaitForExit(60000) && 0 == p_n.ExitCode, job_si);
+        for (int i = 0; 40 > i && !name_sxi.All(s => File.Exists(Path.Combine(tmp_s, s))); i++) Thread.Sleep(250);
+        return tmp_s;
+    }
+
     [Fact]
     public void files_are_written_read_loaded_listed_packed_and_a_time_job_may_not_copy() {
         string tmp_s = group_s("41", "DEMO6101");
@@ -46,6 +63,9 @@ public class ixtime_commands1_tests : IClassFixture<ixtime_db_fixture> {
             + "X.TXT\"\nnot directory (" + tmp_s + "X)\nIF_ERROR_INSERT_FILE{} Table data name (WCX) not found\n", f_n.read_s("E.TXT"));
         Assert.Equal(new[] { "TIME JOB command (COPY_FILE)error", "TIME JOB command (MAKE_DIR)error" },
             error_sx("CMD15002", "=COPY_FILE{B.TXT}{A.TXT};", "=MAKE_DIR{D};"));
+        tmp_s = screen_s("DEMO610201", "D6102.CSV");
+        Assert.Equal("COPIED BY COPY_FILE\n", file_s(tmp_s, "D6102.CPY"));
+        Assert.Equal("ONE,1\nTWO,2\n", file_s(tmp_s, "D6102.CSV"));
     }
 
     [Fact]
@@ -70,12 +90,19 @@ public class ixtime_commands1_tests : IClassFixture<ixtime_db_fixture> {
     }
 
     [Fact]
-    public void bat_server_runs_its_batch_and_a_time_job_may_start_no_program() {
+    public void bat_server_runs_its_batch_a_job_screen_the_others_and_a_time_job_may_start_no_program() {
         string tmp_s = group_s("43", "DEMO6301");
         Assert.Equal("ZZZZ__ITDEMO6301010643\tI21 EN TEST " + ixtime_db_fixture.system_s + " ZZZZ__ITDEMO6301010643\n", file_s(tmp_s, "D6301.TXT"));
         Assert.Equal(new[] { "not found(/I/BIN/NONE.sh)", "TIME JOB command (COMMAND)error",
             "TIME JOB command (EXE)error", "TIME JOB command (EXE_WAIT)error", "TIME JOB command (ICHART)error", "TIME JOB command (IPRINT)error" },
             error_sx("CMD15004", "=BAT_SERVER{NONE}{};", "=COMMAND{true};", "=EXE{true}{};", "=EXE_WAIT{true}{};", "=ICHART{C}{}{};", "=IPRINT{P}{}{};"));
+        tmp_s = screen_s("DEMO630201", "D6302.EXE", "IPRINTU4.OUT", "ICHARTU4.OUT");
+        Assert.Equal("COMMAND DEMO630201\nEXE_WAIT\n", file_s(tmp_s, "D6302.TXT"));
+        Assert.Equal("EXE\n", file_s(tmp_s, "D6302.EXE"));
+        Assert.Equal("PRINT " + tmp_s + "/DEMO63020100IPRINT1.TXT " + tmp_s + "/DEMO63020100IPRINT2.TXT\n== DEMO63020100IPRINT1.TXT\nROW\t1\n"
+            + "== DEMO63020100IPRINT2.TXT\nTITLE=DEMO6302\nLINE=1\n", file_s(tmp_s, "IPRINTU4.OUT"));
+        Assert.EndsWith("ICHART3.TXT\n== DEMO63020100ICHART1.TXT\nCHART.CHART_TYPE=LINE\n== DEMO63020100ICHART2.TXT\n1\t2\n"
+            + "== DEMO63020100ICHART3.TXT\n3\t4\n", file_s(tmp_s, "ICHARTU4.OUT"));
     }
 
     [Fact]

@@ -37,7 +37,7 @@ public class screen_program_tests : IClassFixture<ixtime_db_fixture>, IDisposabl
     Process menu_n(string job_si) {
         string bin_s = Path.GetDirectoryName(new Uri(typeof(ixtime_l).Assembly.CodeBase).LocalPath);
         return start_n("mono", Path.Combine(bin_s, "ixmenu.exe") + " EN 30 "
-            + Path.GetFileName(Directory.GetFiles(Path.Combine(f_n.drive_s, "I", "BIN"))[0]) + " " + job_si + " TEST");
+            + Path.GetFileName(Directory.GetFiles(Path.Combine(f_n.drive_s, "I", "BIN"), "*.I")[0]) + " " + job_si + " TEST");
     }
 
     // Keys for the window of job_si, once it is there and has started: key names (Tab, shift+Tab,
