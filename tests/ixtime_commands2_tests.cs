@@ -10,6 +10,7 @@ using Xunit;
 // (setup/pg_commands2.sql) and short scripts, run by ixtime.exe against PostgreSQL; the local
 // services as setup/commands2.sh makes them (exim4 on port 25 with the user iimail, socat, gcc,
 // python3). A mistaken operand ends the run with the command's own error.
+[Collection("ixtime_db")]
 public class ixtime_commands2_tests : IClassFixture<ixtime_db_fixture> {
     ixtime_db_fixture f_n;
     public ixtime_commands2_tests(ixtime_db_fixture f_ni) { f_n = f_ni; }
