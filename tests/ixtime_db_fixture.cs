@@ -8,13 +8,10 @@ using Xunit;
 // PostgreSQL for the tests that run time jobs. Once per test run, setup/postgresql.sh makes a system
 // of the tests' own (T and 3 hex digits of the checkout's path, or $I_TEST_SYSTEM) with its option
 // file on a drive of its own; each run of the runner then gets a fresh drive holding that option
-// file. Use: [Collection("ixtime_db")] class x : IClassFixture<ixtime_db_fixture> (the collection runs
-// alone, after the others: every run sends BEGIN/END to the port the socket tests receive on),
+// file. Use: class x : IClassFixture<ixtime_db_fixture> (the test classes run one after another: every
+// run sends BEGIN/END to the port the socket tests receive on),
 // then job_v(...) to store a job's script (a group of your own: RULE5001, DEMO5001/5002 are taken),
 // run_s(...) to start ixtime.exe, script_v(...) for both, read_s(...) and sql_s(...) to see what it did.
-[CollectionDefinition("ixtime_db", DisableParallelization = true)]
-public class ixtime_db_collection { }
-
 public class ixtime_db_fixture {
     static readonly string bin_s = Path.GetDirectoryName(new Uri(typeof(ixtime_l).Assembly.CodeBase).LocalPath);
     public static readonly string system_s = Environment.GetEnvironmentVariable("I_TEST_SYSTEM") ?? system_of_s(bin_s);
