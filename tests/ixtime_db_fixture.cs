@@ -9,7 +9,7 @@ using Xunit;
 // of the tests' own (T and 3 hex digits of the checkout's path, or $I_TEST_SYSTEM) with its option
 // file on a drive of its own; each run of the runner then gets a fresh drive holding that option
 // file. Use: [Collection("ixtime_db")] class x : IClassFixture<ixtime_db_fixture> (the collection runs
-// alone, after the others: every run sends BEGIN/END to the port the socket tests receive on),
+// alone, after the others: every run sends BEGIN/END to the port the screen program receives on),
 // then job_v(...) to store a job's script (a group of your own: RULE5001, DEMO5001/5002 are taken),
 // run_s(...) to start ixtime.exe, script_v(...) for both, read_s(...) and sql_s(...) to see what it did.
 [CollectionDefinition("ixtime_db", DisableParallelization = true)]
@@ -35,11 +35,13 @@ public class ixtime_db_fixture {
         return "T" + (i & 0xFFF).ToString("X3");
     }
 
-    // setup/postgresql.sh as the README gives it; the option file it writes.
+    // setup/postgresql.sh as the README gives it; the option file it writes. Its server is this
+    // machine by name, as the file-transfer service keys its requests by its own name.
     static string setup_s() {
         string drive_s = new_drive_s(), dir_s = bin_s;
         while (!File.Exists(Path.Combine(dir_s, "setup", "postgresql.sh"))) dir_s = Path.GetDirectoryName(dir_s);
         string out_s = process_s("bash", new[] { Path.Combine(dir_s, "setup", "postgresql.sh") }, null, "I_DRIVE=" + drive_s,
+            "I_DB_HOST=" + new ii_z_l("TIME").server_name_s,
             "I_SYSTEM=" + system_s, "I_PASSWORD_REAL=" + password_s, "I_PASSWORD_TEST=" + sys_s + "_test",
             "IXTIME_EXE=" + Path.Combine(bin_s, "ixtime.exe"));
         string[] file_sx = Directory.GetFiles(Path.Combine(drive_s, "I", "BIN"), "*_" + system_s + ".I");

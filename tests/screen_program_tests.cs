@@ -4,27 +4,27 @@ using System.IO;
 using System.Threading;
 using Xunit;
 
-// The screen program ixmenu.exe on the samples of setup/pg_screen.sql (TEST run), in an Xvfb of
-// each test's own, with keys that xdotool sends to its window.
-public class screen_program_tests : IClassFixture<ixtime_db_fixture>, IDisposable {
-    ixtime_db_fixture f_n;
+// Xvfb of each test's own, in which menu_n starts the screen program ixmenu.exe on a fresh drive
+// holding the fixture's option file; Dispose ends both.
+public abstract class screen_host_l : IDisposable {
+    protected ixtime_db_fixture f_n;
     Process x_n;
     string display_s;
-    static readonly string customer_s = ixtime_db_fixture.test_s + "_CUSTOMER";
+    System.Collections.Generic.List<Process> menu_a = new System.Collections.Generic.List<Process>();
 
-    public screen_program_tests(ixtime_db_fixture f_ni) {
+    protected screen_host_l(ixtime_db_fixture f_ni) {
         f_n = f_ni;
         f_n.run_s(new[] { "VERSION", "VERSION" });    // a fresh drive holding the option file
         x_n = start_n("Xvfb", "-displayfd 1 -screen 0 1024x768x24 -nolisten tcp", true);
         display_s = ":" + x_n.StandardOutput.ReadLine();
-        f_n.sql_s("DELETE FROM " + customer_s + "_TABLE WHERE CUSTNO IN('C00055','C00088')");
-        f_n.sql_s("DELETE FROM " + customer_s + "_LOG_TABLE WHERE CUSTNO='C00088'");
-        f_n.sql_s("UPDATE " + ixtime_db_fixture.m_s + "_I_SECURITY_TABLE SET ZZZZZZ_ERROR_COUNT=0");
     }
 
-    public void Dispose() { x_n.Kill(); }
+    public void Dispose() {
+        foreach (Process p_n in menu_a) if (!p_n.HasExited) p_n.Kill();
+        x_n.Kill();
+    }
 
-    Process start_n(string file_si, string arg_si, bool out_bi = false) {
+    protected Process start_n(string file_si, string arg_si, bool out_bi = false) {
         ProcessStartInfo info_n = new ProcessStartInfo(file_si, arg_si);
         info_n.UseShellExecute = false;
         info_n.RedirectStandardOutput = out_bi;
@@ -34,10 +34,23 @@ public class screen_program_tests : IClassFixture<ixtime_db_fixture>, IDisposabl
     }
 
     // mono ixmenu.exe with the arguments process_i gives a job: lang, timeout, option file, job, TEST.
-    Process menu_n(string job_si) {
+    protected Process menu_n(string job_si) {
         string bin_s = Path.GetDirectoryName(new Uri(typeof(ixtime_l).Assembly.CodeBase).LocalPath);
-        return start_n("mono", Path.Combine(bin_s, "ixmenu.exe") + " EN 30 "
-            + Path.GetFileName(Directory.GetFiles(Path.Combine(f_n.drive_s, "I", "BIN"))[0]) + " " + job_si + " TEST");
+        menu_a.Add(start_n("mono", Path.Combine(bin_s, "ixmenu.exe") + " EN 30 "
+            + Path.GetFileName(Directory.GetFiles(Path.Combine(f_n.drive_s, "I", "BIN"))[0]) + " " + job_si + " TEST"));
+        return menu_a[menu_a.Count - 1];
+    }
+}
+
+// The screen program on the samples of setup/pg_screen.sql (TEST run), with keys that xdotool
+// sends to its window.
+public class screen_program_tests : screen_host_l, IClassFixture<ixtime_db_fixture> {
+    static readonly string customer_s = ixtime_db_fixture.test_s + "_CUSTOMER";
+
+    public screen_program_tests(ixtime_db_fixture f_ni) : base(f_ni) {
+        f_n.sql_s("DELETE FROM " + customer_s + "_TABLE WHERE CUSTNO IN('C00055','C00088')");
+        f_n.sql_s("DELETE FROM " + customer_s + "_LOG_TABLE WHERE CUSTNO='C00088'");
+        f_n.sql_s("UPDATE " + ixtime_db_fixture.m_s + "_I_SECURITY_TABLE SET ZZZZZZ_ERROR_COUNT=0");
     }
 
     // Keys for the window of job_si, once it is there and has started: key names (Tab, shift+Tab,

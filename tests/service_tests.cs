@@ -14,6 +14,7 @@ public class service_fixture : IDisposable {
     public service_fixture() {
         Environment.SetEnvironmentVariable("I_DRIVE", drive_s);
         z_n = new ii_z_l("TIME");
+        port_free_v(z_n.SERVICE_PORT_NO);
         Directory.CreateDirectory(Path.Combine(drive_s, "I", "BIN"));
         string exe_s = Path.Combine(Path.GetDirectoryName(new Uri(typeof(ii_z_l).Assembly.CodeBase).LocalPath), "ixsrvc.exe");
         ProcessStartInfo info_n = new ProcessStartInfo("mono-service", "--no-daemon -l:" + drive_s + "/srvc.lock " + exe_s);
@@ -46,6 +47,14 @@ public class service_fixture : IDisposable {
         return Encoding.UTF8.GetString(get_yx, 0, n);
     }
 
+    // Waits while another test run on this machine holds the port (up to two minutes).
+    public static void port_free_v(int port_ii) {
+        for (int i = 0; 120 > i; i++) {
+            try { TcpListener listener_n = new TcpListener(System.Net.IPAddress.Any, port_ii); listener_n.Start(); listener_n.Stop(); return; }
+            catch (SocketException) { System.Threading.Thread.Sleep(1000); }
+        }
+    }
+
     public string path_s(params string[] parts_sx) { return Path.Combine(drive_s, "I", Path.Combine(parts_sx)); }
 
     public void Dispose() {
@@ -56,50 +65,6 @@ public class service_fixture : IDisposable {
 public class service_tests : IClassFixture<service_fixture> {
     service_fixture f_n;
     public service_tests(service_fixture f_ni) { f_n = f_ni; }
-
-    [Fact]
-    public void put_then_get_gives_the_same_bytes() {
-        byte[] data_yx = new byte[3000];
-        new Random(7).NextBytes(data_yx);
-        using (Socket s = f_n.open("SERVER_PUT TMP IV JPN TEST SYS W01 put.bin")) {
-            Assert.Equal("0", service_fixture.answer_s(s));
-            for (int i = 0; data_yx.Length > i; i += 1000) {
-                byte[] chunk_yx = new byte[1001];
-                chunk_yx[0] = 0x30;
-                Array.Copy(data_yx, i, chunk_yx, 1, 1000);
-                s.Send(chunk_yx);
-                Assert.Equal("0", service_fixture.answer_s(s));
-            }
-            s.Send(new byte[] { 0x30 });
-            Assert.Equal("0", service_fixture.answer_s(s));
-        }
-        Assert.Equal(data_yx, File.ReadAllBytes(f_n.path_s("TMP", "TIME", "put.bin")));
-
-        Directory.CreateDirectory(f_n.path_s("PAY_TEST"));
-        File.WriteAllBytes(f_n.path_s("PAY_TEST", "get.bin"), data_yx);
-        foreach (string name_s in new string[] { "TMP IV JPN TEST SYS W01 put.bin", "PAY IV JPN TEST SYS W01 get.bin" }) {
-            MemoryStream got_n = new MemoryStream();
-            using (Socket s = f_n.open("SERVER_GET " + name_s)) {
-                byte[] get_yx = new byte[2048];
-                while (true) {
-                    int n = s.Receive(get_yx);
-                    Assert.Equal(0x30, get_yx[0]);
-                    got_n.Write(get_yx, 1, n - 1);
-                    s.Send(new byte[] { 0x30 });
-                    if (1 == n) break;
-                }
-            }
-            Assert.Equal(data_yx, got_n.ToArray());
-        }
-    }
-
-    [Fact]
-    public void bat_runs_the_batch_with_its_arguments() {
-        File.WriteAllText(f_n.path_s("BIN", "echo2.sh"), "echo \"$@\" > \"$I_DRIVE/I/bat.txt\"\n");
-        using (Socket s = f_n.open("SERVER_BAT echo2 IV JPN TEST SYS W01 a1 a2"))
-            Assert.Equal("0", service_fixture.answer_s(s));
-        Assert.Contains("a1 a2", File.ReadAllText(f_n.path_s("bat.txt")));
-    }
 
     [Fact]
     public void bad_requests_are_refused_and_logged() {

@@ -1,133 +1,100 @@
+using System;
+using System.Diagnostics;
 using System.IO;
+using System.Threading;
 using Xunit;
 
-// The service listens on one fixed port: test classes that start it must not overlap.
+// The service and the screen program listen on fixed ports: test classes must not overlap.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// SEND and the screen program's receiving side, and SERVER_GET with the service down; this machine's name (loopback).
-public class socket_tests {
-    [Fact]
-    public void send_reaches_the_receiving_program_or_ends_with_an_error() {
-        ii_z_l z_n = new ii_z_l("TIME"), z_r = new ii_z_l("MENU");
-        ii_socket_l socket_n = new ii_socket_l(), receive_n = new ii_socket_l();
-        z_n.system_s = "SYS"; z_n.person_s = "P1"; z_n.lang_s = "JA"; z_n.job_s = "ZTST500101";
-
-        Assert.Equal(5, socket_n.send("99", "NOBODY.invalid", "BEGIN", z_n));
-        Assert.StartsWith("connect(NOBODY.invalid)", z_n.err_s);
-
-        Assert.True(receive_n.receive_b(z_r));
-        Assert.Equal(0, socket_n.send("07", "", "A B\tC", z_n));   // "": the option file's server, this machine
-        Assert.Equal(new string[] { "07", "A B\tC", "SYS", "P1", "JA", "ZTST500101", z_n.computer_s },
-            new string[] { z_r.receive_sw_s, z_r.receive_s, z_r.receive_system_s, z_r.receive_person_s,
-                           z_r.receive_lang_s, z_r.receive_job_s, z_r.receive_computer_name_s });
-        receive_n.receive_cancel();
-        Assert.Equal("", z_r.receive_sw_s);
-    }
+// SERVER_GET, SERVER_BAT and SERVER_PUT in scripts, against the service started as its README
+// starts it (the fixture's option file names this machine as the server).
+[Collection("ixtime_db")]
+public class server_script_tests : screen_host_l, IClassFixture<ixtime_db_fixture>, IClassFixture<service_fixture> {
+    service_fixture s_n;
+    public server_script_tests(ixtime_db_fixture f_ni, service_fixture s_ni) : base(f_ni) { s_n = s_ni; }
 
     [Fact]
-    public void client_with_the_service_down_ends_with_an_error() {
-        socket_client_tests t_n = new socket_client_tests(null);
-        Assert.Equal(5, t_n.client_i("SERVER_GET", "PAY", "get.bin"));
-        Assert.StartsWith("connect(" + t_n.z_n.server_name_s + ")", t_n.z_n.err_s);
-
-        string tmp_s = socket_time_job_tests.time_job_s(Path.Combine(Path.GetTempPath(), "ii_time_" + System.Guid.NewGuid().ToString("N")));
-        Assert.Contains("(ERROR):connect(" + t_n.z_n.server_name_s + ")", File.ReadAllText(tmp_s + "_TRACE.TXT"));
-        Assert.False(File.Exists(tmp_s + "get.bin"));
-    }
-}
-
-// SERVER_GET, SERVER_PUT and SERVER_BAT as the scripts call them, against the running service.
-public class socket_client_tests : IClassFixture<service_fixture> {
-    service_fixture f_n;
-    public ii_z_l z_n = new ii_z_l("TIME");
-    ii_z_mt_l z_mt_n;
-
-    public socket_client_tests(service_fixture f_ni) {
-        f_n = f_ni;
-        z_n.os_drive_s = Path.GetTempPath() + "ii_client";      // the runner's own TMP, apart from the service's
-        z_mt_n = new ii_z_mt_l(z_n);
-        z_mt_n.program_list_n = new ii_program_list_l(z_n, z_mt_n);
-        z_mt_n.program_c = 'T';
-        z_n.lang_system_s = "EN"; z_n.system_s = "SYS"; z_n.job_s = "ZTST500101"; z_n.hh_s = "06"; z_n.mm_s = "30";
-    }
-
-    public int client_i(string proc_si, string name_si, string data_si) {
-        return z_mt_n.socket_n.client(proc_si, name_si, data_si, z_n, z_mt_n);
-    }
-
-    byte[] data_yx(int seed_i) {
+    public void server_get_in_a_time_job_brings_the_file_byte_for_byte() {
         byte[] data_yx = new byte[3000];
-        new System.Random(seed_i).NextBytes(data_yx);
-        return data_yx;
+        new Random(1).NextBytes(data_yx);
+        Directory.CreateDirectory(s_n.path_s("PAY_TEST"));
+        File.WriteAllBytes(s_n.path_s("PAY_TEST", "get.bin"), data_yx);
+        f_n.script_v("SOCK500101", "=SERVER_GET{PAY}{get.bin};");
+        Assert.Equal(data_yx, File.ReadAllBytes(Path.Combine(f_n.drive_s, "I", "TMP", "TIME", "get.bin")));
     }
 
     [Fact]
-    public void get_brings_the_stored_file_byte_for_byte() {
-        Directory.CreateDirectory(f_n.path_s("PAY_TEST"));
-        File.WriteAllBytes(f_n.path_s("PAY_TEST", "get.bin"), data_yx(1));
-        Assert.Equal(0, client_i("SERVER_GET", "PAY", "get.bin"));
-        Assert.Equal(data_yx(1), File.ReadAllBytes(z_n.get_tmp_path_s(z_n.dir_s) + "get.bin"));
-
-        Assert.Equal(5, client_i("SERVER_GET", "PAY", "missing.bin"));
-        Assert.Contains("missing.bin", z_n.err_s);
+    public void server_bat_in_a_time_job_runs_the_batch_with_the_step_and_its_arguments() {
+        File.WriteAllText(s_n.path_s("BIN", "echo3.sh"), "echo \"$@\" > \"$I_DRIVE/I/bat3.txt\"\n");
+        f_n.script_v("SOCK500102", "=SERVER_BAT{echo3}{a1 a2};");
+        Assert.Equal("I21 EN TEST " + ixtime_db_fixture.system_s + " ZZZZ__ITSOCK5001020000 a1 a2\n", File.ReadAllText(s_n.path_s("bat3.txt")));
     }
 
+    // A job screen ('J', no sign-in) sends from its BEGIN section and ends; a time job ('T') is refused.
     [Fact]
-    public void put_stores_the_file_in_the_service_tmp() {
-        File.WriteAllBytes(z_n.get_tmp_path_s(z_n.dir_s) + "put.bin", data_yx(2));
-        Assert.Equal(0, client_i("SERVER_PUT", "TMP", "put.bin"));
-        Assert.Equal(data_yx(2), File.ReadAllBytes(f_n.path_s("TMP", "TIME", "put.bin")));
-    }
-
-    [Fact]
-    public void bat_runs_the_batch_with_the_step_and_its_arguments() {
-        File.WriteAllText(f_n.path_s("BIN", "echo3.sh"), "echo \"$@\" > \"$I_DRIVE/I/bat3.txt\"\n");
-        Assert.Equal(0, client_i("SERVER_BAT", "echo3", "a1 a2"));
-        Assert.Equal("I21 EN TEST SYS ZZZZ__OTZTST5001010630 a1 a2\n", File.ReadAllText(f_n.path_s("bat3.txt")));
-        Assert.Equal(5, client_i("SERVER_BAT", "nobat", ""));
-        Assert.StartsWith("not found(", z_n.err_s);
+    public void server_put_sends_from_a_job_screen_and_not_from_a_time_job() {
+        f_n.job_v("SOCK600101", "NOT", "PROGRAM=NOT", "BEGIN", "=WRITE1_OPEN{put.txt}{OT}{UTF-8};", "=WRITE1{'FROM A SCREEN'};",
+            "=WRITE1_CLOSE{};", "=SERVER_PUT{put.txt};", "=EXIT{_END};");
+        f_n.sql_s("UPDATE " + ixtime_db_fixture.m_s + "_I_MENU_TABLE SET ZZZZZZ_SECURITY='X' WHERE ZZZZZZ_MENU0='SOCK'");
+        Process menu_n = this.menu_n("SOCK600101");
+        Assert.True(menu_n.WaitForExit(60000) && 0 == menu_n.ExitCode);
+        Assert.Equal("FROM A SCREEN\n", File.ReadAllText(s_n.path_s("TMP", "TIME", "put.txt")));
+        File.Delete(s_n.path_s("TMP", "TIME", "put.txt"));
+        f_n.script_v("SOCK500103", "=SERVER_PUT{put.txt};");
+        Assert.Contains("(ERROR):TIME JOB command (SERVER_PUT)error", f_n.read_s("_TRACE.TXT"));
+        Assert.False(File.Exists(s_n.path_s("TMP", "TIME", "put.txt")));
     }
 }
 
-// A time job running SERVER_GET (system SCKT on PostgreSQL, made by setup/postgresql.sh), with the service up and down.
-public class socket_time_job_tests : IClassFixture<service_fixture> {
-    service_fixture f_n;
-    public socket_time_job_tests(service_fixture f_ni) { f_n = f_ni; }
+// SEND and the runner's BEGIN/END/ERROR notices reaching the sample screen DEMO600103
+// (setup/pg_screen.sql), whose RECEIVE_BEEP section logs each message to MESSAGES.TXT; SEND to
+// nobody; SERVER_GET with the service down.
+[Collection("ixtime_db")]
+public class socket_tests : screen_host_l, IClassFixture<ixtime_db_fixture> {
+    public socket_tests(ixtime_db_fixture f_ni) : base(f_ni) { }
+    static readonly string to_s = "\t" + ixtime_db_fixture.system_s + "\t (TIME)\tEN\t", from_s = "\t" + new ii_z_l("TIME").computer_s + "\t";
 
-    static string run_s(string file_s, string arg_s, string drive_s, string in_s = null) {
-        System.Diagnostics.ProcessStartInfo info_n = new System.Diagnostics.ProcessStartInfo(file_s, arg_s);
-        info_n.UseShellExecute = false;
-        info_n.RedirectStandardOutput = info_n.RedirectStandardError = info_n.RedirectStandardInput = true;
-        info_n.EnvironmentVariables["I_DRIVE"] = drive_s;
-        using (System.Diagnostics.Process process_n = System.Diagnostics.Process.Start(info_n)) {
-            process_n.StandardInput.Write(in_s ?? "");
-            process_n.StandardInput.Close();
-            string out_s = process_n.StandardOutput.ReadToEnd() + process_n.StandardError.ReadToEnd();
-            process_n.WaitForExit();
-            Assert.True(0 == process_n.ExitCode, out_s);
-        }
-        return drive_s + "/I/TMP/TIME/";
-    }
-
-    // One step SCKT500101: =SERVER_GET{PAY}{get.bin}; run as the group SCKT5001 in TEST; gives the TIME folder.
-    public static string time_job_s(string drive_s, [System.Runtime.CompilerServices.CallerFilePath] string test_s = "") {
-        string bin_s = Path.GetDirectoryName(new System.Uri(typeof(ixtime_l).Assembly.CodeBase).LocalPath);
-        Directory.CreateDirectory(drive_s + "/I/BIN");
-        run_s("env", "I_SYSTEM=SCKT I_DB_HOST=" + new ii_z_l("TIME").server_name_s + " IXTIME_EXE=" + bin_s + "/ixtime.exe bash "
-            + Path.GetDirectoryName(test_s) + "/../setup/postgresql.sh", drive_s);
-        run_s("runuser", "-u postgres -- psql -X -q -v ON_ERROR_STOP=1 -d i_sckt", drive_s,
-            "DELETE FROM i_sckt_r_m_zzzz.ZZZZZZ_I_MENU_TABLE WHERE ZZZZZZ_MENU0='SCKT';"
-            + "INSERT INTO i_sckt_r_m_zzzz.ZZZZZZ_I_MENU_TABLE(ZZZZZZ_LANG,ZZZZZZ_MENU0,ZZZZZZ_MENU1,ZZZZZZ_MENU2,ZZZZZZ_MENU3,"
-            + "ZZZZZZ_MENU,ZZZZZZ_TEST,ZZZZZZ_PERMISSION,ZZZZZZ_SECURITY,ZZZZZZ_PROGRAM_KIND) VALUES ('EN','SCKT','50','01','01','GET',' ','ZZZZ',' ','INPUT');"
-            + "DELETE FROM i_sckt_r_m_zzzz.ZZZZZZ_I_PROGRAM_TABLE WHERE ZZZZZZ_JOB='SCKT500101';"
-            + "INSERT INTO i_sckt_r_m_zzzz.ZZZZZZ_I_PROGRAM_TABLE(ZZZZZZ_JOB,ZZZZZZ_SEQ,ZZZZZZ_PROGRAM) VALUES ('SCKT500101',10,'=SERVER_GET{PAY}{get.bin};');");
-        return run_s("mono", bin_s + "/ixtime.exe EN 30 600 TEST SCKT - 06 30 SCKT5001 ALL -", drive_s);
+    // Runs group_si (TEST, at 06:mm_si) with DEMO600103 up: the first count_ii messages of the tests' system.
+    string[] messages_sx(string mm_si, string group_si, int count_ii) {
+        service_fixture.port_free_v(new ii_z_l("TIME").SERVICE_PORT_NO + 1);
+        menu_n("DEMO600103");
+        string file_s = Path.Combine(f_n.drive_s, "I", "TMP", "MENU", "MESSAGES.TXT");
+        Assert.True(start_n("xdotool", "search --sync --name DEMO600103").WaitForExit(60000));
+        f_n.run_s("TEST", "06", mm_si, group_si, "ALL");
+        string[] s_sx = new string[0];
+        for (int i = 0; 40 > i && count_ii > s_sx.Length; i++, Thread.Sleep(500))
+            if (File.Exists(file_s)) s_sx = Array.FindAll(File.ReadAllLines(file_s), s => s.Contains(to_s));
+        Assert.True(count_ii <= s_sx.Length, string.Join("\n", s_sx));
+        return s_sx;
     }
 
     [Fact]
-    public void server_get_in_a_time_job_brings_the_file() {
-        Directory.CreateDirectory(f_n.path_s("PAY_TEST"));
-        File.WriteAllBytes(f_n.path_s("PAY_TEST", "get.bin"), new byte[] { 1, 2, 3, 0, 255 });
-        Assert.Equal(new byte[] { 1, 2, 3, 0, 255 }, File.ReadAllBytes(time_job_s(f_n.drive_s) + "get.bin"));
+    public void a_time_jobs_send_runs_the_receive_section_of_the_screen_with_its_values() {
+        Assert.Equal(new[] { "99" + to_s + "DEMO500301" + from_s + "ALL", "01" + to_s + "DEMO500301" + from_s + "HELLO FROM DEMO500301 AT 0650",
+            "99" + to_s + "DEMO5003  " + from_s + "ALL" }, messages_sx("50", "DEMO5003", 3));
+    }
+
+    [Fact]
+    public void a_failing_group_sends_its_begin_and_its_error() {
+        string[] s_sx = messages_sx("40", "DEMO5002", 2);
+        Assert.Equal("99" + to_s + "DEMO500201" + from_s + "ALL", s_sx[0]);
+        Assert.StartsWith("99" + to_s + "DEMO500202" + from_s + "(19)42P01: relation", s_sx[1]);
+    }
+
+    [Fact]
+    public void a_send_to_nobody_ends_with_its_error() {
+        f_n.script_v("SOCK500104", "=SEND{07}{NOBODY.invalid}{X};");
+        Assert.Contains("(ERROR):connect(NOBODY.invalid)", f_n.read_s("_TRACE.TXT"));
+    }
+
+    // IF_ERROR_ takes the first failure (JUMP), the second ends the step with its error.
+    [Fact]
+    public void server_get_with_the_service_down_ends_with_its_error_or_the_scripts_handling() {
+        f_n.script_v("SOCK500105", "=IF_ERROR_SERVER_GET{PAY}{get.bin}JUMP{DOWN};", "=EXIT{};", "=DOWN:",
+            "=WRITE1_OPEN{DOWN.TXT}{OT}{UTF-8};", "=WRITE1{'DOWN'};", "=WRITE1_CLOSE{};", "=SERVER_GET{PAY}{get.bin};");
+        Assert.Equal("DOWN\n", f_n.read_s("DOWN.TXT"));
+        Assert.Contains("(ERROR):connect(" + new ii_z_l("TIME").server_name_s + ")", f_n.read_s("_TRACE.TXT"));
+        Assert.False(File.Exists(Path.Combine(f_n.drive_s, "I", "TMP", "TIME", "get.bin")));
     }
 }

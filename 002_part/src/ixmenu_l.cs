@@ -46,9 +46,15 @@ internal class ixmenu_l {
     ((ii_data_l)z_n.get_n(z_n.security_a, 1)).type2_c = '*';
     if (!z_mt_n.read_program_b()) { err_v(); return; }
     z_n.title_s = z_n.job_name_s;
+    // SEND's messages come to this computer's port SERVICE_PORT_NO+1, taken by one program at a time.
+    if (!z_mt_n.socket_n.receive_b(z_n)) { z_mt_n.trace_v(0, z_n.err_s); }
     form_n.Shown += (o_ni, e_ni) => {
       if (!z_mt_n.program_n.fetch_b()) { err_v(); form_n.fin_v(); return; }
       host_v();
+      Timer timer_n = new Timer();
+      timer_n.Interval = 300;
+      timer_n.Tick += receive_v;
+      timer_n.Start();
     };
     Application.Run(form_n);
   }
@@ -63,6 +69,16 @@ internal class ixmenu_l {
         : 0 == program_n.keyboard_n.key_down_v(e_ni.KeyCode, e_ni.Shift, e_ni.Control)) {
       program_n.main_v(e_ni.KeyCode, e_ni.Shift, 1);
       host_v();
+    }
+  }
+
+  // A message that has arrived (receive_sw_s) ends the field whose section waits in RECEIVE{} or
+  // RECEIVE_BEEP{}, as Return would: the section runs with its _RECEIVE values and clears it.
+  static void receive_v(object o_ni, EventArgs e_ni) {
+    ii_program_l program_n = z_mt_n.program_n;
+    if (null == program_n || null == program_n.now_n || z_n.equal_b(z_n.receive_sw_s, "") || 0 != z_mt_n.listbox_n.sw) { return; }
+    foreach (string s in z_n.split_sx(program_n.now_n.section1_s + program_n.now_n.section2_s, ';')) {
+      if (z_n.equal_b(z_n.trim_s(s), "RECEIVE{}", "RECEIVE_BEEP{}")) { key_down_v(form_n, new KeyEventArgs(Keys.Return)); return; }
     }
   }
 
