@@ -47,12 +47,13 @@ public class service_fixture : IDisposable {
         return Encoding.UTF8.GetString(get_yx, 0, n);
     }
 
-    // Waits while another test run on this machine holds the port (up to two minutes).
+    // Waits while another test run on this machine holds the port (two minutes at most).
     public static void port_free_v(int port_ii) {
         for (int i = 0; 120 > i; i++) {
             try { TcpListener listener_n = new TcpListener(System.Net.IPAddress.Any, port_ii); listener_n.Start(); listener_n.Stop(); return; }
             catch (SocketException) { System.Threading.Thread.Sleep(1000); }
         }
+        Assert.True(false, "port " + port_ii + " is held by another program: rerun");
     }
 
     public string path_s(params string[] parts_sx) { return Path.Combine(drive_s, "I", Path.Combine(parts_sx)); }
