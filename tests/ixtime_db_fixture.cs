@@ -32,11 +32,13 @@ public class ixtime_db_fixture {
         return "T" + (i & 0xFFF).ToString("X3");
     }
 
-    // setup/postgresql.sh as the README gives it; the option file it writes.
+    // setup/postgresql.sh as the README gives it; the option file it writes. Its server is this
+    // machine by name, as the file-transfer service keys its requests by its own name.
     static string setup_s() {
         string drive_s = new_drive_s(), dir_s = bin_s;
         while (!File.Exists(Path.Combine(dir_s, "setup", "postgresql.sh"))) dir_s = Path.GetDirectoryName(dir_s);
         string out_s = process_s("bash", new[] { Path.Combine(dir_s, "setup", "postgresql.sh") }, null, "I_DRIVE=" + drive_s,
+            "I_DB_HOST=" + new ii_z_l("TIME").server_name_s,
             "I_SYSTEM=" + system_s, "I_PASSWORD_REAL=" + password_s, "I_PASSWORD_TEST=" + sys_s + "_test",
             "IXTIME_EXE=" + Path.Combine(bin_s, "ixtime.exe"));
         string[] file_sx = Directory.GetFiles(Path.Combine(drive_s, "I", "BIN"), "*_" + system_s + ".I");
