@@ -59,7 +59,7 @@ public class screen_program_tests : screen_host_l, IClassFixture<ixtime_db_fixtu
         string s = "";
         foreach (string t in keys_si.Split(' '))
             s += " " + (t.StartsWith("=") ? string.Join(" ", Array.ConvertAll(t.Substring(1).ToCharArray(), c => c.ToString())) : t);
-        Process p_n = start_n("xdotool", "search --sync --name " + job_si + " windowfocus --sync sleep 2 key --delay 60" + s);
+        Process p_n = start_n("xdotool", "search --sync --onlyvisible --name " + job_si + " windowfocus --sync sleep 2 key --delay 60" + s);
         Assert.True(p_n.WaitForExit(60000) && 0 == p_n.ExitCode, "xdotool" + s);
     }
 
