@@ -122,14 +122,18 @@ public class ixtime_db_fixture {
         using (NpgsqlCommand command_n = new NpgsqlCommand(sql_si, connection_n)) {
             connection_n.Open();
             for (int i = 0; i < value_nxi.Length; i++) command_n.Parameters.AddWithValue("p" + i, value_nxi[i]);
-            List<string> row_a = new List<string>();
-            using (NpgsqlDataReader reader_n = command_n.ExecuteReader())
-                while (reader_n.Read()) {
-                    string[] s_sx = new string[reader_n.FieldCount];
-                    for (int i = 0; i < s_sx.Length; i++) s_sx[i] = Convert.ToString(reader_n.GetValue(i)).TrimEnd();
-                    row_a.Add(string.Join("\t", s_sx));
-                }
-            return string.Join("\n", row_a);
+            using (NpgsqlDataReader reader_n = command_n.ExecuteReader()) return rows_s(reader_n);
         }
+    }
+
+    // The rows a reader gives: a line each, columns split by TAB, CHAR padding cut.
+    public static string rows_s(System.Data.IDataReader reader_ni) {
+        List<string> row_a = new List<string>();
+        while (reader_ni.Read()) {
+            string[] s_sx = new string[reader_ni.FieldCount];
+            for (int i = 0; i < s_sx.Length; i++) s_sx[i] = Convert.ToString(reader_ni.GetValue(i)).TrimEnd();
+            row_a.Add(string.Join("\t", s_sx));
+        }
+        return string.Join("\n", row_a);
     }
 }

@@ -35,14 +35,7 @@ public class ixtime_engine_tests {
     static string sql_s(IDbConnection connection_ni, string sql_si) {
         using (IDbCommand command_n = connection_ni.CreateCommand()) {
             command_n.CommandText = sql_si;
-            List<string> row_a = new List<string>();
-            using (IDataReader reader_n = command_n.ExecuteReader())
-                while (reader_n.Read()) {
-                    string[] s_sx = new string[reader_n.FieldCount];
-                    for (int i = 0; i < s_sx.Length; i++) s_sx[i] = Convert.ToString(reader_n.GetValue(i)).TrimEnd();
-                    row_a.Add(string.Join("\t", s_sx));
-                }
-            return string.Join("\n", row_a);
+            using (IDataReader reader_n = command_n.ExecuteReader()) return ixtime_db_fixture.rows_s(reader_n);
         }
     }
 
