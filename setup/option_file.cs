@@ -1,9 +1,11 @@
 // Setup tool, not part of the build: writes the option file <SERVER>_<SYSTEM>.I that
 // ii_z_mt_l.option_b reads, into <root>/BIN of this machine, one line as the WRITE_SYSTEM command
 // writes it (lang, server, system, db_soft, setup, instance, system_name, the three passwords
-// encoded with ii_password_l.pwddb_s, the check field of ii_password_l.pwd32set_s).
-// ii_password_l is internal to ixtime.exe, so its two functions are reached by reflection.
-// Arguments: lang server system db_soft setup instance system_name real test link [setup key]
+// encoded with ii_password_l.pwddb_s, the check field of ii_password_l.pwd32set_s). As WRITE_SYSTEM,
+// it writes the file only for the product's setup key that ii_password_l.pwd64_s accepts; for any
+// other key it writes none, says why and exits with 9.
+// ii_password_l is internal to ixtime.exe, so its functions are reached by reflection.
+// Arguments: lang server system db_soft setup instance system_name real test link setup_key
 using System;
 using System.Reflection;
 
@@ -22,8 +24,12 @@ class option_file_l {
     z_n.password_real_s = pwddb_s(password_n, arg_sxi[7], "_PASSWORD_REAL", z_n);
     z_n.password_test_s = pwddb_s(password_n, arg_sxi[8], "_PASSWORD_TEST", z_n);
     z_n.password_link_s = pwddb_s(password_n, arg_sxi[9], "_PASSWORD_LINK", z_n);
-    string check_s = (string)password_n.GetMethod("pwd32set_s").Invoke(null,
-      new object[] { z_n.pad_end_s(10 < z_n.count(arg_sxi) ? arg_sxi[10] : "", 64), z_n });
+    string key_s = z_n.pad_end_s(10 < z_n.count(arg_sxi) ? arg_sxi[10] : "", 64);
+    if (!z_n.equal_b((string)password_n.GetMethod("pwd64_s").Invoke(null, new object[] { key_s, z_n }), "OK")) {
+      Console.Error.WriteLine(file_s + " not written: the setup key is not the one issued for the product (pwd64_s)");
+      Environment.Exit(9);
+    }
+    string check_s = (string)password_n.GetMethod("pwd32set_s").Invoke(null, new object[] { key_s, z_n });
     ii_write_l write_n = new ii_write_l(z_n);
     if (!write_n.open_b(file_s, "OT", "UTF-8,W")
      || !write_n.write_b(z_n.lang_s + "\t" + z_n.server_name_s + "\t" + z_n.system_s + "\t" + z_n.db_soft_s

@@ -32,18 +32,36 @@ public class ixtime_db_fixture {
         return "T" + (i & 0xFFF).ToString("X3");
     }
 
-    // setup/postgresql.sh as the README gives it; the option file it writes. Its server is this
-    // machine by name, as the file-transfer service keys its requests by its own name.
+    // setup/postgresql.sh as the README gives it, without the setup key, then the option file that
+    // option_file_v writes. Its server is this machine by name, as the file-transfer service keys its
+    // requests by its own name.
     static string setup_s() {
         string drive_s = new_drive_s(), dir_s = bin_s;
         while (!File.Exists(Path.Combine(dir_s, "setup", "postgresql.sh"))) dir_s = Path.GetDirectoryName(dir_s);
-        string out_s = process_s("bash", new[] { Path.Combine(dir_s, "setup", "postgresql.sh") }, null, "I_DRIVE=" + drive_s,
-            "I_DB_HOST=" + new ii_z_l("TIME").server_name_s,
+        process_s("bash", new[] { Path.Combine(dir_s, "setup", "postgresql.sh") }, null, "I_DRIVE=" + drive_s,
             "I_SYSTEM=" + system_s, "I_PASSWORD_REAL=" + password_s, "I_PASSWORD_TEST=" + sys_s + "_test",
             "IXTIME_EXE=" + Path.Combine(bin_s, "ixtime.exe"));
-        string[] file_sx = Directory.GetFiles(Path.Combine(drive_s, "I", "BIN"), "*_" + system_s + ".I");
-        Assert.True(1 == file_sx.Length, out_s);
-        return file_sx[0];
+        return option_file_s(drive_s, new ii_z_l("TIME").server_name_s, system_s, "P15", "", password_s, sys_s + "_test");
+    }
+
+    // The option file <SERVER>_<SYSTEM>.I in drive_si's BIN, its line as WRITE_SYSTEM writes it. Setup
+    // writes none without the setup key issued for the product (pwd64_s): the tests begin behind
+    // that check, and only they write one.
+    public static string option_file_s(string drive_si, string server_si, string system_si, string db_soft_si,
+        string instance_si, string real_si, string test_si) {
+        ii_z_l z_n = new ii_z_l("TIME");
+        string file_s = Path.Combine(drive_si, "I", "BIN", z_n.server_name_s + "_" + system_si + ".I");
+        z_n.lang_s = "EN"; z_n.server_name_s = server_si; z_n.system_s = system_si; z_n.db_soft_s = db_soft_si;
+        z_n.setup_s = "SETUP"; z_n.instance_s = instance_si; z_n.system_name_s = "DEMO SYSTEM";
+        z_n.password_real_s = ii_password_l.pwddb_s(real_si, "_PASSWORD_REAL", z_n, "IN");
+        z_n.password_test_s = ii_password_l.pwddb_s(test_si, "_PASSWORD_TEST", z_n, "IN");
+        z_n.password_link_s = ii_password_l.pwddb_s("", "_PASSWORD_LINK", z_n, "IN");
+        ii_write_l write_n = new ii_write_l(z_n);
+        Assert.True(write_n.open_b(file_s, "OT", "UTF-8,W") && write_n.write_b(string.Join("\t", z_n.lang_s, z_n.server_name_s,
+            z_n.system_s, z_n.db_soft_s, z_n.setup_s, z_n.instance_s, z_n.system_name_s, z_n.password_real_s, z_n.password_test_s,
+            z_n.password_link_s, ii_password_l.pwd32set_s(z_n.pad_end_s("", 64), z_n))), z_n.err_s);
+        write_n.close_v();
+        return file_s;
     }
 
     static string new_drive_s() {

@@ -38,16 +38,18 @@ public class ixtime_engine_tests {
         }
     }
 
-    // setup/<script_si> for system_si (passwords <sys>_real, <sys>_test), then the group at 06:30;
+    // setup/<script_si> for system_si (passwords <sys>_real, <sys>_test) and the option file of its
+    // db_soft_si and instance_si (ixtime_db_fixture.option_file_s), then the group at 06:30;
     // connection_s reaches the system as its REAL DBO login, m_si and s_si are the prefixes of the
     // framework tables and of the script's REAL tables (?_M?).
-    static void group_v(string script_si, string system_si, Func<string, IDbConnection> connection_ni, string connection_si,
-        string m_si, string s_si) {
+    static void group_v(string script_si, string system_si, string db_soft_si, string instance_si,
+        Func<string, IDbConnection> connection_ni, string connection_si, string m_si, string s_si) {
         string drive_s = Path.Combine(Path.GetTempPath(), "ii_engine_" + Guid.NewGuid().ToString("N")), dir_s = bin_s;
         while (!File.Exists(Path.Combine(dir_s, "setup", script_si))) dir_s = Path.GetDirectoryName(dir_s);
         string sys_s = system_si.ToLowerInvariant();
         process_v("bash", Path.Combine(dir_s, "setup", script_si), "I_DRIVE=" + drive_s, "I_SYSTEM=" + system_si,
             "I_PASSWORD_REAL=" + sys_s + "_real", "I_PASSWORD_TEST=" + sys_s + "_test", "IXTIME_EXE=" + Path.Combine(bin_s, "ixtime.exe"));
+        ixtime_db_fixture.option_file_s(drive_s, "localhost", system_si, db_soft_si, instance_si, sys_s + "_real", sys_s + "_test");
         using (IDbConnection c_n = connection_ni(connection_si.Replace("{SYS}", system_si).Replace("{pw}", sys_s + "_real"))) {
             c_n.Open();
             sql_s(c_n, "UPDATE " + s_si + "_SAMPLE_TABLE SET W0CNT=0,WCNOTE='LAST TOTAL' WHERE WCKEY LIKE 'A%'");
@@ -69,19 +71,19 @@ public class ixtime_engine_tests {
 
     [server_fact("/usr/sbin/mariadbd")]
     public void the_group_runs_on_mariadb() {
-        group_v("mariadb.sh", "TSTL", s => new MySqlConnection(s), "Server=localhost;Database=mysql;User ID=I_{SYS}_R_D_ZZZZ;Password={pw}",
+        group_v("mariadb.sh", "TSTL", "MRDB", "", s => new MySqlConnection(s), "Server=localhost;Database=mysql;User ID=I_{SYS}_R_D_ZZZZ;Password={pw}",
             "i_tstl_r_m_zzzz.ZZZZZZ", "i_tstl_r_m_zzzz.ZZZZ");
     }
 
     [server_fact("/usr/sbin/firebird")]
     public void the_group_runs_on_firebird() {
-        group_v("firebird.sh", "TSTD", s => new FbConnection(s), "DataSource=localhost;Database=/var/lib/firebird/3.0/data/I/DATABASE_DAT_D/"
+        group_v("firebird.sh", "TSTD", "D30", "/var/lib/firebird/3.0/data", s => new FbConnection(s), "DataSource=localhost;Database=/var/lib/firebird/3.0/data/I/DATABASE_DAT_D/"
             + "I_{SYS}.FDB;User=I_{SYS}_R_D_ZZZZ;Password={pw};Charset=UTF8", "RDZZZZZZ", "RDZZZZ");
     }
 
     [server_fact("/usr/bin/pg_ctlcluster", "/usr/lib/x86_64-linux-gnu/odbc/psqlodbcw.so")]
     public void the_group_runs_through_odbc() {
-        group_v("odbc.sh", "TSTX", s => new OdbcConnection(s), "DSN=DEFAULT;Server=localhost;Database={SYS};UID=I_{SYS}_R_D_ZZZZ;Password='{pw}'",
+        group_v("odbc.sh", "TSTX", "X", "", s => new OdbcConnection(s), "DSN=DEFAULT;Server=localhost;Database={SYS};UID=I_{SYS}_R_D_ZZZZ;Password='{pw}'",
             "I_TSTX_R_M_ZZZZ.ZZZZZZ", "I_TSTX_R_M_ZZZZ.ZZZZ");
     }
 }
