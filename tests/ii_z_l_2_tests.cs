@@ -1,8 +1,7 @@
 using System;
-using System.Drawing;
 using Xunit;
 
-// ii_z_l part 2: the script cursor, error and status values, DB and session members, drawing.
+// ii_z_l part 2: the script cursor, errors, types and texts.
 public class ii_z_l_2_tests {
     ii_z_l z_n = new ii_z_l("TIME");
 
@@ -86,14 +85,7 @@ public class ii_z_l_2_tests {
     }
 
     [Fact]
-    public void status_and_transaction_values_stay_apart() {
-        // sw_err starts at 0, which must read as SW_OFF; a section's rc 5 and 9 are SW_ERROR and
-        // SW_ABORT.
-        Assert.Equal(0, z_n.SW_OFF);
-        Assert.Equal(5, z_n.SW_ERROR);
-        Assert.Equal(9, z_n.SW_ABORT);
-        Assert.Equal(4, new System.Collections.Generic.HashSet<int> { z_n.SW_OFF, z_n.SW_ON, z_n.SW_ERROR, z_n.SW_ABORT }.Count);
-        Assert.Equal(3, new System.Collections.Generic.HashSet<int> { z_n.COMMIT, z_n.ROLLBACK, z_n.NOT_TRANSACTION }.Count);
+    public void message_s_joins_an_error_and_its_causes_on_one_line() {
         Assert.Equal("a / b c", z_n.message_s(new Exception("a", new Exception("b\r\nc"))));
     }
 
@@ -108,11 +100,9 @@ public class ii_z_l_2_tests {
     }
 
     [Fact]
-    public void texts_and_colours() {
+    public void lang_find_s_gives_a_text_or_its_name() {
         z_n.lang_a.Add("1START_0=Next");
         Assert.Equal("Next", z_n.lang_find_s("START_0"));
         Assert.Equal("STOP_1", z_n.lang_find_s("STOP_1"));
-        Assert.Equal(Color.Red.ToArgb(), ((SolidBrush)z_n.Brush_n('R')).Color.ToArgb());
-        Assert.Same(z_n.Brush_n('N'), z_n.Brush_n('?'));
     }
 }

@@ -5,9 +5,11 @@ using System.Threading;
 using Xunit;
 
 // Xvfb of each test's own, in which menu_n starts the screen program ixmenu.exe on a fresh drive
-// holding the fixture's option file; Dispose ends both.
+// holding the fixture's option file, in a UTF-8 locale as the README starts it; Dispose ends both.
+// X's input method takes its Compose table from the drive's file Compose (compose_s).
 public abstract class screen_host_l : IDisposable {
     protected ixtime_db_fixture f_n;
+    protected string compose_s;
     Process x_n;
     string display_s;
     System.Collections.Generic.List<Process> menu_a = new System.Collections.Generic.List<Process>();
@@ -15,6 +17,7 @@ public abstract class screen_host_l : IDisposable {
     protected screen_host_l(ixtime_db_fixture f_ni) {
         f_n = f_ni;
         f_n.run_s(new[] { "VERSION", "VERSION" });    // a fresh drive holding the option file
+        compose_s = Path.Combine(f_n.drive_s, "Compose");
         x_n = start_n("Xvfb", "-displayfd 1 -screen 0 1024x768x24 -nolisten tcp", true);
         display_s = ":" + x_n.StandardOutput.ReadLine();
     }
@@ -29,6 +32,8 @@ public abstract class screen_host_l : IDisposable {
         info_n.UseShellExecute = false;
         info_n.RedirectStandardOutput = out_bi;
         info_n.EnvironmentVariables["I_DRIVE"] = f_n.drive_s;
+        info_n.EnvironmentVariables["LANG"] = "C.UTF-8";
+        info_n.EnvironmentVariables["XCOMPOSEFILE"] = compose_s;
         if (null != display_s) info_n.EnvironmentVariables["DISPLAY"] = display_s;
         return Process.Start(info_n);
     }
@@ -96,6 +101,17 @@ public class screen_program_tests : screen_host_l, IClassFixture<ixtime_db_fixtu
             + " Down Down Return =12 shift+Tab Up Tab =34 Left Left =9 Return Return");
         wait_v("C00055\tFIRST\tA\t934", "SELECT CUSTNO,CUSTNAME,RANK,CREDIT FROM " + customer_s + "_TABLE WHERE CUSTNO='C00055'");
         Assert.Contains("*?(ERROR)?*CUSTOMER NO STARTS WITH C", File.ReadAllText(Path.Combine(f_n.drive_s, "I", "TMP", "MENU", "_TRACE.TXT")));
+    }
+
+    // A name of Latin, Greek and full-width letters, typed through X's input method (Multi_key 1
+    // composes it), reaches the field as Windows Forms gives its characters and is saved.
+    [Fact]
+    public void characters_of_any_script_reach_the_field_and_are_saved() {
+        string name_s = "J\u00fcrgen \u00f1 \u03a9 \u6771\u4eac\uff21";
+        File.WriteAllText(compose_s, "<Multi_key> <1> : \"" + name_s + "\"\n");
+        menu_n("DEMO600101");
+        keys_v("DEMO600101", sign_in_s + "=C00055 Tab Multi_key 1 Tab =B Tab =5 Return Return");
+        wait_v(name_s, "SELECT CUSTNAME FROM " + customer_s + "_TABLE WHERE CUSTNO='C00055'");
     }
 
     [Fact]

@@ -1,8 +1,7 @@
 using System.Windows.Forms;
 using Xunit;
 
-// The screen layer without a window: key mapping and field editing, and the layout of a script
-// without FORM lines.
+// The screen layer without a window: field editing, and the layout of a script without FORM lines.
 public class screen_tests {
     ii_z_l z_n = new ii_z_l("MENU");
     ii_z_mt_l z_mt_n;
@@ -29,15 +28,13 @@ public class screen_tests {
 
     [Fact]
     public void keys_type_characters_and_end_fields() {
-        Assert.Equal(new char[] { 'a', 'A', '2', '@', '5', '_', '.', '\0' }, new char[] {
-            ii_keyboard_l.key_c(Keys.A, false), ii_keyboard_l.key_c(Keys.A, true), ii_keyboard_l.key_c(Keys.D2, false),
-            ii_keyboard_l.key_c(Keys.D2, true), ii_keyboard_l.key_c(Keys.NumPad5, false), ii_keyboard_l.key_c(Keys.OemMinus, true),
-            ii_keyboard_l.key_c(Keys.Decimal, false), ii_keyboard_l.key_c(Keys.F1, false) });
         ii_keyboard_l keyboard_n = program_n.keyboard_n;
         ii_data_l qty_n = new ii_data_l("QTY", "12", "+", 5, 10, 4, 3, 0, z_n);
         keyboard_n.keyboard_v(qty_n, 1, 0, 0, 0, "DATA");
-        foreach (Keys k in new Keys[] { Keys.D3, Keys.D4, Keys.Back, Keys.D5, Keys.D6, Keys.D7, Keys.D8, Keys.D9 })
-            Assert.Equal(1, keyboard_n.key_down_v(k, false, false));
+        keyboard_n.key_press_v('3');
+        keyboard_n.key_press_v('4');
+        Assert.Equal(1, keyboard_n.key_down_v(Keys.Back, false, false));
+        foreach (char c in "5678\r9") keyboard_n.key_press_v(c);
         Assert.Equal("3567", text_at_s(6, 10));       // the first key replaced "12"; 4 columns at most
         Assert.Equal(1, keyboard_n.key_down_v(Keys.Left, false, false));
         Assert.Equal(0, keyboard_n.key_down_v(Keys.Tab, false, false));
@@ -49,7 +46,7 @@ public class screen_tests {
         Assert.Equal(0, keyboard_n.key_down_v(Keys.Return, false, false));
         Assert.Equal("357", qty_n.data_s);
         keyboard_n.keyboard_v(qty_n, 1, 0, 0, 0, "DATA");
-        keyboard_n.key_down_v(Keys.D1, false, false);
+        keyboard_n.key_press_v('1');
         Assert.Equal(0, keyboard_n.key_down_v(Keys.Escape, false, false));
         Assert.Equal("357", qty_n.data_s);
     }
@@ -92,7 +89,7 @@ public class screen_tests {
         Assert.Equal(new int[] { 1, 20 }, new int[] { ((ii_data_l)list_n.paint_list_n.a[0]).line, ((ii_data_l)list_n.paint_list_n.a[0]).column });
         Assert.False(list_n.key_down_b(Keys.Down));
         Assert.Equal(0, list_n.select_i);
-        Assert.False(list_n.key_down_b(Keys.B | Keys.Shift));   // typed text selects its entry
+        list_n.key_press_v('B');                      // typed text selects its entry
         Assert.Equal(1, list_n.select_i);
         Assert.True(list_n.key_down_b(Keys.Return));
         Assert.Equal(new object[] { "B", "SILVER", 0 }, new object[] { rank_n.data_s, list_n.comment_s, list_n.sw });

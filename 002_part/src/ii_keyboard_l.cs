@@ -50,10 +50,11 @@ public class ii_keyboard_l {
     }
 
     /// <summary>
-    /// Takes a key. Editing keys change the text and answer 1 (the field waits for more).
-    /// Return, Tab, Escape, Up, Down, PageUp, PageDown, and Left, Right, Home, End when the caret
-    /// cannot move, end the field and answer 0: a changed text is checked with set_i and
-    /// written to the field (Escape drops it); a refused text sets sw_err and err_s.
+    /// Takes a key. Editing keys change the text and answer 1 (the field waits for more); the
+    /// characters come through key_press_v. Return, Tab, Escape, Up, Down, PageUp, PageDown, and
+    /// Left, Right, Home, End when the caret cannot move, end the field and answer 0: a changed
+    /// text is checked with set_i and written to the field (Escape drops it); a refused text sets
+    /// sw_err and err_s.
     /// </summary>
     public int key_down_v(Keys keys_ni, bool shift_bi, bool control_bi) {
         if (null == data_n || 0 == z_mt_n.sw_keyboard) { return 1; }
@@ -80,14 +81,6 @@ public class ii_keyboard_l {
             if (z_n.length(data_s) > caret_i) { edit_v(z_n.substring_s(data_s, 0, caret_i) + z_n.substring_s(data_s, caret_i + 1)); }
             return 1;
         default:
-            char c = key_c(keys_ni, shift_bi);
-            if (control_bi || '\0' == c) { return 1; }
-            // The first character typed at the start of the field replaces its text.
-            string s = (0 == z_mt_n.sw_on_keyboard && 0 == caret_i) ? "" : data_s;
-            s = z_n.substring_s(s, 0, caret_i) + c + z_n.substring_s(s, caret_i);
-            if (length_max() < z_n.form_length(s)) { return 1; }
-            caret_i++;
-            edit_v(s);
             return 1;
         }
         caret_v(0);
@@ -126,39 +119,19 @@ public class ii_keyboard_l {
     }
 
     /// <summary>
-    /// The character a key types, or '\0': letters, digits and the punctuation keys of a US
-    /// layout (shift gives capitals and the upper signs), the numeric pad and space.
+    /// Takes the character that a key typed, as Windows Forms gives it (KeyPress), whatever the
+    /// layout or input method; control characters belong to key_down_v. It goes in at the caret
+    /// while the text fits the field's cells. Answers 1, as the field waits for more.
     /// </summary>
-    public static char key_c(Keys keys_ni, bool shift_bi) {
-        if (Keys.A <= keys_ni && Keys.Z >= keys_ni) {
-            return (char)((shift_bi ? 'A' : 'a') + (keys_ni - Keys.A));
-        }
-        if (Keys.D0 <= keys_ni && Keys.D9 >= keys_ni) {
-            return shift_bi ? ")!@#$%^&*("[keys_ni - Keys.D0] : (char)('0' + (keys_ni - Keys.D0));
-        }
-        if (Keys.NumPad0 <= keys_ni && Keys.NumPad9 >= keys_ni) {
-            return (char)('0' + (keys_ni - Keys.NumPad0));
-        }
-        switch (keys_ni) {
-        case Keys.Space:           return ' ';
-        case Keys.Decimal:         return '.';
-        case Keys.Add:             return '+';
-        case Keys.Subtract:        return '-';
-        case Keys.Multiply:        return '*';
-        case Keys.Divide:          return '/';
-        case Keys.OemMinus:        return shift_bi ? '_' : '-';
-        case Keys.Oemplus:         return shift_bi ? '+' : '=';
-        case Keys.Oemcomma:        return shift_bi ? '<' : ',';
-        case Keys.OemPeriod:       return shift_bi ? '>' : '.';
-        case Keys.OemQuestion:     return shift_bi ? '?' : '/';
-        case Keys.OemSemicolon:    return shift_bi ? ':' : ';';
-        case Keys.OemQuotes:       return shift_bi ? '"' : '\'';
-        case Keys.OemOpenBrackets: return shift_bi ? '{' : '[';
-        case Keys.OemCloseBrackets:return shift_bi ? '}' : ']';
-        case Keys.OemPipe:         return shift_bi ? '|' : '\\';
-        case Keys.Oemtilde:        return shift_bi ? '~' : '`';
-        }
-        return '\0';
+    public int key_press_v(char c_ci) {
+        if (null == data_n || 0 == z_mt_n.sw_keyboard || char.IsControl(c_ci)) { return 1; }
+        // The first character typed at the start of the field replaces its text.
+        string s = (0 == z_mt_n.sw_on_keyboard && 0 == caret_i) ? "" : data_s;
+        s = z_n.substring_s(s, 0, caret_i) + c_ci + z_n.substring_s(s, caret_i);
+        if (length_max() < z_n.form_length(s)) { return 1; }
+        caret_i++;
+        edit_v(s);
+        return 1;
     }
 
     // Numbers are typed with sign and point, so they may fill the display width.

@@ -68,8 +68,8 @@ public class ii_listbox_l {
     /// <summary>
     /// Takes a key while the list is shown. Up, Down, PageUp and PageDown move the selection and
     /// answer false. Return and Tab put the selected code into the field (comment_s gets its
-    /// label) and end the field through the keyboard. Any other key goes to the keyboard. True
-    /// means the field has ended.
+    /// label) and end the field through the keyboard. Any other key goes to the keyboard, and typed
+    /// characters come through key_press_v. True means the field has ended.
     /// </summary>
     public bool key_down_b(Keys keys_ni) {
         Keys code_n = keys_ni & Keys.KeyCode;
@@ -87,7 +87,7 @@ public class ii_listbox_l {
             clear_v();
             return 0 == z_mt_n.program_n.keyboard_n.key_down_v(code_n, false, false);
         default:
-            // Typed text moves the selection to the entry it equals.
+            // An edited text moves the selection to the entry it equals.
             if (0 != z_mt_n.program_n.keyboard_n.key_down_v(code_n, 0 != (keys_ni & Keys.Shift), 0 != (keys_ni & Keys.Control))) {
                 select_v(z_mt_n.program_n.keyboard_n.data_s);
                 display_v();
@@ -100,6 +100,16 @@ public class ii_listbox_l {
         if (select_i >= top_i + LINE_MAX) { top_i = select_i - LINE_MAX + 1; }
         display_v();
         return false;
+    }
+
+    /// <summary>
+    /// Takes a typed character (KeyPress) while the list is shown: it goes to the keyboard, and the
+    /// selection moves to the entry the text equals.
+    /// </summary>
+    public void key_press_v(char c_ci) {
+        z_mt_n.program_n.keyboard_n.key_press_v(c_ci);
+        select_v(z_mt_n.program_n.keyboard_n.data_s);
+        display_v();
     }
 
     /// <summary>Takes the list off the screen.</summary>

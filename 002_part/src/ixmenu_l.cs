@@ -34,6 +34,7 @@ internal class ixmenu_l {
     }
     form_n = new ii_form_l(z_n, z_mt_n);
     form_n.KeyDown += key_down_v;
+    form_n.KeyPress += key_press_v;
     z_mt_n.program_list_n = new ii_program_list_l(z_n, z_mt_n);
     z_mt_n.program_c = z_n.ends_with_b(z_n.job_s, "00") ? 'M' : 'J';
     // The screen's texts are the _ETC_TABLE rows ZZZZZZ_<lang>, in the order of their KEY2.
@@ -48,15 +49,18 @@ internal class ixmenu_l {
     z_n.title_s = z_n.job_name_s;
     // SEND's messages come to this computer's port SERVICE_PORT_NO+1, taken by one program at a time.
     if (!z_mt_n.socket_n.receive_b(z_n)) { z_mt_n.trace_v(0, z_n.err_s); }
-    form_n.Shown += (o_ni, e_ni) => {
-      if (!z_mt_n.program_n.fetch_b()) { err_v(); form_n.fin_v(); return; }
-      host_v();
-      Timer timer_n = new Timer();
-      timer_n.Interval = 300;
-      timer_n.Tick += receive_v;
-      timer_n.Start();
-    };
+    form_n.Shown += shown_v;
     Application.Run(form_n);
+  }
+
+  // The window is up: the first program starts, and messages are looked for every 300 ms.
+  static void shown_v(object o_ni, EventArgs e_ni) {
+    if (!z_mt_n.program_n.fetch_b()) { err_v(); form_n.fin_v(); return; }
+    host_v();
+    Timer timer_n = new Timer();
+    timer_n.Interval = 300;
+    timer_n.Tick += receive_v;
+    timer_n.Start();
   }
 
   // Keys go to the list box while it is shown, else to the field's editor; a key that ends the
@@ -70,6 +74,16 @@ internal class ixmenu_l {
       program_n.main_v(e_ni.KeyCode, e_ni.Shift, 1);
       host_v();
     }
+  }
+
+  // The character a key typed, whatever the layout or input method, goes to the list box while it
+  // is shown, else to the field's editor.
+  static void key_press_v(object o_ni, KeyPressEventArgs e_ni) {
+    ii_program_l program_n = z_mt_n.program_n;
+    if (null == program_n) { return; }
+    e_ni.Handled = true;
+    if (0 != z_mt_n.listbox_n.sw) { z_mt_n.listbox_n.key_press_v(e_ni.KeyChar); }
+    else { program_n.keyboard_n.key_press_v(e_ni.KeyChar); }
   }
 
   // A message that has arrived (receive_sw_s) ends the field whose section waits in RECEIVE{} or
