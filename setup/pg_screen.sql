@@ -11,6 +11,10 @@
 --   job  DEMO600102 CUSTOMER LIST: the customers in a list longer than the screen
 --   job  DEMO600103 MESSAGES: its field's RECEIVE_BEEP section takes each message sent to this
 --        computer, shows it and appends it to MESSAGES.TXT; the time job DEMO5003 sends one
+--   job  DEMO600104 SIGN-IN MENU: a menu with a sign-in; the screens it starts (EXE_I) get the
+--        sign-in handed on and ask for none
+--   job  DEMO600105 CLICK: a click on CLICKS runs its CLICK section, which counts and appends the
+--        count and the note to CLICKS.TXT
 SELECT 'i_' || :'sys' || '_r_m_zzzz' AS s_r, 'i_' || :'sys' || '_t_m_zzzz' AS s_t,
        'i_' || :'sys' || '_r_d_zzzz' AS r_d, 'i_' || :'sys' || '_r_i_zzzz' AS r_i,
        'i_' || :'sys' || '_r_o_zzzz' AS r_o, 'i_' || :'sys' || '_t_d_zzzz' AS t_d,
@@ -100,7 +104,9 @@ INSERT INTO :"s_r".ZZZZZZ_I_MENU_TABLE(ZZZZZZ_LANG,ZZZZZZ_MENU0,ZZZZZZ_MENU1,ZZZ
   VALUES ('EN','DEMO','60','01','00','DEMO SCREENS',' ','ZZZZ','X','NOT'),
          ('EN','DEMO','60','01','01','CUSTOMER ENTRY',' ','ZZZZ',' ','INPUT'),
          ('EN','DEMO','60','01','02','CUSTOMER LIST',' ','ZZZZ','X','OUTPUT'),
-         ('EN','DEMO','60','01','03','MESSAGES',' ','ZZZZ','X','NOT');
+         ('EN','DEMO','60','01','03','MESSAGES',' ','ZZZZ','X','NOT'),
+         ('EN','DEMO','60','01','04','SIGN-IN MENU',' ','ZZZZ',' ','NOT'),
+         ('EN','DEMO','60','01','05','CLICK',' ','ZZZZ','X','NOT');
 
 -- The time job DEMO5003 (06:50): its SEND reaches the screen DEMO600103 running on the option file's server.
 DELETE FROM :"s_r".ZZZZZZ_I_MENU_TABLE WHERE ZZZZZZ_MENU0='DEMO' AND ZZZZZZ_MENU1='50' AND ZZZZZZ_MENU2='03';
@@ -113,7 +119,7 @@ INSERT INTO :"s_r".ZZZZZZ_I_TIME_TABLE(ZZZZZZ_HH,ZZZZZZ_MIN,ZZZZZZ_MENU0,ZZZZZZ_
 
 DELETE FROM :"s_r".ZZZZZZ_I_PROGRAM_TABLE WHERE ZZZZZZ_JOB LIKE 'DEMO60%' OR ZZZZZZ_JOB LIKE 'DEMO5003%';
 INSERT INTO :"s_r".ZZZZZZ_I_PROGRAM_TABLE(ZZZZZZ_JOB,ZZZZZZ_SEQ,ZZZZZZ_PROGRAM) VALUES
- ('DEMO600100', 10,$$DATA={}CHOICE{2}{}{01,CUSTOMER ENTRY,02,CUSTOMER LIST,03,MESSAGES}SCREEN$$),
+ ('DEMO600100', 10,$$DATA={}CHOICE{2}{}{01,CUSTOMER ENTRY,02,CUSTOMER LIST,03,MESSAGES,04,SIGN-IN MENU,05,CLICK}SCREEN$$),
  ('DEMO600100', 20,$$=IF{CHOICE='00'}EXIT{_END};$$),
  ('DEMO600100', 30,$$=EXE_I{DEMO6001?CHOICE?}{};$$),
  ('DEMO600101', 10,$$PROGRAM=NOT,X1,?_M?_CUSTOMER_TABLE$$),
@@ -145,5 +151,13 @@ INSERT INTO :"s_r".ZZZZZZ_I_PROGRAM_TABLE(ZZZZZZ_JOB,ZZZZZZ_SEQ,ZZZZZZ_PROGRAM) 
  ('DEMO600103', 60,$$=WRITE1{_RECEIVE_SW,_RECEIVE_SYSTEM,_RECEIVE_PERSON,_RECEIVE_LANG,_RECEIVE_JOB,_RECEIVE_COMPUTER_NAME,_RECEIVE};$$),
  ('DEMO600103', 70,$$=WRITE1_CLOSE{};$$),
  ('DEMO600103', 80,$$=SET{MSG=_RECEIVE_SW+' '+_RECEIVE_JOB+' '+_RECEIVE[1;45]};$$),
+ ('DEMO600104', 10,$$PROGRAM=NOT$$),
+ ('DEMO600104', 20,$$DATA={}CHOICE{2}{}{01,CUSTOMER ENTRY,02,CUSTOMER LIST,03,MESSAGES,05,CLICK}SCREEN$$),
+ ('DEMO600104', 30,$$=EXE_I{DEMO6001?CHOICE?}{};$$),
+ ('DEMO600105', 10,$$PROGRAM=NOT$$),
+ ('DEMO600105', 20,$$DATA=NOTE{20}NOTE$$),
+ ('DEMO600105', 30,$$DATA=CLICKS{3,0,+}CLICK HERE$$),
+ ('DEMO600105', 40,$$CLICK=COMPUTE{CLICKS=CLICKS+1};WRITE1_OPEN{CLICKS.TXT}{ADD}{UTF-8};$$),
+ ('DEMO600105', 50,$$CLICK=WRITE1{CLICKS,NOTE};WRITE1_CLOSE{};$$),
  ('DEMO500301', 10,$$=SEND{01}{}{HELLO FROM ?_JOB? AT ?_HHMM?};$$);
 COMMIT;

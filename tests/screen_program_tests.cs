@@ -38,11 +38,12 @@ public abstract class screen_host_l : IDisposable {
         return Process.Start(info_n);
     }
 
-    // mono ixmenu.exe with the arguments process_i gives a job: lang, timeout, option file, job, TEST.
-    protected Process menu_n(string job_si) {
+    // mono ixmenu.exe with the arguments process_i gives a job: lang, timeout, option file, job, TEST,
+    // then the NAME=value pairs of arg_si.
+    protected Process menu_n(string job_si, string arg_si = "") {
         string bin_s = Path.GetDirectoryName(new Uri(typeof(ixtime_l).Assembly.CodeBase).LocalPath);
         menu_a.Add(start_n("mono", Path.Combine(bin_s, "ixmenu.exe") + " EN 30 "
-            + Path.GetFileName(Directory.GetFiles(Path.Combine(f_n.drive_s, "I", "BIN"), "*.I")[0]) + " " + job_si + " TEST"));
+            + Path.GetFileName(Directory.GetFiles(Path.Combine(f_n.drive_s, "I", "BIN"), "*.I")[0]) + " " + job_si + " TEST" + arg_si));
         return menu_a[menu_a.Count - 1];
     }
 }
@@ -112,6 +113,41 @@ public class screen_program_tests : screen_host_l, IClassFixture<ixtime_db_fixtu
         menu_n("DEMO600101");
         keys_v("DEMO600101", sign_in_s + "=C00055 Tab Multi_key 1 Tab =B Tab =5 Return Return");
         wait_v(name_s, "SELECT CUSTNAME FROM " + customer_s + "_TABLE WHERE CUSTNO='C00055'");
+    }
+
+    // A pass that pass_menu_s did not make leaves the sign-in to the job (a wrong password is counted);
+    // the sign-in of DEMO600104, a menu with one, is handed on to the job it starts (EXE_I), which
+    // then saves with no second sign-in.
+    [Fact]
+    public void a_menus_sign_in_is_handed_on_and_a_wrong_pass_asks_again() {
+        Process job_n = menu_n("DEMO600101", " ZZZZZZ_ARG_PERSON=DEMO ZZZZZZ_ARG_PERMISSION=ZZZZ ZZZZZZ_ARG_PERSON_NAME=DEMO"
+            + " ZZZZZZ_ARG_SECURITY=ADMIN ZZZZZZ_ARG_PASS=NOT_A_PASS_DEMO600101");
+        keys_v("DEMO600101", "=DEMO Tab =wrong Return");
+        wait_v("1", errors_s);
+        keys_v("DEMO600101", "Escape");
+        Assert.True(job_n.WaitForExit(20000));
+        menu_n("DEMO600104");
+        keys_v("DEMO600104", sign_in_s + "=01 Return");
+        keys_v("DEMO600101", "=C00088 Tab =HANDED Tab =A Tab =1 Return Return");
+        wait_v("HANDED", "SELECT CUSTNAME FROM " + customer_s + "_TABLE WHERE CUSTNO='C00088'");
+    }
+
+    // A click on CLICK HERE of DEMO600105 (columns 38-40 of its last line, as a script without FORM
+    // lines lays it out) runs the field's CLICK section: each adds one and appends it and the note.
+    [Fact]
+    public void a_click_runs_the_click_section_of_the_field() {
+        menu_n("DEMO600105");
+        keys_v("DEMO600105", "=HELLO Tab");
+        Process p_n = start_n("xdotool", "search --sync --onlyvisible --name DEMO600105 getwindowgeometry --shell", true);
+        string[] geometry_sx = p_n.StandardOutput.ReadToEnd().Split('\n');
+        int w = int.Parse(Array.Find(geometry_sx, t => t.StartsWith("WIDTH=")).Substring(6)),
+            h = int.Parse(Array.Find(geometry_sx, t => t.StartsWith("HEIGHT=")).Substring(7));
+        p_n = start_n("xdotool", "search --sync --onlyvisible --name DEMO600105 mousemove --window %1 " + (375 * w / 800)
+            + " " + (h - 3) + " click 1 sleep 1 click 1");
+        Assert.True(p_n.WaitForExit(30000) && 0 == p_n.ExitCode);
+        string file_s = Path.Combine(f_n.drive_s, "I", "TMP", "MENU", "CLICKS.TXT");
+        for (int i = 0; 40 > i && !(File.Exists(file_s) && File.ReadAllText(file_s).Contains("2\t")); i++) Thread.Sleep(500);
+        Assert.Equal("1\tHELLO\n2\tHELLO\n", File.ReadAllText(file_s));
     }
 
     [Fact]

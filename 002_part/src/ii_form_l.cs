@@ -94,6 +94,26 @@ public class ii_form_l : Form {
         }
     }
 
+    /// <summary>
+    /// The field of the page (now_a) under a point of the window whose data has a CLICK section,
+    /// or null: each stands where display_v draws it, on the screen if scroll_set_b says so.
+    /// </summary>
+    public ii_data_l click_data_n(int x_ii, int y_ii) {
+        ii_program_l program_n = z_mt_n.program_n;
+        bool data_b = z_n.equal_b(program_n.now_kind_s, "DATA", "START");
+        ii_zz_l x_n = new ii_zz_l(), y_n = new ii_zz_l();
+        foreach (ii_data_l data_n in program_n.now_a) {
+            if (z_n.equal_b(data_n.click_s, "")) { continue; }
+            x_n.i = data_n.column + (data_b ? program_n.column : 0);
+            y_n.i = data_n.line + (data_b ? program_n.line : 0);
+            if (program_n.scroll_set_b(x_n, y_n) && y_n.i == y_ii / cell_h + 1
+            && x_n.i <= x_ii / cell_w + 1 && x_ii / cell_w + 1 < x_n.i + data_n.length0) {
+                return data_n;
+            }
+        }
+        return null;
+    }
+
     /// <summary>Draws the whole window again.</summary>
     public void repaint_v() {
         Invalidate();

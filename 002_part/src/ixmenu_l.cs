@@ -10,6 +10,9 @@ internal class ixmenu_l {
   static ii_z_mt_l z_mt_n;
   static ii_form_l form_n;
   static int rc = 0;
+  // What a signed-in program hands on to the job it starts (ii_z_mt_l.process_i).
+  static readonly string[] ARG_SX = { "ZZZZZZ_ARG_PERSON", "ZZZZZZ_ARG_PERMISSION", "ZZZZZZ_ARG_PERSON_NAME",
+    "ZZZZZZ_ARG_SECURITY", "ZZZZZZ_ARG_PASS" };
 
   [STAThread]
   public static void Main(string[] arg_sxi) {
@@ -29,12 +32,17 @@ internal class ixmenu_l {
     z_n.job_s = z_n.upper_s(arg_sxi[3]);
     z_n.test_s = z_n.equal_b(z_n.upper_s(arg_sxi[4]), "REAL") ? "REAL" : "TEST";
     ii_zz_l name_n = new ii_zz_l(), value_n = new ii_zz_l();
+    string[] pass_sx = { "", "", "", "", "" };
     for (int i = 5; z_n.count(arg_sxi) > i; i++) {
-      if (z_mt_n.name_value_b(name_n, value_n, arg_sxi[i])) { z_mt_n.common_set_data_n(name_n.s, value_n.s); }
+      if (z_mt_n.name_value_b(name_n, value_n, arg_sxi[i])) {
+        z_mt_n.common_set_data_n(name_n.s, value_n.s);
+        if (-1 != z_n.index(ARG_SX, name_n.s)) { pass_sx[z_n.index(ARG_SX, name_n.s)] = value_n.s; }
+      }
     }
     form_n = new ii_form_l(z_n, z_mt_n);
     form_n.KeyDown += key_down_v;
     form_n.KeyPress += key_press_v;
+    form_n.MouseClick += click_v;
     z_mt_n.program_list_n = new ii_program_list_l(z_n, z_mt_n);
     z_mt_n.program_c = z_n.ends_with_b(z_n.job_s, "00") ? 'M' : 'J';
     // The screen's texts are the _ETC_TABLE rows ZZZZZZ_<lang>, in the order of their KEY2.
@@ -45,12 +53,35 @@ internal class ixmenu_l {
     z_n.add_v(z_n.security_a, new ii_data_l("PERSON", "", " ", 2, 4 + z_mt_n.txt_person_cnt, 8, 8, 0, z_n));
     z_n.add_v(z_n.security_a, new ii_data_l("PASSWORD", "", " ", 2, 14 + z_mt_n.txt_person_cnt + z_mt_n.txt_password_cnt, 10, 10, 0, z_n));
     ((ii_data_l)z_n.get_n(z_n.security_a, 1)).type2_c = '*';
+    if (!z_n.equal_b(pass_sx[3], "")) { pass_v(pass_sx); }
     if (!z_mt_n.read_program_b()) { err_v(); return; }
     z_n.title_s = z_n.job_name_s;
     // SEND's messages come to this computer's port SERVICE_PORT_NO+1, taken by one program at a time.
     if (!z_mt_n.socket_n.receive_b(z_n)) { z_mt_n.trace_v(0, z_n.err_s); }
     form_n.Shown += shown_v;
     Application.Run(form_n);
+  }
+
+  // The sign-in handed on: person, permission, name, security and a pass that pass_menu_s made from
+  // the sender's time (HHmmss) and this job. A pass of the last 10 seconds signs the person in as
+  // of today (pass_date_s), so that the job asks no second time; any other leaves the sign-in as it is.
+  static void pass_v(string[] pass_sxi) {
+    string person_s = z_n.person_s, permission_s = z_n.person_permission_s, date_s = z_mt_n.pass_date_s;
+    z_n.person_s = pass_sxi[0];
+    z_n.person_permission_s = pass_sxi[1];
+    z_mt_n.pass_date_s = z_n.substring_s(z_n.date_time_s(z_n.date_time_now_s(), 0), 0, 8);
+    string time_s = z_n.substring_s(z_n.date_time_s(z_n.date_time_now_s(), 0), 8, 6);
+    for (int i = 0; 10 > i; time_s = z_n.before_one_sec_s(time_s), i++) {
+      if (z_n.equal_b(z_n.trim_s(z_mt_n.pass_menu_s(pass_sxi[3], time_s) + z_n.job_s), pass_sxi[4])) {
+        z_n.person_name_s = pass_sxi[2];
+        z_n.person_security_s = pass_sxi[3];
+        ((ii_data_l)z_n.get_n(z_n.security_a, 0)).data_s = z_n.person_s;
+        return;
+      }
+    }
+    z_n.person_s = person_s;
+    z_n.person_permission_s = permission_s;
+    z_mt_n.pass_date_s = date_s;
   }
 
   // The window is up: the first program starts, and messages are looked for every 300 ms.
@@ -84,6 +115,24 @@ internal class ixmenu_l {
     e_ni.Handled = true;
     if (0 != z_mt_n.listbox_n.sw) { z_mt_n.listbox_n.key_press_v(e_ni.KeyChar); }
     else { program_n.keyboard_n.key_press_v(e_ni.KeyChar); }
+  }
+
+  // A click on a field of the page whose data has a CLICK section runs that section, the field
+  // (mouse_paint_n) drawn again after it; what it leaves goes on as after a key, through main_v and
+  // host_v. The field being typed in keeps its typing, unless it is the one clicked: that one is
+  // entered again with what the section left in it.
+  static void click_v(object o_ni, MouseEventArgs e_ni) {
+    ii_program_l program_n = z_mt_n.program_n;
+    if (null == program_n || 0 != z_mt_n.listbox_n.sw) { return; }
+    ii_data_l data_n = form_n.click_data_n(e_ni.X, e_ni.Y);
+    if (null == data_n) { return; }
+    z_mt_n.mouse_paint_n = data_n;
+    program_n.section_n.section("CLICK", data_n, 0);
+    program_n.display_v(2, data_n, program_n.now_kind_s);
+    if (z_n.SW_ABORT != z_mt_n.sw_err && -1 == z_n.sw_program) {
+      program_n.main_v(Keys.None, false, data_n == program_n.keyboard_n.data_n ? 0 : 1);
+    }
+    host_v();
   }
 
   // A message that has arrived (receive_sw_s) ends the field whose section waits in RECEIVE{} or

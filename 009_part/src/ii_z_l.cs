@@ -242,9 +242,11 @@ public partial class ii_z_l {
         return 1 == unicode_sw_ii ? info_n.SubstringByTextElements(start_i, n_i) : substring_s(s_si, start_i, n_i);
     }
 
-    // Quoted when it holds a blank or a quote, so that it stays one argument of a command line.
+    // One argument of a command line as process runs it: on Linux /bin/sh takes it in single quotes
+    // (a pass or a name may hold $, ' or ;); on Windows it is quoted when it holds a blank or a quote.
     public string arg_set_s(string s_si) {
         s_si = s_si ?? "";
+        if ('U' == os_c) return shell_s(s_si);
         return -1 == index_any(s_si, new char[] { ' ', '\t', '"' }) ? s_si : "\"" + replace_s(s_si, "\"", "\\\"") + "\"";
     }
     // Code 39 text between its start and stop marks "*"; "" when a character is not in Code 39.
