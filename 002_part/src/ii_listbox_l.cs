@@ -88,7 +88,7 @@ public class ii_listbox_l {
             return 0 == z_mt_n.program_n.keyboard_n.key_down_v(code_n, false, false);
         default:
             // An edited text moves the selection to the entry it equals.
-            if (0 != z_mt_n.program_n.keyboard_n.key_down_v(code_n, 0 != (keys_ni & Keys.Shift), 0 != (keys_ni & Keys.Control))) {
+            if (0 != z_mt_n.program_n.keyboard_n.key_down_v(code_n, false, false)) {
                 select_v(z_mt_n.program_n.keyboard_n.data_s);
                 display_v();
                 return false;
