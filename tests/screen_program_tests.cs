@@ -137,17 +137,21 @@ public class screen_program_tests : screen_host_l, IClassFixture<ixtime_db_fixtu
     [Fact]
     public void a_click_runs_the_click_section_of_the_field() {
         menu_n("DEMO600105");
-        keys_v("DEMO600105", "=HELLO Tab");
+        // The first click comes while HELLO is still being typed: NOTE keeps it, and Tab enters it.
+        keys_v("DEMO600105", "=HELLO");
         Process p_n = start_n("xdotool", "search --sync --onlyvisible --name DEMO600105 getwindowgeometry --shell", true);
         string[] geometry_sx = p_n.StandardOutput.ReadToEnd().Split('\n');
         int w = int.Parse(Array.Find(geometry_sx, t => t.StartsWith("WIDTH=")).Substring(6)),
             h = int.Parse(Array.Find(geometry_sx, t => t.StartsWith("HEIGHT=")).Substring(7));
-        p_n = start_n("xdotool", "search --sync --onlyvisible --name DEMO600105 mousemove --window %1 " + (375 * w / 800)
-            + " " + (h - 3) + " click 1 sleep 1 click 1");
-        Assert.True(p_n.WaitForExit(30000) && 0 == p_n.ExitCode);
         string file_s = Path.Combine(f_n.drive_s, "I", "TMP", "MENU", "CLICKS.TXT");
-        for (int i = 0; 40 > i && !(File.Exists(file_s) && File.ReadAllText(file_s).Contains("2\t")); i++) Thread.Sleep(500);
-        Assert.Equal("1\tHELLO\n2\tHELLO\n", File.ReadAllText(file_s));
+        foreach (string s in new[] { "1\t", "2\t" }) {
+            if ("2\t" == s) keys_v("DEMO600105", "Tab");
+            p_n = start_n("xdotool", "search --sync --onlyvisible --name DEMO600105 mousemove --window %1 " + (375 * w / 800)
+                + " " + (h - 3) + " click 1");
+            Assert.True(p_n.WaitForExit(30000) && 0 == p_n.ExitCode);
+            for (int i = 0; 40 > i && !(File.Exists(file_s) && File.ReadAllText(file_s).Contains(s)); i++) Thread.Sleep(500);
+        }
+        Assert.Equal("1\t\n2\tHELLO\n", File.ReadAllText(file_s));
     }
 
     [Fact]

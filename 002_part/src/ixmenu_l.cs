@@ -119,8 +119,8 @@ internal class ixmenu_l {
 
   // A click on a field of the page whose data has a CLICK section runs that section, the field
   // (mouse_paint_n) drawn again after it; what it leaves goes on as after a key, through main_v and
-  // host_v. The field being typed in keeps its typing, unless it is the one clicked: that one is
-  // entered again with what the section left in it.
+  // host_v. The field being typed in keeps its typing and caret (main_v's sw_ii 2), unless it is
+  // the one clicked: that one is entered again with what the section left in it.
   static void click_v(object o_ni, MouseEventArgs e_ni) {
     ii_program_l program_n = z_mt_n.program_n;
     if (null == program_n || 0 != z_mt_n.listbox_n.sw) { return; }
@@ -130,7 +130,7 @@ internal class ixmenu_l {
     program_n.section_n.section("CLICK", data_n, 0);
     program_n.display_v(2, data_n, program_n.now_kind_s);
     if (z_n.SW_ABORT != z_mt_n.sw_err && -1 == z_n.sw_program) {
-      program_n.main_v(Keys.None, false, data_n == program_n.keyboard_n.data_n ? 0 : 1);
+      program_n.main_v(Keys.None, false, data_n == program_n.keyboard_n.data_n ? 0 : 2);
     }
     host_v();
   }

@@ -622,6 +622,8 @@ public void main_v (Keys keys_ni, bool shift_bi, int sw_ii) {
             set_line_column_v();
         }
         if (CONTROL_INPUT >= sw) {
+            // sw_ii 2 (a click on another field) keeps what is being typed in this one.
+            if (2 == sw_ii) { sw_caret_keep = z_mt_n.sw_on_keyboard; }
             keys_ni = Keys.None;
             sw = KEYBOARD;
         }
