@@ -1217,9 +1217,9 @@ public partial class ii_program_l {
             case "_W_INP":
             case "_W_O":
             case "_W_OUT":
-              // Here real_test_s is passed first and the key second, unlike the other _W forms;
+              // The key is passed first and real_test_s second, as in the other _W forms;
               // the fourth key character ('I' or 'O') is the in/out mark.
-              value_s=_pmx_s(z_n.real_test_s,key_s,z_n.substring_s(key_s,3,1),job_permission_s);
+              value_s=_pmx_s(key_s,z_n.real_test_s,z_n.substring_s(key_s,3,1),job_permission_s);
               stage=st_value;
               break;
             case "_W_REAL":
@@ -1910,7 +1910,7 @@ public partial class ii_program_l {
           if (z_n.starts_with_b(key_s,"_EXE_PARAMETER")) {
             value_s="";
             i=z_n.to_int(z_n.substring_s(key_s,14),'-',0,1);
-            if (!z_n.return_b && 0<i && null!=z_n.parameter_sx && i-1<z_n.count(z_n.parameter_sx)) {
+            if (z_n.return_b && 0<i && null!=z_n.parameter_sx && i-1<z_n.count(z_n.parameter_sx)) {
               value_s=z_n.parameter_sx[i-1];
             }
             stage=st_value;
@@ -1982,7 +1982,7 @@ public partial class ii_program_l {
                 }
               }
               // Only fields with mark4 "G" are grouped; others give an empty string.
-              if (z_n.count(data_a)>i && !z_n.equal_b(((ii_data_l)z_n.get_n(data_a,i)).mark4_s,"G")) {
+              if (z_n.count(data_a)<=i || !z_n.equal_b(((ii_data_l)z_n.get_n(data_a,i)).mark4_s,"G")) {
                 value_s="";
                 stage=st_value;
                 break;
@@ -2013,7 +2013,7 @@ public partial class ii_program_l {
             }
             // The 1-based field index of a flat value index; with 3 columns value 5 (index 4) maps
             // to field 1+4%3 = 2 for its type.
-            i=1+i%sql_column_cnt_ix[0];
+            i=0!=sql_column_cnt_ix[0]?1+i%sql_column_cnt_ix[0]:z_n.count(data_a);
             if (z_n.count(data_a)>i) {
               type_c_ni.c=z_n.get_c(((ii_data_l)z_n.get_n(data_a,i)).type1_s,0);
             }
@@ -2283,7 +2283,7 @@ public partial class ii_program_l {
                 }
                 // The same flat-index to field mapping as for _SQL_VALUE_, on that program's
                 // column count.
-                i=1+i%((ii_program_l)z_n.get_n(z_mt_n.program_list_n.a,p)).sql_column_cnt_ix[0];
+                i=0!=((ii_program_l)z_n.get_n(z_mt_n.program_list_n.a,p)).sql_column_cnt_ix[0]?1+i%((ii_program_l)z_n.get_n(z_mt_n.program_list_n.a,p)).sql_column_cnt_ix[0]:z_n.count(((ii_program_l)z_n.get_n(z_mt_n.program_list_n.a,p)).data_a);
                 if (z_n.count(((ii_program_l)z_n.get_n(z_mt_n.program_list_n.a,p)).data_a)>i) {
                   type_c_ni.c=z_n.get_c(((ii_data_l)z_n.get_n(((ii_program_l)z_n.get_n(z_mt_n.program_list_n.a,p)).data_a,i)).type1_s,0);
                 }
@@ -2335,6 +2335,7 @@ public partial class ii_program_l {
             z_n.err_s="bad (data name STOP.. !..) ("+s2_si+")";
             return false;
           }
+          value_s="";
           stage=st_value;
           break;
         }
