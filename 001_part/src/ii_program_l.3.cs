@@ -296,6 +296,7 @@ public partial class ii_program_l {
 		// The caller's kind, array and count are saved and restored, so nested section calls do
 		// not disturb one another.
 		save_now_kind_s = now_kind_s;   save_now_a = now_a;   save_now_cnt = now_cnt;
+		var caller_kind_s = now_kind_s;   var caller_a = now_a;   var caller_cnt = now_cnt;
 		now_kind_s = kind_si;   now_a = etc_a;   now_cnt = cnt_ii;
 
 		if (!z_n.equal_b(section_nld_kind_s, now_kind_s)) {
@@ -313,7 +314,7 @@ public partial class ii_program_l {
 			modori_prog = z_n.prog_n.i;   modori_now_kind_s = kind_si;
 		}
 
-		now_kind_s = save_now_kind_s;   now_a = save_now_a;   now_cnt = save_now_cnt;
+		now_kind_s = caller_kind_s;   now_a = caller_a;   now_cnt = caller_cnt;
 
 		return i;
 	}
