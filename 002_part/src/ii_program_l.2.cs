@@ -963,7 +963,6 @@ public partial class ii_program_l {
 		// A pending SQL return gets one more pass with Return. That pass takes the sw_ii 0 branch,
 		// which resets sw_return_sql to 0 and reloads the SET screen.
 		if (2 == z_n.sw_return_sql) {
-			z_n.sw_return_sql = 0;
 			main_v(System.Windows.Forms.Keys.Return, false, 0);
 		}
 	}
