@@ -2038,7 +2038,7 @@ public partial class ii_program_l {
                 if (z_n.starts_with_b(x2p_s, "_EXE_PARAMETER")) { // _EXE_PARAMETER1
                     x_si = "";
                     i = z_n.to_int(z_n.substring_s(x2p_s, 14), '-', 0, 1);
-                    if (!z_n.return_b) {
+                    if (z_n.return_b) {
                         if (0 < i && null != z_n.parameter_sx && ((i - 1) < z_n.count(z_n.parameter_sx))) {
                             x_si = z_n.parameter_sx[(i - 1)];
                         }
@@ -2114,14 +2114,12 @@ public partial class ii_program_l {
                                 }
                             }
                         }
-                        if (z_n.count(data_a) > i) {
-                            // Only items whose mark4 is "G" take part in grouping. The others
-                            // expand to empty.
-                            if (!z_n.equal_b(((ii_data_l)z_n.get_n(data_a, i)).mark4_s, "G")) {
-                                x_si = "";
-                                xc_jyunban_il = xc_real_space_il;
-                                break;
-                            }
+                        // Only items whose mark4 is "G" take part in grouping. The others, and a
+                        // number past the last item, expand to empty.
+                        if (z_n.count(data_a) <= i || !z_n.equal_b(((ii_data_l)z_n.get_n(data_a, i)).mark4_s, "G")) {
+                            x_si = "";
+                            xc_jyunban_il = xc_real_space_il;
+                            break;
                         }
                         x_si = group_by_s + select_s((ii_data_l)z_n.get_n(data_a, i));
                         group_by_s = ",";
@@ -2148,7 +2146,7 @@ public partial class ii_program_l {
                     }
                     // Maps the flat index to a column to find the type. With 3 columns, n=5 gives
                     // index 4, and 1+4%3 = 2, so the type comes from data_a[2].
-                    i = 1 + i % sql_column_cnt_ix[0];
+                    i = 0 != sql_column_cnt_ix[0] ? 1 + i % sql_column_cnt_ix[0] : z_n.count(data_a);
                     if (z_n.count(data_a) > i) {
                         type_c_ni.c = z_n.get_c(((ii_data_l)z_n.get_n(data_a, i)).type1_s, 0);
                     }
@@ -2421,7 +2419,7 @@ public partial class ii_program_l {
                             if (!(z_n.count(((ii_program_l)z_n.get_n(z_mt_n.program_list_n.a, pi_ii)).sql0_a) < i)) {
                                 x_si = (string)z_n.get_n(((ii_program_l)z_n.get_n(z_mt_n.program_list_n.a, pi_ii)).sql0_a, --i);
                             }
-                            i = 1 + i % ((ii_program_l)z_n.get_n(z_mt_n.program_list_n.a, pi_ii)).sql_column_cnt_ix[0];
+                            i = 0 != ((ii_program_l)z_n.get_n(z_mt_n.program_list_n.a, pi_ii)).sql_column_cnt_ix[0] ? 1 + i % ((ii_program_l)z_n.get_n(z_mt_n.program_list_n.a, pi_ii)).sql_column_cnt_ix[0] : z_n.count(((ii_program_l)z_n.get_n(z_mt_n.program_list_n.a, pi_ii)).data_a);
                             if (z_n.count(((ii_program_l)z_n.get_n(z_mt_n.program_list_n.a, pi_ii)).data_a) > i) {
                                 type_c_ni.c = z_n.get_c(((ii_data_l)z_n.get_n(((ii_program_l)z_n.get_n(z_mt_n.program_list_n.a, pi_ii)).data_a, i)).type1_s, 0);
                             }
