@@ -339,17 +339,17 @@ public partial class ii_program_l
                 )) return false;
             // Exactly one matching person is required.
             if (1 != z_n.db_record_cnt) return false;
+            i_i = z_n.to_int((string)z_n.get_n(z_mt_n.sql_n.sql_a, 5), '+', 5, 0);
             if (0 == z_n.sw_cgi)
             {
                 display_v(z_n.equal_b((string)z_n.get_n(z_mt_n.sql_n.sql_a, 4), "LIMIT") ? "Change Password" : (!z_n.equal_b((string)z_n.get_n(z_mt_n.sql_n.sql_a, 4), "") ? "Person " + z_n.date_time_edit_s((string)z_n.get_n(z_mt_n.sql_n.sql_a, 4), 1) : ""), 2, 10 + ((ii_data_l)z_n.get_n(z_n.security_a, PASSWORD)).column + z_mt_n.txt_password_cnt, 17, (z_n.equal_b((string)z_n.get_n(z_mt_n.sql_n.sql_a, 4), "") ? 'N' : 'R'));
                 // At 5 failed tries, or when the password limit has passed, process ZZZZ010121
-                // runs for this person. More than 4 tries refuses sign-in. CGI mode neither shows
-                // nor checks the count.
-                i_i = z_n.to_int((string)z_n.get_n(z_mt_n.sql_n.sql_a, 5), '+', 5, 0);
+                // runs for this person. More than 4 tries refuses sign-in. CGI mode does not show
+                // the count.
                 if (5 == i_i || z_n.equal_b((string)z_n.get_n(z_mt_n.sql_n.sql_a, 4), "LIMIT")) z_mt_n.process_i("ZZZZ010121", "ZZZZZZ_ARG_PERSON=" + z_n.arg_set_s(s_sx0), "REAL");
                 display_v(i_i > 0 ? (string)z_n.get_n(z_mt_n.sql_n.sql_a, 5) + "/5" : "", 2, 6 + ((ii_data_l)z_n.get_n(z_n.security_a, PASSWORD)).column + z_mt_n.txt_password_cnt, 3, (i_i < 5 ? 'N' : 'R'));
-                if (4 < i_i) return false;
             }
+            if (4 < i_i) return false;
             // Any non-blank status refuses sign-in.
             if (!z_n.equal_b((string)z_n.get_n(z_mt_n.sql_n.sql_a, 4), "")) return false;
             s_s = ii_password_l.pwd_s(s_sx0, z_n.setup_s, s_sx1, z_n);
@@ -359,11 +359,11 @@ public partial class ii_program_l
             while (z_n.length(s3) < 16) s3 += " ";
             if (!z_n.equal_b(s_s, s3))
             {
+                // The stored count is raised only below 5, so it stays at 5. The shown count
+                // still goes up by one.
+                if (5 > i_i) z_mt_n.sql_n.sql_dbo_zzzz("UPDATE " + z_mt_n.sql_n.m_real_dbo_zzzzzz_s() + "_I_SECURITY_TABLE SET " + clear_s + ",ZZZZZZ_ERROR_COUNT=ZZZZZZ_ERROR_COUNT+1 WHERE ZZZZZZ_PERSON=" + z_mt_n.sql_char_s(s_sx0));
                 if (0 == z_n.sw_cgi)
                 {
-                    // The stored count is raised only below 5, so it stays at 5. The shown count
-                    // still goes up by one.
-                    if (5 > i_i) z_mt_n.sql_n.sql_dbo_zzzz("UPDATE " + z_mt_n.sql_n.m_real_dbo_zzzzzz_s() + "_I_SECURITY_TABLE SET " + clear_s + ",ZZZZZZ_ERROR_COUNT=ZZZZZZ_ERROR_COUNT+1 WHERE ZZZZZZ_PERSON=" + z_mt_n.sql_char_s(s_sx0));
                     i_i++;
                     display_v((i_i + "").Trim() + "/5", 2, 6 + ((ii_data_l)z_n.get_n(z_n.security_a, PASSWORD)).column + z_mt_n.txt_password_cnt, 3, (i_i < 5 ? 'N' : 'R'));
                 }
