@@ -179,7 +179,7 @@ public int set_b(char db_ci,string system_si,string db_soft_si,ii_z_l z_ni)
         m_real1_s="I_"+system_si+"_R_M";m_real2_s=".";m_test1_s="I_"+system_si+"_T_M";m_test2_s=".";
         w_real1_s="I_"+system_si+"_R_W";w_real2_s=".";w_test1_s="I_"+system_si+"_T_W";w_test2_s=".";
         link_s="...";c_s="||";end_s=";";ec_s=";";cursor1_s="CURSOR";cursor2_s="IS";set1_s="";set2_s="=";
-        now_date_s="CURRENT_DATE";now0_s="CURRENT_TIMESTAMP";now8_s="REPLACE(CAST(CURRENT_DATE AS CHAR(8)),'-','')";
+        now_date_s="CURRENT_DATE";now0_s="CURRENT_TIMESTAMP";now8_s="REPLACE(CAST(CURRENT_DATE AS CHAR(10)),'-','')";
         now17_s="REPLACE(REPLACE(REPLACE(REPLACE(CAST(CURRENT_TIMESTAMP AS CHAR(23)),'-',''),':',''),'.',''),' ','')";
         substr_s="SUBSTR";lock1_s="";lock2_s=" FOR UPDATE";
         sql_yyyymm_s="REPLACE(CAST(CURRENT_DATE AS CHAR(7)),'-','')";sql_date_time_s="TIMESTAMP";sql_null_s="";sql_nchar_s="CHAR";sql_nvarchar_s="VARCHAR";sql_varchar_s="VARCHAR";
