@@ -497,9 +497,9 @@ public partial class ii_program_l {
 				case "_W_I":
 				case "_W_INP":
 				case "_W_O":
-				// This call passes its first two arguments in a different order from the sibling
-				// _W cases.
-				case "_W_OUT": result_s = _pmx_s(z_n.real_test_s, key_s, z_n.substring_s(key_s, 3, 1), job_permission_s); step = step_text; break;
+				// This call passes its first two arguments in the same order as the sibling _W
+				// cases.
+				case "_W_OUT": result_s = _pmx_s(key_s, z_n.real_test_s, z_n.substring_s(key_s, 3, 1), job_permission_s); step = step_text; break;
 				case "_W_REAL":
 				case "_W_TEST": result_s = _pmx_s(key_s, z_n.substring_s(key_s, 3, 4), z_n.inp_out_s, job_permission_s); step = step_text; break;
 				case "_W_REAL_I":
@@ -1029,9 +1029,9 @@ public partial class ii_program_l {
 								}
 							}
 						}
-						// Only items with mark4 "G" are grouped. An index past data_a is not
-						// checked here before the item is read.
-						if (z_n.count(data_a) > i && !z_n.equal_b(((ii_data_l)z_n.get_n(data_a, i)).mark4_s, "G")) {
+						// Only items with mark4 "G" are grouped. An index past data_a gives an
+						// empty result.
+						if (z_n.count(data_a) <= i || !z_n.equal_b(((ii_data_l)z_n.get_n(data_a, i)).mark4_s, "G")) {
 							result_s = "";
 							step = step_text;
 							break;
@@ -1054,7 +1054,7 @@ public partial class ii_program_l {
 					// n=5 is cell 4, and 1 + 4 % 3 gives column 2.
 					if (z_n.count(sql0_a) < i) result_s = "";
 					else result_s = (string)z_n.get_n(sql0_a, --i);
-					i = 1 + i % sql_column_cnt_ix[0];
+					i = 0 != sql_column_cnt_ix[0] ? 1 + i % sql_column_cnt_ix[0] : z_n.count(data_a);
 					if (z_n.count(data_a) > i) type_c_ni.c = z_n.get_c(((ii_data_l)z_n.get_n(data_a, i)).type1_s, 0);
 					step = step_text;
 					break;
@@ -1298,7 +1298,7 @@ public partial class ii_program_l {
 							if (!(z_n.length(key_s) > 12 && z_n.return_b)) return set_data_err_b(s2_si);
 							if (1 > i) return set_data_err_b(s2_si);
 							if (!(z_n.count(program_n.sql0_a) < i)) result_s = (string)z_n.get_n(program_n.sql0_a, --i);
-							i = 1 + i % program_n.sql_column_cnt_ix[0];
+							i = 0 != program_n.sql_column_cnt_ix[0] ? 1 + i % program_n.sql_column_cnt_ix[0] : z_n.count(program_n.data_a);
 							if (z_n.count(program_n.data_a) > i) type_c_ni.c = z_n.get_c(((ii_data_l)z_n.get_n(program_n.data_a, i)).type1_s, 0);
 							break;
 						}
@@ -1350,6 +1350,7 @@ public partial class ii_program_l {
 					z_n.err_s = "bad (data name STOP.. !..) (" + s2_si + ")";
 					return false;
 				}
+				result_s = "";
 				step = step_text;
 				break;
 			}
