@@ -320,13 +320,13 @@ public partial class ii_program_l {
 		w_datas_n.s=z_n.substring_s(z_n.prog_s_n.s,z_n.prog_n.i);
 		z_mt_n.space_cut_v(w_datas_n);
 		sx=z_n.split_sx(w_datas_n.s,',');
-		// These are the defaults. When the line holds only one value, j_n keeps 1.
-		i_n.i=0;
-		j_n.i=1;
+		// These are the defaults. When the line holds only one value, j_ni keeps 1.
+		i_ni.i=0;
+		j_ni.i=1;
 		if (!compute_b(i_ni,z_n.trim_s(sx[0]))) return false;
 		// The second value is optional, and anything after it is ignored.
 		if (1<z_n.count(sx)) {
-			if (!compute_b(j_n,z_n.trim_s(sx[1]))) return false;
+			if (!compute_b(j_ni,z_n.trim_s(sx[1]))) return false;
 		}
 		return true;
 	}
