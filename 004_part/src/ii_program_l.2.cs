@@ -286,10 +286,10 @@ public partial class ii_program_l
             {
                 return false;
             }
+            i = z_n.to_int((string)z_n.get_n(z_mt_n.sql_n.sql_a, 5), '+', 5, 0);
             if (z_n.sw_cgi == 0)
             {
                 display_v((!z_n.equal_b((string)z_n.get_n(z_mt_n.sql_n.sql_a, 4), "LIMIT") ? (z_n.equal_b((string)z_n.get_n(z_mt_n.sql_n.sql_a, 4), "") ? "" : "Person " + z_n.date_time_edit_s((string)z_n.get_n(z_mt_n.sql_n.sql_a, 4), 1)) : "Change Password"), 2, 10 + ((ii_data_l)z_n.get_n(z_n.security_a, PASSWORD)).column + z_mt_n.txt_password_cnt, 17, (!z_n.equal_b((string)z_n.get_n(z_mt_n.sql_n.sql_a, 4), "") ? 'R' : 'N'));
-                i = z_n.to_int((string)z_n.get_n(z_mt_n.sql_n.sql_a, 5), '+', 5, 0);
                 // The same job ZZZZ010121 is started both when the fifth failure is reached and
                 // when the password has expired (shown as "Change Password").
                 if (i == 5 || z_n.equal_b((string)z_n.get_n(z_mt_n.sql_n.sql_a, 4), "LIMIT"))
@@ -297,11 +297,11 @@ public partial class ii_program_l
                     z_mt_n.process_i("ZZZZ010121", "ZZZZZZ_ARG_PERSON=" + z_n.arg_set_s(s_s), "REAL");
                 }
                 display_v((i <= 0 ? "" : (string)z_n.get_n(z_mt_n.sql_n.sql_a, 5) + "/5"), 2, 6 + ((ii_data_l)z_n.get_n(z_n.security_a, PASSWORD)).column + z_mt_n.txt_password_cnt, 3, (i >= 5 ? 'R' : 'N'));
-                // A fifth failure locks the account, even if the password now given would match.
-                if (i > 4)
-                {
-                    return false;
-                }
+            }
+            // A fifth failure locks the account, even if the password now given would match.
+            if (i > 4)
+            {
+                return false;
             }
             if (!z_n.equal_b((string)z_n.get_n(z_mt_n.sql_n.sql_a, 4), ""))
             {
@@ -317,14 +317,14 @@ public partial class ii_program_l
             }
             if (!z_n.equal_b(s_s3, si))
             {
+                // The count stops rising at 5, and the screen shows the new count, for example
+                // 3/5 after the third failure.
+                if (i < 5)
+                {
+                    z_mt_n.sql_n.sql_dbo_zzzz("UPDATE " + z_mt_n.sql_n.m_real_dbo_zzzzzz_s() + "_I_SECURITY_TABLE SET " + s_s4 + ",ZZZZZZ_ERROR_COUNT=ZZZZZZ_ERROR_COUNT+1 WHERE ZZZZZZ_PERSON=" + z_mt_n.sql_char_s(s_s));
+                }
                 if (z_n.sw_cgi == 0)
                 {
-                    // The count stops rising at 5, and the screen shows the new count, for example
-                    // 3/5 after the third failure. In CGI mode failures are never counted.
-                    if (i < 5)
-                    {
-                        z_mt_n.sql_n.sql_dbo_zzzz("UPDATE " + z_mt_n.sql_n.m_real_dbo_zzzzzz_s() + "_I_SECURITY_TABLE SET " + s_s4 + ",ZZZZZZ_ERROR_COUNT=ZZZZZZ_ERROR_COUNT+1 WHERE ZZZZZZ_PERSON=" + z_mt_n.sql_char_s(s_s));
-                    }
                     display_v("" + ((i++) + 1) + "/5", 2, 6 + ((ii_data_l)z_n.get_n(z_n.security_a, PASSWORD)).column + z_mt_n.txt_password_cnt, 3, (i >= 5 ? 'R' : 'N'));
                 }
                 return false;
@@ -586,6 +586,11 @@ public partial class ii_program_l
             else if (z_n.get_c(s_si, i) == '*')
             {
                 i2 *= i3;
+            }
+            else if (i3 == 0)
+            {
+                z_n.err_s = "divide by zero (" + s_si + ")";
+                return false;
             }
             else if (z_n.get_c(s_si, i) == '%')
             {
