@@ -526,7 +526,8 @@ public partial class ii_section_l
                                         try
                                         {
                                             RegistryKey registryKey = Registry.LocalMachine.OpenSubKey(value_n.s);
-                                            jan_n.s = z_n.registry_s = registryKey.GetValue(where_n.s).ToString();
+                                            object registry_o = null == registryKey ? null : registryKey.GetValue(where_n.s);
+                                            jan_n.s = z_n.registry_s = null == registry_o ? "" : registry_o.ToString();
                                             if (null == (object)jan_n.s)
                                             {
                                                 jan_n.s = z_n.registry_s = "";
@@ -2327,7 +2328,7 @@ public partial class ii_section_l
                             }
                         }
                         for (i_i = 1; i_i < print_i; i_i++)
-                            files_s += z_n.get_tmp_path_s(z_n.dir_s) + z_n.job_s + z_mt_n.window_s + z_n.mm_s + cmd2_s + opt2_s + i_i + ".TXT ";
+                            files_s += z_n.get_tmp_path_s(z_n.dir_s) + z_n.job_s + z_mt_n.window_s + cmd2_s + opt2_s + i_i + ".TXT ";
                         sw_fix = z_n.process(
                             'U' != z_n.os_c ? z_n.get_bin_path_s() + cmd2_s + z_n.os_c + z_n.FRAMEWORK_C + ".EXE" : "mono",
                             ('U' != z_n.os_c ? "" : z_n.get_bin_path_s() + cmd2_s + z_n.os_c + z_n.FRAMEWORK_C + ".EXE ") + print_arg_s + " " + files_s,
@@ -2683,6 +2684,7 @@ public partial class ii_section_l
                             z_n.csv_in_v(csv_a, read_n.data_s, opt3_s);
                             for (i_i = 0; z_n.count(type_a) > i_i; i_i++)
                             {
+                                if (z_n.equal_b(z_n.dot_string_s(name_sx[i_i]), "")) continue;
                                 data_name_s = z_n.count(csv_a) <= i_i ? "" : (string)z_n.get_n(csv_a, i_i);
                                 switch ((string)z_n.get_n(type_a, i_i))
                                 {
