@@ -40,8 +40,8 @@ public class ii_serialport_l
         try
         {
             char[] c1_a = new char[i_ii];
-            SerialPort_n.Read(c1_a, 0, i_ii);
-            data_s = new string(c1_a);
+            int n_i = SerialPort_n.Read(c1_a, 0, i_ii);
+            data_s = new string(c1_a, 0, n_i);
         }
         catch (System.Exception e)
         {
