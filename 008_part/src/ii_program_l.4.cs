@@ -18,8 +18,9 @@ public partial class ii_program_l {//2024.12.27
 			ii_data_l data_n = new ii_data_l();
 			ii_zz_l A_i = new ii_zz_l();
 			ii_zz_l Z_i = new ii_zz_l();
-			// A_i.i staying at -1 means no [a;z] range was given. The result step tests for that
-			// value to decide whether to cut a substring.
+			// range_b staying false means no [a;z] range was given. The result step tests it
+			// to decide whether to cut a substring.
+			bool range_b = false;
 			A_i.i = -1;
 			Z_i.i = -1;
 			int set_2_i = 0;
@@ -108,6 +109,7 @@ public partial class ii_program_l {//2024.12.27
 							return false;
 						}
 					}
+					range_b = true;
 					check_id_i = CHECK_NAME;
 					break;
 				}
@@ -1571,7 +1573,7 @@ public partial class ii_program_l {//2024.12.27
 							}
 							// Only fields whose mark4 is G go into GROUP BY. Other items give an
 							// empty string and leave the joiner alone.
-							if(z_n.count(data_a)>i && !z_n.equal_b(((ii_data_l)z_n.get_n(data_a,i)).mark4_s,"G")) {
+							if(z_n.count(data_a)<=i || !z_n.equal_b(((ii_data_l)z_n.get_n(data_a,i)).mark4_s,"G")) {
 								set_s = "";
 								check_id_i = SET_STRING;
 								break;
@@ -1610,7 +1612,7 @@ public partial class ii_program_l {//2024.12.27
 						}
 						// The flat index is mapped back to a field. With 3 columns, _SQL_VALUE_4
 						// becomes index 3, then 1+3%3 = 1, so the type is taken from field 1.
-						i = 1+i%sql_column_cnt_ix[0];
+						i = 0 != sql_column_cnt_ix[0] ? 1 + i % sql_column_cnt_ix[0] : z_n.count(data_a);
 						if(z_n.count(data_a)>i) {
 							type_c_ni.c = z_n.get_c(((ii_data_l)z_n.get_n(data_a,i)).type1_s,0);
 						}
@@ -1894,7 +1896,7 @@ public partial class ii_program_l {//2024.12.27
 								if(z_n.count(program_n.sql0_a)>=i) {
 									set_s = (string)z_n.get_n(program_n.sql0_a,--i);
 								}
-								i = 1+i%program_n.sql_column_cnt_ix[0];
+								i = 0 != program_n.sql_column_cnt_ix[0] ? 1 + i % program_n.sql_column_cnt_ix[0] : z_n.count(program_n.data_a);
 								if(program_n.z_n.count(program_n.data_a)>i) {
 									type_c_ni.c = z_n.get_c(((ii_data_l)z_n.get_n(program_n.data_a,i)).type1_s,0);
 								}
@@ -2000,7 +2002,7 @@ public partial class ii_program_l {//2024.12.27
 				data_n = null;
 			}
 			if(SET_RESULT>=check_id_i) {
-				if(A_i.i==-1) {
+				if(!range_b) {
 					s_ni.s = set_s;
 				}
 				else {
