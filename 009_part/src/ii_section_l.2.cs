@@ -2721,7 +2721,7 @@ public partial class ii_section_l {
                             }
                         }
                         for( i = 1; i < file_i; i++ ) {
-                            files_s = files_s + z_n.get_tmp_path_s(z_n.dir_s) + z_n.job_s + z_mt_n.window_s + z_n.mm_s + cmd2_s + opt2_s + i + ".TXT ";
+                            files_s = files_s + z_n.get_tmp_path_s(z_n.dir_s) + z_n.job_s + z_mt_n.window_s + cmd2_s + opt2_s + i + ".TXT ";
                         }
                         ret = z_n.process( z_n.os_c != 'U' ? z_n.get_bin_path_s() + cmd2_s + z_n.os_c + z_n.FRAMEWORK_C +".EXE" : "mono",
                                                ( z_n.os_c != 'U' ? "" : z_n.get_bin_path_s() + cmd2_s + z_n.os_c + z_n.FRAMEWORK_C + ".EXE " ) + exe_s + " " + files_s, sw_version_b );
@@ -3153,6 +3153,7 @@ public partial class ii_section_l {
                             }
                             z_n.csv_in_v( csv_a, read_n.data_s, opt3_s );
                             for( i = 0; i < z_n.count( format_a ); i++ ) {
+                                if( z_n.equal_b( z_n.dot_string_s( splits_sx[i] ), "" ) ) continue;
                                 string value_s = z_n.count( csv_a ) > i ? (string)z_n.get_n( csv_a, i ) : "";
                                 switch( (string)z_n.get_n( format_a, i ) ) {
                                 case " ":
