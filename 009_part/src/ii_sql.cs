@@ -58,9 +58,10 @@ public class ii_sql2i_l
 			if (OFF==sw_sql)
 			{
 				sw_sql=ON;
-				// Only the DB2 password is passed through sql_char_s before it goes into the
-				// connection string.
-				connection_s=connection0_s+"User ID="+user_id_si+";Password="+z_mt_n.sql_char_s(passwd_si)+";";
+				// The user ID and password are quoted by the connection string builder before they
+				// go into the connection string.
+				System.Data.Common.DbConnectionStringBuilder csb_n=new System.Data.Common.DbConnectionStringBuilder();	csb_n["User ID"]=user_id_si;	csb_n["Password"]=passwd_si;
+				connection_s=connection0_s+csb_n.ConnectionString+";";
 				exception_s="ConnectionString";		Connection_n.ConnectionString=connection_s;
 				exception_s="Open()";	Connection_n.Open();
 				exception_s="CreateComand()";	Command_n=Connection_n.CreateCommand();
@@ -380,7 +381,8 @@ public class ii_sql2l_l
 			if (OFF==sw_sql)
 			{
 				sw_sql=ON;
-				connection_s=connection0_s+"User ID="+user_id_si+";Password="+passwd_si+";";
+				System.Data.Common.DbConnectionStringBuilder csb_n=new System.Data.Common.DbConnectionStringBuilder();	csb_n["User ID"]=user_id_si;	csb_n["Password"]=passwd_si;
+				connection_s=connection0_s+csb_n.ConnectionString+";";
 				exception_s="ConnectionString";		Connection_n.ConnectionString=connection_s;
 				exception_s="Open()";	Connection_n.Open();
 				exception_s="CreateComand()";	Command_n=Connection_n.CreateCommand();
