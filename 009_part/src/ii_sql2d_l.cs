@@ -1,6 +1,8 @@
 using System;
 using System.Collections;
 using System.Data;
+using System.Data.Common;
+using System.Text;
 using FirebirdSql.Data.FirebirdClient;
 
 /// <summary>
@@ -87,9 +89,11 @@ public class ii_sql2d_l {
       user_id_s = user_id_si;
       z_mt_n.trace_v(0,"#sql("+user_id_s+"):"+sql_si);
       if( OFF == sw_sql ) {                     // 1st call
-        sw_sql = ON;
         // The password is only put into the connection string here and is not stored in a field.
-        connection_s = connection0_s + "User ID="+user_id_s+";Password="+passwd_si+";";
+        StringBuilder cs_n = new StringBuilder( connection0_s );
+        DbConnectionStringBuilder.AppendKeyValuePair( cs_n,"User ID",user_id_s );
+        DbConnectionStringBuilder.AppendKeyValuePair( cs_n,"Password",passwd_si );
+        connection_s = cs_n.ToString() + ";";
         exception_s = "ConnectionString";
         Connection_n.ConnectionString = connection_s;
         exception_s = "Open()";
@@ -97,6 +101,7 @@ public class ii_sql2d_l {
         exception_s = "CreateComand()";
         Command_n = Connection_n.CreateCommand();
         Command_n.CommandTimeout = z_n.timeout_sql;
+        sw_sql = ON;
       }
       if( z_n.starts_with_b( command_si,"FILE" ) ) {       // file write
         sw_file = ON;
@@ -297,8 +302,8 @@ public class ii_sql2d_l {
 #region function_3 client_sdtd
 /*#####################################################################*/
   public int transaction( int commit_ii,string s_i ) {
-    // Always returns 0. Commit or rollback errors are swallowed, and the transaction is marked
-    // closed anyway.
+    // Returns 5 if the commit or rollback fails, with details in z_n.err_s, and the transaction is
+    // marked closed anyway.
     int transaction_i = 0;
     if( z_n.NOT_TRANSACTION == commit_ii ) return 0;
     if( sw_transaction == 1 ) {
@@ -310,7 +315,9 @@ public class ii_sql2d_l {
           z_mt_n.trace_v( 0,"#####(ROLLBACK TRANSACTION)"+s_i+"#####" );
           Transaction_n.Rollback();                    // C#
         }
-      } catch( Exception ) {
+      } catch( Exception e ) {
+        z_n.err_s = z_n.message_s( e );
+        transaction_i = 5;
       }
       sw_transaction=0;
     }
