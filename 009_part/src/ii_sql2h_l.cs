@@ -70,7 +70,6 @@ public class ii_sql2h_l {
       user_id_s = user_id_si;
       z_mt_n.trace_v(0,"#sql("+user_id_s+"):"+sql_si);
       if( OFF == sw_sql ) {                     // 1st call
-        sw_sql = ON;
         // The user id and password are wrapped in double quotes inside the connection string.
         connection_s = connection0_s + "userid=\"" + user_id_si + "\";password=\"" + passwd_si + "\";";
         exception_s = "ConnectionString";
@@ -80,6 +79,7 @@ public class ii_sql2h_l {
         exception_s = "CreateComand()";
         Command_n = Connection_n.CreateCommand();
         Command_n.CommandTimeout = z_n.timeout_sql;
+        sw_sql = ON;
       }
       if( z_n.starts_with_b( command_si,"FILE" ) ) {       // file write
         sw_file = ON;
@@ -261,8 +261,8 @@ public class ii_sql2h_l {
 #region function_3 client_sdtd
 /*#####################################################################*/
   public int transaction( int commit_ii,string s_i ) {
-    // Always returns 0. Commit or rollback failures are swallowed, and the transaction is marked
-    // closed anyway.
+    // Returns 5 if the commit or rollback fails, with details in z_n.err_s, and the transaction is
+    // marked closed anyway.
     int transaction_i = 0;
     if( z_n.NOT_TRANSACTION == commit_ii ) return 0;
     if( sw_transaction == 1 ) {
@@ -274,7 +274,9 @@ public class ii_sql2h_l {
           z_mt_n.trace_v( 0,"#####(ROLLBACK TRANSACTION)"+s_i+"#####" );
           Transaction_n.Rollback();                    // C#
         }
-      } catch( Exception ) {
+      } catch( Exception e ) {
+        z_n.err_s = z_n.message_s( e );
+        transaction_i = 5;
       }
       sw_transaction=0;
     }
