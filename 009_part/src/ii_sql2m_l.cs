@@ -61,8 +61,7 @@ public class ii_sql2m_l {
       user_id_s = user_id_si;
       z_mt_n.trace_v(0, "#sql(" + user_id_s + "):" + sql_si);
       if (OFF == sw_sql) {
-        sw_sql = ON;
-        connection_s = connection0_s + "User ID=" + user_id_s + ";Password=" + z_mt_n.sql_char_s(passwd_si) + ";";
+        connection_s = new SqlConnectionStringBuilder(connection0_s) { UserID = user_id_s, Password = passwd_si }.ConnectionString;
 
         exception_s = "ConnectionString";
         Connection_n.ConnectionString = connection_s;
@@ -73,6 +72,7 @@ public class ii_sql2m_l {
         exception_s = "CreateComand()";
         Command_n = Connection_n.CreateCommand();
         Command_n.CommandTimeout = z_n.timeout_sql;
+        sw_sql = ON;
       }
       if (z_n.starts_with_b(command_si, "FILE")) {
         sw_file = ON;
@@ -163,7 +163,7 @@ public class ii_sql2m_l {
           continue;
         }
         if (DataReader_n.IsDBNull(column)) out_s = "";
-        else if (z_n.index(dbtype_sx, DataReader_n.GetDataTypeName(column)) != -1) {
+        else if (z_n.index(dbtype_sx, DataReader_n.GetDataTypeName(column)) != -1 && DataReader_n.GetFieldType(column) == typeof(DateTime)) {
           out_s = z_n.date_time_s(DataReader_n.GetDateTime(column), 0);
           // For a DATE column only the first 8 characters of the formatted date-time are kept.
           if (z_n.equal_b(DataReader_n.GetDataTypeName(column), "DATE")) out_s = z_n.substring_s(out_s, 0, 8);
@@ -255,9 +255,11 @@ public class ii_sql2m_l {
         }
       }
       catch (Exception e) {
+        z_n.err_s = z_n.message_s(e);
+        rc = 5;
       }
-      // Cleared even when Commit or Rollback throws, so the next BEGIN TRAN starts fresh; the
-      // return value is always 0.
+      // Cleared even when Commit or Rollback throws, so the next BEGIN TRAN starts fresh; a
+      // failure returns 5.
       sw_transaction = 0;
     }
     return rc;
