@@ -1,6 +1,8 @@
 using System;
 using System.Data;
+using System.Data.Common;
 using System.Data.OracleClient;
+using System.Text;
 using System.Collections;
 /// <summary>
 /// Oracle counterpart of ii_sql2m_l with the same call contract; it differs in connection string
@@ -66,8 +68,10 @@ public class ii_sql2o_l {
       user_id_s = user_id_si;
       z_mt_n.trace_v(0, "#sql(" + user_id_s + "):" + sql_si);
       if (OFF == sw_sql) {
-        sw_sql = ON;
-        connection_s = connection0_s + "User ID=" + user_id_si + ";Password=" + z_mt_n.sql_char_s(passwd_si) + ";";
+        StringBuilder connection_sb = new StringBuilder(connection0_s);
+        DbConnectionStringBuilder.AppendKeyValuePair(connection_sb, "User ID", user_id_si);
+        DbConnectionStringBuilder.AppendKeyValuePair(connection_sb, "Password", passwd_si);
+        connection_s = connection_sb.ToString() + ";";
 
         exception_s = "ConnectionString";
         Connection_n.ConnectionString = connection_s;
@@ -78,6 +82,7 @@ public class ii_sql2o_l {
         exception_s = "CreateComand()";
         Command_n = Connection_n.CreateCommand();
         Command_n.CommandTimeout = z_n.timeout_sql;
+        sw_sql = ON;
       }
       if (z_n.starts_with_b(command_si, "FILE")) {
         sw_file = ON;
@@ -270,8 +275,10 @@ public class ii_sql2o_l {
         }
       }
       catch (Exception e) {
+        z_n.err_s = z_n.message_s(e);
+        rc = 5;
       }
-      // Reset even if Commit or Rollback throws; the method always returns 0.
+      // Reset even if Commit or Rollback throws; a failure there returns 5.
       sw_transaction = 0;
     }
     return rc;
