@@ -1,6 +1,7 @@
 using System;
 using System.Text;
 using System.Data;
+using System.Data.Common;
 using System.Collections;
 using Npgsql;					// PostgreSQL
 
@@ -114,12 +115,13 @@ public class ii_sql2p_l
 			//----- DB接続、初回のみ
 			if (OFF == sw_sql)
 			{
-				// The switch is set before Open(); if Open() throws, sw_sql stays ON and later
-				// calls with the same user skip reconnecting.
-				sw_sql = ON;
+				// The switch is set only after Open() and CreateCommand() succeed, so a failed
+				// open is retried on the next call.
                 //データベースへの接続文字列作成
-                connection_s = connection0_s + "User ID=" + user_id_si + ";"+
-                                               "Password=" + passwd_si + ";";
+                StringBuilder connection_sb = new StringBuilder(connection0_s);
+                DbConnectionStringBuilder.AppendKeyValuePair(connection_sb,"User ID",user_id_si);
+                DbConnectionStringBuilder.AppendKeyValuePair(connection_sb,"Password",passwd_si);
+                connection_s = connection_sb.ToString();
                 exception_s = "ConnectionString";
                 Connection_n.ConnectionString = connection_s;
 				exception_s = "Open()";
@@ -128,6 +130,7 @@ public class ii_sql2p_l
 				Command_n = Connection_n.CreateCommand();
 				//----- SQL コマンドタイムアウト c# default 30秒
 				Command_n.CommandTimeout = z_n.timeout_sql;
+				sw_sql = ON;
 			}
 			//----- "FILE"
 			if (z_n.starts_with_b(command_si,"FILE"))
@@ -429,8 +432,7 @@ public class ii_sql2p_l
 	//----------------------------------------------
 	public int transaction(int commit_ii,string s_i)
 	{
-		// Always returns 0; a Commit or Rollback error is swallowed, so the callers' error
-		// branches never run.
+		// Returns 5 when Commit or Rollback throws, otherwise 0.
 		int rc = 0;
 		if (z_n.NOT_TRANSACTION == commit_ii) return 0;
 		if (sw_transaction == 1)
@@ -448,7 +450,11 @@ public class ii_sql2p_l
 					Transaction_n.Rollback();
 				}
 			}
-			catch (Exception) { }
+			catch (Exception e)
+			{
+				z_n.err_s = z_n.message_s(e);
+				rc = 5;
+			}
 			// The flag clears even when Commit or Rollback throws, so the next BEGIN TRAN starts a
 			// new transaction.
 			sw_transaction = 0;
