@@ -107,7 +107,6 @@ public class ii_sql2x_l
 			//----- DB接続、初回のみ
 			if (OFF == sw_sql)
 			{
-				sw_sql = ON;
 				//データベースへの接続文字列作成
 				connection_s = connection0_s + "UID=" + user_id_si + ";"+
 											"Password=" + z_mt_n.sql_char_s(passwd_si) + ";";
@@ -119,6 +118,7 @@ public class ii_sql2x_l
 				Command_n = Connection_n.CreateCommand();
 				//----- SQL コマンドタイムアウト c# default 30秒
 				Command_n.CommandTimeout = z_n.timeout_sql;
+				sw_sql = ON;
 			}
 			//----- "FILE"
 			if (z_n.starts_with_b(command_si,"FILE"))
@@ -406,7 +406,11 @@ public class ii_sql2x_l
 					Transaction_n.Rollback();
 				}
 			}
-			catch (Exception) { }
+			catch (Exception e)
+			{
+				z_n.err_s = z_n.message_s(e);
+				rc = 5;
+			}
 			// The flag clears even if Commit or Rollback threw.
 			sw_transaction = 0;
 		}
