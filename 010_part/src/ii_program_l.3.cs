@@ -1634,7 +1634,7 @@ public partial class ii_program_l
                       "_W_O" :
                     case
                       "_W_OUT" :
-                        s_s = _pmx_s( z_n .real_test_s , upper_s , z_n .substring_s( upper_s , 3 , 1 ) , job_permission_s ) ;
+                        s_s = _pmx_s( upper_s , z_n .real_test_s , z_n .substring_s( upper_s , 3 , 1 ) , job_permission_s ) ;
                         bc_i = bc_end_i ;
                         break ;
                     case
@@ -2640,10 +2640,10 @@ public partial class ii_program_l
                                 }
                             }
                         }
-                        // Only fields marked mark4 "G" are grouped. Other fields give "" and leave
-                        // group_by_s unchanged, so the next grouped field still gets the right
-                        // joiner.
-                        if ( z_n .count( data_a ) > i_n .i && ! z_n .equal_b( ((ii_data_l) z_n .get_n
+                        // Only fields marked mark4 "G" are grouped. Other fields, and a number past
+                        // the last field, give "" and leave group_by_s unchanged, so the next
+                        // grouped field still gets the right joiner.
+                        if ( z_n .count( data_a ) <= i_n .i || ! z_n .equal_b( ((ii_data_l) z_n .get_n
                           ( data_a , i_n .i )) .mark4_s , "G" ) ) {
                             s_s = "" ;
                             bc_i = bc_end_i ;
@@ -2683,9 +2683,8 @@ public partial class ii_program_l
                     // "_SQL_VALUE_n" is a flat 1-based index into the result cells. The type is
                     // taken from the column the cell falls in, 1 + (n-1) mod the column count. For
                     // example, with 3 columns, n=5 is cell 4 and column 2. A cell past the end
-                    // gives "".
-                    i_n .i = 1 + i_n .i % sql_column_cnt_ix[0]
-                       ;
+                    // gives "", and so does any cell before a query has given columns.
+                    i_n .i = 0 != sql_column_cnt_ix[0] ? 1 + i_n .i % sql_column_cnt_ix[0] : z_n .count( data_a ) ;
                     if ( z_n .count( data_a ) > i_n .i ) {
                         type_c_ni .c = z_n .get_c(
                           ((ii_data_l) z_n .get_n( data_a , i_n .i
@@ -3092,10 +3091,11 @@ public partial class ii_program_l
                                   ( z_mt_n .program_list_n .a
                                   , ii_i )) .sql0_a , --i_n .i ) ;
                             }
+                            if ( 0 == ((ii_program_l) z_n .get_n( z_mt_n .program_list_n .a , ii_i )) .sql_column_cnt_ix[0] ) break ;
                             i_n .i = 1 + i_n .i % ((ii_program_l) z_n .get_n(
                       z_mt_n .program_list_n .a , ii_i )) .sql_column_cnt_ix[0] ;
-                            if ( ((ii_program_l) z_n .get_n( z_mt_n .program_list_n
-                      .a , ii_i )) .z_n .count( data_a ) > i_n .i ) {
+                            if ( z_n .count( ((ii_program_l) z_n .get_n( z_mt_n .program_list_n
+                      .a , ii_i )) .data_a ) > i_n .i ) {
                                 type_c_ni .c = z_n .get_c(
                           ((ii_data_l) z_n .get_n(
                                   ((ii_program_l) z_n .get_n
