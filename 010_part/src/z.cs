@@ -408,6 +408,10 @@ public partial class ii_program_l {
                 z_n.err_s = "not numeric (" + z_n.trim_s(s_n.s) + ")";
                 return false;
             }
+            if (i2 == 0 && (z_n.get_c(s_si, op_int) == '/' || z_n.get_c(s_si, op_int) == '%')) {
+                z_n.err_s = "zero divide (" + s_si + ")";
+                return false;
+            }
             if (z_n.get_c(s_si, op_int) == '+') {
                 i1 += i2;
             } else if (z_n.get_c(s_si, op_int) == '-') {
@@ -416,7 +420,7 @@ public partial class ii_program_l {
                 i1 *= i2;
             } else if (z_n.get_c(s_si, op_int) == '/') {
                 // Integer division truncates, so 7/2 gives 3. A zero right operand with '/' or '%'
-                // throws DivideByZeroException.
+                // is refused above.
                 i1 /= i2;
             } else {
                 i1 %= i2;
