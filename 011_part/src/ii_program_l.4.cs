@@ -1260,7 +1260,7 @@ public partial class ii_program_l
           case "_W_OUT":
             // For the single-letter forms substring(key,3,1) is 'I' or 'O' from
             // "_W_I..."/"_W_O...".
-            value_s = _pmx_s(z_n.real_test_s,key_s,z_n.substring_s(key_s,3,1),job_permission_s);
+            value_s = _pmx_s(key_s,z_n.real_test_s,z_n.substring_s(key_s,3,1),job_permission_s);
             step = step_value;
             break;
           case "_W_REAL":
@@ -2107,7 +2107,7 @@ public partial class ii_program_l
 
           i = z_n.to_int(z_n.substring_s(key_s,14),'-',0,1);
 
-          if (!z_n.return_b)
+          if (z_n.return_b)
             if (0 < i && z_n.parameter_sx != null && i - 1 < z_n.count(z_n.parameter_sx))
             {
               value_s = z_n.parameter_sx[i - 1];
@@ -2204,8 +2204,7 @@ public partial class ii_program_l
 
             // Only columns marked G in mark4_s join the GROUP BY list. The others output nothing
             // and leave the joiner unchanged.
-            if (z_n.count(data_a) > i)
-              if (!z_n.equal_b(((ii_data_l)( data_a[i])).mark4_s,"G"))
+            if (z_n.count(data_a) <= i || !z_n.equal_b(((ii_data_l)( data_a[i])).mark4_s,"G"))
               {
                 value_s = "";
                 step = step_value;
@@ -2248,7 +2247,7 @@ public partial class ii_program_l
 
           // The type comes from the column of that cell. With 3 columns, n = 5 gives index 4 and
           // column 1 + 4 % 3 = 2.
-          i = 1 + i % sql_column_cnt_ix[0];
+          i = 0 != sql_column_cnt_ix[0] ? 1 + i % sql_column_cnt_ix[0] : z_n.count(data_a);
           if (z_n.count(data_a) > i)
             type_c_ni.c = z_n.get_c(((ii_data_l)( data_a[i])).type1_s,0);
 
@@ -2630,9 +2629,9 @@ public partial class ii_program_l
                 value_s = (string)( z_n.get_n(((ii_program_l)( z_n.get_n(z_mt_n.program_list_n.a,program_i))).sql0_a,i));
               }
 
-              i = 1 + i % ((ii_program_l)( z_n.get_n(z_mt_n.program_list_n.a,program_i))).sql_column_cnt_ix[0];
+              i = 0 != ((ii_program_l)( z_n.get_n(z_mt_n.program_list_n.a,program_i))).sql_column_cnt_ix[0] ? 1 + i % ((ii_program_l)( z_n.get_n(z_mt_n.program_list_n.a,program_i))).sql_column_cnt_ix[0] : z_n.count(((ii_program_l)( z_n.get_n(z_mt_n.program_list_n.a,program_i))).data_a);
 
-              if (((ii_program_l)( z_n.get_n(z_mt_n.program_list_n.a,program_i))).z_n.count(data_a) > i)
+              if (z_n.count(((ii_program_l)( z_n.get_n(z_mt_n.program_list_n.a,program_i))).data_a) > i)
                 type_c_ni.c = z_n.get_c(((ii_data_l)( ((ii_program_l)( z_n.get_n(z_mt_n.program_list_n.a,program_i))).data_a[i])).type1_s,0);
 
               break;
@@ -2704,7 +2703,7 @@ public partial class ii_program_l
           z_n.err_s = "bad (data name STOP.. !..) (" + s2_si + ")";
           return false;
         }
-
+        value_s = "";
         step = step_value;
         break;
       }
