@@ -384,8 +384,12 @@ public partial class ii_program_l
 				z_n.err_s = "not numeric (" + z_n.trim_s(s.s) + ")";
 				return false;
 			}
-			// With '/' or '%' and a zero right value, the integer operation throws
-			// DivideByZeroException, which is not caught here.
+			// With '/' or '%' and a zero right value, the compute is refused.
+			if (0 == i2 && ('/' == z_n.get_c(s_si, i) || '%' == z_n.get_c(s_si, i)))
+			{
+				z_n.err_s = "zero divide (" + s_si + ")";
+				return false;
+			}
 			if ('+' == z_n.get_c(s_si, i))
 				i1 += i2;
 			else if ('-' == z_n.get_c(s_si, i))
