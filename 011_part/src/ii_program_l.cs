@@ -542,14 +542,14 @@ public partial class ii_program_l {
 		a.s = z_n.substring_s(z_n.prog_s_n.s, z_n.prog_n.i);
 		z_mt_n.space_cut_v(a);
 		sx = z_n.split_sx(a.s, ',');
-		i_n.i = 0;
-		// j_n stays 1 when the line holds only one item.
-		j_n.i = 1;
+		i_ni.i = 0;
+		// j_ni stays 1 when the line holds only one item.
+		j_ni.i = 1;
 		// Returns false as soon as either item fails to compute. The second item is only evaluated
 		// when present.
 		if (!compute_b(i_ni, z_n.trim_s(sx[0]))) return false;
 		else {
-			if (1 < z_n.count(sx)) if (!compute_b(j_n, z_n.trim_s(sx[1]))) return false;
+			if (1 < z_n.count(sx)) if (!compute_b(j_ni, z_n.trim_s(sx[1]))) return false;
 			return true;
 		}
 	}
