@@ -2689,7 +2689,7 @@ public partial class ii_program_l
 
                         // Columns not marked G in mark4 add nothing and leave group_by_s
                         // unchanged, so the next grouped column still gets the right separator.
-                        if (z_n.count(data_a) > position_i && !z_n.equal_b(((ii_data_l)z_n.get_n(data_a, position_i)).mark4_s, "G"))
+                        if (z_n.count(data_a) <= position_i || !z_n.equal_b(((ii_data_l)z_n.get_n(data_a, position_i)).mark4_s, "G"))
                         {
                             value_s = "";
                             get_data_move_sw_i = G_CHANGE;
@@ -2733,7 +2733,7 @@ public partial class ii_program_l
                         value_s = (string)z_n.get_n(sql0_a, position_i);
                     }
 
-                    position_i = 1 + position_i % sql_column_cnt_ix[0];
+                    position_i = 0 != sql_column_cnt_ix[0] ? 1 + position_i % sql_column_cnt_ix[0] : z_n.count(data_a);
 
                     if (z_n.count(data_a) > position_i)
                     {
@@ -3187,7 +3187,7 @@ public partial class ii_program_l
                                 value_s = (string)z_n.get_n(((ii_program_l)z_n.get_n(z_mt_n.program_list_n.a, program_i)).sql0_a, position_i);
                             }
 
-                            position_i = 1 + position_i % ((ii_program_l)z_n.get_n(z_mt_n.program_list_n.a, program_i)).sql_column_cnt_ix[0];
+                            position_i = 0 != ((ii_program_l)z_n.get_n(z_mt_n.program_list_n.a, program_i)).sql_column_cnt_ix[0] ? 1 + position_i % ((ii_program_l)z_n.get_n(z_mt_n.program_list_n.a, program_i)).sql_column_cnt_ix[0] : z_n.count(((ii_program_l)z_n.get_n(z_mt_n.program_list_n.a, program_i)).data_a);
 
                             if (z_n.count(((ii_program_l)z_n.get_n(z_mt_n.program_list_n.a, program_i)).data_a) > position_i)
                             {
