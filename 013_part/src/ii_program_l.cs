@@ -1586,7 +1586,7 @@ public partial class ii_program_l
                                 cube_rollup_s = !z_n.equal_b(z_mt_n.db_n.rollup2_s, "") ? z_mt_n.db_n.rollup2_s + " " : ")";
                             }
                         }
-                        if (z_n.count(data_a) > i_i && !z_n.equal_b(((ii_data_l)z_n.get_n(data_a, i_i)).mark4_s, "G"))
+                        if (z_n.count(data_a) <= i_i || !z_n.equal_b(((ii_data_l)z_n.get_n(data_a, i_i)).mark4_s, "G"))
                         {
                             value_s = "";
                             step_i = STEP_TEXT_c;
@@ -1626,7 +1626,7 @@ public partial class ii_program_l
                     {
                         value_s = (string)z_n.get_n(sql0_a, --i_i);
                     }
-                    i_i = 1 + (i_i % sql_column_cnt_ix[0]);
+                    i_i = 0 != sql_column_cnt_ix[0] ? 1 + i_i % sql_column_cnt_ix[0] : z_n.count(data_a);
                     if (z_n.count(data_a) > i_i)
                         type_c_ni.c = z_n.get_c(((ii_data_l)z_n.get_n(data_a, i_i)).type1_s, 0);
                     step_i = STEP_TEXT_c;
@@ -1986,7 +1986,7 @@ public partial class ii_program_l
                             {
                                 value_s = (string)z_n.get_n(((ii_program_l)z_n.get_n(z_mt_n.program_list_n.a, i)).sql0_a, --i_i);
                             }
-                            i_i = 1 + (i_i % ((ii_program_l)z_n.get_n(z_mt_n.program_list_n.a, i)).sql_column_cnt_ix[0]);
+                            i_i = 0 != ((ii_program_l)z_n.get_n(z_mt_n.program_list_n.a, i)).sql_column_cnt_ix[0] ? 1 + i_i % ((ii_program_l)z_n.get_n(z_mt_n.program_list_n.a, i)).sql_column_cnt_ix[0] : z_n.count(((ii_program_l)z_n.get_n(z_mt_n.program_list_n.a, i)).data_a);
                             if (z_n.count(((ii_program_l)z_n.get_n(z_mt_n.program_list_n.a, i)).data_a) > i_i)
                             {
                                 type_c_ni.c = z_n.get_c(((ii_data_l)z_n.get_n(((ii_program_l)z_n.get_n(z_mt_n.program_list_n.a, i)).data_a, i_i)).type1_s, 0);
@@ -2054,6 +2054,7 @@ public partial class ii_program_l
                     z_n.err_s = "bad (data name STOP.. !..) (" + s2_si + ")";
                     return false;
                 }
+                value_s = "";
                 step_i = STEP_TEXT_c;
                 break;
             }
