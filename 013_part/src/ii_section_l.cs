@@ -1826,6 +1826,10 @@ int
                     continue;
 
                   case "FIND_REPEAT":
+                    if (CONTINUE_NORMAL != if_cnt_c) {
+                      sw = LOOP;
+                      continue;
+                    }
                     if (!get_data_b(cmd3_s_n, w_type_c_n, opt1_s + "_COUNT")) {
                       sw = ERROR;
                       continue;
@@ -2362,7 +2366,7 @@ int
                       }
                     }
                     for (i = 1; i < file_cnt_i; i++) {
-                      files_s = files_s + z_n.get_tmp_path_s(z_n.dir_s) + z_n.job_s + z_mt_n.window_s + z_n.mm_s + cmd2_s + opt2_s + i + ".TXT ";
+                      files_s = files_s + z_n.get_tmp_path_s(z_n.dir_s) + z_n.job_s + z_mt_n.window_s + cmd2_s + opt2_s + i + ".TXT ";
                     }
                     rc = z_n.process(
                       z_n.os_c != 'U' ? z_n.get_bin_path_s() + cmd2_s + z_n.os_c + z_n.FRAMEWORK_C + ".EXE" : "mono",
@@ -3009,6 +3013,7 @@ int
                       }
                       z_n.csv_in_v(csv_a, read_n.data_s, opt3_s);
                       for (i = 0; z_n.count(type_a) > i; i++) {
+                        if (z_n.equal_b(z_n.dot_string_s(data_name_sx[i]), "")) continue;
                         string value_s = z_n.count(csv_a) > i ? (string)z_n.get_n(csv_a, i) : "";
                         string value_type_s = (string)z_n.get_n(type_a, i);
                         if (value_type_s == " ") {
