@@ -583,7 +583,7 @@ public partial class ii_program_l
                         case "_W_INP":
                         case "_W_O":
                         case "_W_OUT":
-                            value_s = _pmx_s(z_n.real_test_s, s_s, z_n.substring_s(s_s, 3, 1), job_permission_s, job_part_s);
+                            value_s = _pmx_s(s_s, z_n.real_test_s, z_n.substring_s(s_s, 3, 1), job_permission_s, job_part_s);
                             to_i = to6_i;
                             break;
                         case "_W_REAL":
@@ -1468,7 +1468,7 @@ public partial class ii_program_l
                 {
                     value_s = "";
                     i = z_n.to_int(z_n.substring_s(s_s, 14), '-', to0_i, to1_i);
-                    if (z_n.return_b == false)
+                    if (z_n.return_b)
                         if (0 < i && null != z_n.parameter_sx && i - 1 < z_n.count(z_n.parameter_sx))
                             value_s = z_n.parameter_sx[i - 1];
                     to_i = to6_i;
@@ -1567,8 +1567,8 @@ public partial class ii_program_l
 
                         // Only columns whose mark4 is "G" are grouped. Other columns emit nothing
                         // and keep the separator for the next one.
-                        if (z_n.count(data_a) > i
-                           && !(z_n.equal_b(((ii_data_l)z_n.get_n(data_a, i)).mark4_s,
+                        if (z_n.count(data_a) <= i
+                           || !(z_n.equal_b(((ii_data_l)z_n.get_n(data_a, i)).mark4_s,
                                           "G")))
                         {
                             value_s = "";
@@ -1602,8 +1602,8 @@ public partial class ii_program_l
                     // 2, so its type is used.
                     if (z_n.count(sql0_a) < i) value_s = "";
                     else value_s = (string)z_n.get_n(sql0_a, i = i - 1);
-                    i = to1_i + i % sql_column_cnt_ix[to0_i];
-                    if (z_n.count(data_a) > i)
+                    if (0 != sql_column_cnt_ix[to0_i]) i = to1_i + i % sql_column_cnt_ix[to0_i];
+                    if (0 != sql_column_cnt_ix[to0_i] && z_n.count(data_a) > i)
                         type_c_ni.c = z_n.get_c(((ii_data_l)z_n.get_n(data_a, i)).type1_s, to0_i);
                     to_i = to6_i;
                     break;
@@ -2008,8 +2008,8 @@ public partial class ii_program_l
 
                                 if (!(z_n.count(program_n.sql0_a) < i))
                                     value_s = (string)z_n.get_n(program_n.sql0_a, i = i - to1_i);
-                                i = to1_i + i % program_n.sql_column_cnt_ix[to0_i];
-                                if (program_n.z_n.count(data_a) > i)
+                                i = 0 != program_n.sql_column_cnt_ix[to0_i] ? to1_i + i % program_n.sql_column_cnt_ix[to0_i] : z_n.count(program_n.data_a);
+                                if (z_n.count(program_n.data_a) > i)
                                     type_c_ni.c = z_n.get_c(((ii_data_l)z_n.get_n(program_n.data_a, i)).type1_s, to0_i);
                                 break;
                             }
@@ -2086,7 +2086,7 @@ public partial class ii_program_l
                     z_n.err_s = "bad (data name STOP.. !..) (" + s2_si + ")";
                     return false;
                 }
-
+                value_s = "";
                 to_i = to6_i;
                 break;
             }
