@@ -620,10 +620,10 @@ public class ii_serialport_l
         }
         try {
             char[] buffer = new char[i_ii];
-            // Read can return fewer chars than asked, and the rest of the buffer stays '\0' and
-            // goes into data_s. With the default timeout it waits until data arrives.
-            SerialPort_n.Read(buffer, 0, i_ii);
-            data_s = new string(buffer);
+            // Read can return fewer chars than asked, and only the chars read go into data_s.
+            // With the default timeout it waits until data arrives.
+            int read_cnt_i = SerialPort_n.Read(buffer, 0, i_ii);
+            data_s = new string(buffer, 0, read_cnt_i);
         } catch (System.Exception e_i) {
             z_n.err_s = e_i.Message;
             close_v();
