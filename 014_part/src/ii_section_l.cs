@@ -1069,6 +1069,7 @@ public int section(String kind_si,ii_data_l data_ni,int prog_i){
               sw=CHECK_RC;
               continue;
          case "FIND_REPEAT":
+              if(CONTINUE_NORMAL!=mode){sw=LOOP;continue;}
               // Searches NAME1..NAMEn downward from NAME_COUNT for the value of operand 2.
               // find_repeat_s gets the index found, or 0 when none matched.
               if(!get_data_b(work_n,w_type_c_n,opt1_s+"_COUNT")){sw=ERROR;continue;}
@@ -1407,9 +1408,9 @@ public int section(String kind_si,ii_data_l data_ni,int prog_i){
                 }
                }
               }
-              // Lists files 1 to file_cnt-1 as arguments; the names include mm_s here but not
-              // where the files were written.
-              for(ix=1;ix<file_cnt;ix++)files_s=files_s+z_n.get_tmp_path_s(z_n.dir_s)+z_n.job_s+z_mt_n.window_s+z_n.mm_s+cmd2_s+opt2_s+ix+".TXT ";
+              // Lists files 1 to file_cnt-1 as arguments, with the names they were written
+              // under.
+              for(ix=1;ix<file_cnt;ix++)files_s=files_s+z_n.get_tmp_path_s(z_n.dir_s)+z_n.job_s+z_mt_n.window_s+cmd2_s+opt2_s+ix+".TXT ";
               // Outside Windows ('U'), the program is started through mono with the exe as the
               // first argument.
               rc=z_n.process(('U'!=z_n.os_c)?z_n.get_bin_path_s()+cmd2_s+z_n.os_c+z_n.FRAMEWORK_C+".EXE":"mono"
@@ -1761,6 +1762,7 @@ public int section(String kind_si,ii_data_l data_ni,int prog_i){
                }
                z_n.csv_in_v(csv_a,read_n.data_s,opt3_s);
                for(ix=0;z_n.count(column_type_a)>ix;ix++){
+                if(z_n.equal_b(z_n.dot_string_s(column_sx[ix]),""))continue;
                 value_s=z_n.count(csv_a)<=ix?"":(string)z_n.get_n(csv_a,ix);
                 switch((string)z_n.get_n(column_type_a,ix)){
                  case " ":
@@ -1792,6 +1794,7 @@ public int section(String kind_si,ii_data_l data_ni,int prog_i){
               continue;
          case "SQL_CURSOR":
               if('M'==z_mt_n.program_c){sw=ABORT_MENU;continue;}
+              if(CONTINUE_NORMAL!=mode){sw=LOOP;continue;}
               // On 'H', a work procedure left from an earlier run is dropped first; "not exist" is
               // ignored.
               if('H'==z_n.db_c){
