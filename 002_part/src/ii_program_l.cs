@@ -479,15 +479,15 @@ public partial class ii_program_l
         sx = z_n.split_sx(a.s, ',');
 
         // The defaults 0 and 1 are set before parsing, so a line with no second part still leaves
-        // j_n at 1.
-        i_n.i = 0;
-        j_n.i = 1;
+        // j_ni at 1.
+        i_ni.i = 0;
+        j_ni.i = 1;
 
         if (!compute_b(i_ni, z_n.trim_s(sx[0]))) return false;
 
         // Only the first two comma parts are used. Any further parts are ignored.
         if (1 < z_n.count(sx))
-            if (!compute_b(j_n, z_n.trim_s(sx[1]))) return false;
+            if (!compute_b(j_ni, z_n.trim_s(sx[1]))) return false;
 
         return true;
 
