@@ -801,9 +801,8 @@ public void main_v (Keys keys_ni, bool shift_bi, int sw_ii) {
     }
     z_mt_n.sql_n.sql_close_v(z_n.COMMIT, 1);
     if(z_n.sw_return_sql == 2) { //sql return用
-        z_n.sw_return_sql = 0;
-        // An SQL return requested during this call re-enters once with Return. sw_return_sql was
-        // cleared first, so it does not repeat.
+        // An SQL return requested during this call re-enters once with Return. That pass takes the
+        // sw_ii 0 branch, which clears sw_return_sql, so it does not repeat, and reloads the SET screen.
         main_v( Keys.Return, false, 0 );
     }
 } //main_v
