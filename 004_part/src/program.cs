@@ -2151,7 +2151,7 @@ private bool get_data_b(ii_zz_l s_ni,ii_zz_l type_c_ni,string s1_si,string s2_si
                             }
                     }
                 }
-                if (z_n.count(data_a) > nn_st && false == z_n.equal_b((((ii_data_l)(z_n.get_n(data_a, nn_st)))).mark4_s, "G")) {
+                if (z_n.count(data_a) <= nn_st || false == z_n.equal_b((((ii_data_l)(z_n.get_n(data_a, nn_st)))).mark4_s, "G")) {
                     wk_rewrite_s =("");
                     loop_end_i = LOOP_TYPE;
                     break;
@@ -2181,7 +2181,7 @@ private bool get_data_b(ii_zz_l s_ni,ii_zz_l type_c_ni,string s1_si,string s2_si
                 nn_st = nn_st - 1;
                 wk_rewrite_s =((string)(z_n.get_n(sql0_a, nn_st)));
             }
-            nn_st = 1 + nn_st % sql_column_cnt_ix[0];
+            nn_st = 0 != sql_column_cnt_ix[0] ? 1 + nn_st % sql_column_cnt_ix[0] : z_n.count(data_a);
             if (z_n.count(data_a) > nn_st) {
                 type_c_ni.c =(z_n.get_c((((ii_data_l)(z_n.get_n(data_a, nn_st)))).type1_s, 0));
             }
@@ -2462,7 +2462,7 @@ private bool get_data_b(ii_zz_l s_ni,ii_zz_l type_c_ni,string s1_si,string s2_si
                             nn_st = nn_st - 1;
                             wk_rewrite_s =((string)(z_n.get_n(program_n.sql0_a, nn_st)));
                         }
-                        nn_st = 1 + nn_st % program_n.sql_column_cnt_ix[0];
+                        nn_st = 0 != program_n.sql_column_cnt_ix[0] ? 1 + nn_st % program_n.sql_column_cnt_ix[0] : z_n.count(program_n.data_a);
                         if (z_n.count(program_n.data_a) > nn_st) {
                             type_c_ni.c =(z_n.get_c((((ii_data_l)(z_n.get_n(program_n.data_a, nn_st)))).type1_s, 0));
                         }
