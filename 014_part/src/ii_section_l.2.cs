@@ -180,12 +180,11 @@ public partial class ii_section_l {
                         continue;
                     case "_REGISTRY":
                         try {
-                            // The key is opened read-only. A missing key or missing value throws
-                            // on the following line, and the handler turns that into a recorded
-                            // error, not an abort.
+                            // The key is opened read-only. A missing key or missing value gives an
+                            // empty value.
                             registry_key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(w2_s_n.s);
-                            w3_s_n.s = z_n.registry_s = registry_key.GetValue(w_s_n.s).ToString();
-                            if (null == w3_s_n.s) w3_s_n.s = z_n.registry_s = "";
+                            obj = null == registry_key ? null : registry_key.GetValue(w_s_n.s);
+                            w3_s_n.s = z_n.registry_s = null == obj ? "" : obj.ToString();
                         } catch (System.Exception ex) {
                             sw_error = z_n.SW_ERROR;
                             error_s = ex.Message;
