@@ -61,6 +61,12 @@ public class ixtime_commands1_tests : IClassFixture<ixtime_db_fixture> {
         tmp_s = Path.Combine(f_n.drive_s, "I", "TMP", "TIME") + Path.DirectorySeparatorChar;
         Assert.Equal("ERASE_FILE/(SUB/E.TXT) '/' found\nFile name (:/\\) found\n(NULL) or ADD or OT\nCould not find file \"" + tmp_s
             + "X.TXT\"\nnot directory (" + tmp_s + "X)\nIF_ERROR_INSERT_FILE{} Table data name (WCX) not found\n", f_n.read_s("E.TXT"));
+        // A blank name in INSERT_FILE's column list skips that column of the file; _NOW8 is the
+        // engine's date as yyyymmdd.
+        f_n.script_v("CMD1500102", "=WRITE1_OPEN{F.TXT}{OT}{UTF-8};WRITE1{'K8','SKIPPED','NOTE 8'};WRITE1_CLOSE{};DBO_SQL{DELETE FROM ?_M?_FILE_TABLE};",
+            "=INSERT_FILE{?_M?_FILE_TABLE}{WCKEY,,WCNOTE}{F.TXT}{UTF-8};DBO_SQL{UPDATE ?_M?_FILE_TABLE SET WCNOTE=WCNOTE||?_NOW8?};");
+        Assert.Equal("K8\tNOTE 8" + f_n.sql_s("SELECT TO_CHAR(CURRENT_DATE,'YYYYMMDD')"),
+            f_n.sql_s("SELECT WCKEY,WCNOTE FROM " + ixtime_db_fixture.test_s + "_FILE_TABLE"));
         Assert.Equal(new[] { "TIME JOB command (COPY_FILE)error", "TIME JOB command (MAKE_DIR)error" },
             error_sx("CMD15002", "=COPY_FILE{B.TXT}{A.TXT};", "=MAKE_DIR{D};"));
         tmp_s = screen_s("DEMO610201", "D6102.CSV");
@@ -87,6 +93,9 @@ public class ixtime_commands1_tests : IClassFixture<ixtime_db_fixture> {
             f_n.sql_s("SELECT WCKEY,WCNOTE,Z_CANCEL=' ' FROM " + ixtime_db_fixture.test_s + "_TEXT_TABLE ORDER BY 1"));
         Assert.Equal("KEYS NAME IS NULL\nlength==0 found\nbad (data name time-job $..) (WCNO)\n", f_n.read_s("E.TXT"));
         Assert.Equal("OPERAND1 IS NULL", error_s(Path.Combine(f_n.drive_s, "I", "TMP", "TIME")));
+        // _SQL_VALUE_1 is blank before any OUTPUT has given it columns.
+        f_n.script_v("CMD1500302", "=WRITE1_OPEN{E.TXT}{OT}{UTF-8};WRITE1{'V',_SQL_VALUE_1};WRITE1_CLOSE{};");
+        Assert.Equal("V\t\n", f_n.read_s("E.TXT"));
     }
 
     [Fact]
