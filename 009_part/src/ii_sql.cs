@@ -58,10 +58,8 @@ public class ii_sql2i_l
 			if (OFF==sw_sql)
 			{
 				sw_sql=ON;
-				// The user ID and password are quoted by the connection string builder before they
-				// go into the connection string.
-				System.Data.Common.DbConnectionStringBuilder csb_n=new System.Data.Common.DbConnectionStringBuilder();	csb_n["User ID"]=user_id_si;	csb_n["Password"]=passwd_si;
-				connection_s=connection0_s+csb_n.ConnectionString+";";
+				// The user ID and password are quoted before they go into the connection string.
+				connection_s=connection0_s+z_mt_n.connection_user_s(user_id_si,passwd_si);
 				exception_s="ConnectionString";		Connection_n.ConnectionString=connection_s;
 				exception_s="Open()";	Connection_n.Open();
 				exception_s="CreateComand()";	Command_n=Connection_n.CreateCommand();
@@ -381,8 +379,7 @@ public class ii_sql2l_l
 			if (OFF==sw_sql)
 			{
 				sw_sql=ON;
-				System.Data.Common.DbConnectionStringBuilder csb_n=new System.Data.Common.DbConnectionStringBuilder();	csb_n["User ID"]=user_id_si;	csb_n["Password"]=passwd_si;
-				connection_s=connection0_s+csb_n.ConnectionString+";";
+				connection_s=connection0_s+z_mt_n.connection_user_s(user_id_si,passwd_si);
 				exception_s="ConnectionString";		Connection_n.ConnectionString=connection_s;
 				exception_s="Open()";	Connection_n.Open();
 				exception_s="CreateComand()";	Command_n=Connection_n.CreateCommand();

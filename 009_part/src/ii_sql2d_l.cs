@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
 using System.Data;
-using System.Data.Common;
-using System.Text;
 using FirebirdSql.Data.FirebirdClient;
 
 /// <summary>
@@ -90,10 +88,7 @@ public class ii_sql2d_l {
       z_mt_n.trace_v(0,"#sql("+user_id_s+"):"+sql_si);
       if( OFF == sw_sql ) {                     // 1st call
         // The password is only put into the connection string here and is not stored in a field.
-        StringBuilder cs_n = new StringBuilder( connection0_s );
-        DbConnectionStringBuilder.AppendKeyValuePair( cs_n,"User ID",user_id_s );
-        DbConnectionStringBuilder.AppendKeyValuePair( cs_n,"Password",passwd_si );
-        connection_s = cs_n.ToString() + ";";
+        connection_s = connection0_s + z_mt_n.connection_user_s( user_id_s,passwd_si );
         exception_s = "ConnectionString";
         Connection_n.ConnectionString = connection_s;
         exception_s = "Open()";

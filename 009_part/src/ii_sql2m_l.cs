@@ -61,7 +61,7 @@ public class ii_sql2m_l {
       user_id_s = user_id_si;
       z_mt_n.trace_v(0, "#sql(" + user_id_s + "):" + sql_si);
       if (OFF == sw_sql) {
-        connection_s = new SqlConnectionStringBuilder(connection0_s) { UserID = user_id_s, Password = passwd_si }.ConnectionString;
+        connection_s = connection0_s + z_mt_n.connection_user_s(user_id_s, passwd_si);
 
         exception_s = "ConnectionString";
         Connection_n.ConnectionString = connection_s;

@@ -1,8 +1,6 @@
 using System;
 using System.Data;
-using System.Data.Common;
 using System.Data.OracleClient;
-using System.Text;
 using System.Collections;
 /// <summary>
 /// Oracle counterpart of ii_sql2m_l with the same call contract; it differs in connection string
@@ -68,10 +66,7 @@ public class ii_sql2o_l {
       user_id_s = user_id_si;
       z_mt_n.trace_v(0, "#sql(" + user_id_s + "):" + sql_si);
       if (OFF == sw_sql) {
-        StringBuilder connection_sb = new StringBuilder(connection0_s);
-        DbConnectionStringBuilder.AppendKeyValuePair(connection_sb, "User ID", user_id_si);
-        DbConnectionStringBuilder.AppendKeyValuePair(connection_sb, "Password", passwd_si);
-        connection_s = connection_sb.ToString() + ";";
+        connection_s = connection0_s + z_mt_n.connection_user_s(user_id_si, passwd_si);
 
         exception_s = "ConnectionString";
         Connection_n.ConnectionString = connection_s;

@@ -1,7 +1,6 @@
 using System;
 using System.Text;
 using System.Data;
-using System.Data.Common;
 using System.Collections;
 using Npgsql;					// PostgreSQL
 
@@ -118,10 +117,7 @@ public class ii_sql2p_l
 				// The switch is set only after Open() and CreateCommand() succeed, so a failed
 				// open is retried on the next call.
                 //データベースへの接続文字列作成
-                StringBuilder connection_sb = new StringBuilder(connection0_s);
-                DbConnectionStringBuilder.AppendKeyValuePair(connection_sb,"User ID",user_id_si);
-                DbConnectionStringBuilder.AppendKeyValuePair(connection_sb,"Password",passwd_si);
-                connection_s = connection_sb.ToString();
+                connection_s = connection0_s + z_mt_n.connection_user_s(user_id_si,passwd_si);
                 exception_s = "ConnectionString";
                 Connection_n.ConnectionString = connection_s;
 				exception_s = "Open()";

@@ -1069,6 +1069,16 @@ public class ii_z_mt_l
 		return "Z_" + s_si + " " + z_char_s("17") + ",Z_" + s_si + "_PERSON" + z_char_s("8");
 	}
 
+	// "User ID=..;Password=..;" of a connection string, each value quoted by the connection
+	// string rules where it holds a ';' or a quote, so that it cannot add or change a setting.
+	public string connection_user_s(string user_id_si, string passwd_si)
+	{
+		System.Text.StringBuilder s_n = new System.Text.StringBuilder();
+		System.Data.Common.DbConnectionStringBuilder.AppendKeyValuePair(s_n, "User ID", user_id_si);
+		System.Data.Common.DbConnectionStringBuilder.AppendKeyValuePair(s_n, "Password", passwd_si);
+		return s_n + ";";
+	}
+
 	public string sql_char_s(string s_si)
 	{
 		return "'" + (!z_n.equal_b(s_si, "") ? sql_string_s(s_si) : " ") + "'";
