@@ -53,17 +53,17 @@ public class ii_sql2i_l
 			if (OFF!=sw_sql && !z_n.equal_b(user_id_si,user_id_s)) { close_v(z_n.COMMIT,"(CHANGE USER)"); }	user_id_s=user_id_si;
 			z_mt_n.trace_v(0,"#sql("+user_id_s+"):"+sql_si);
 			// The connection and command are created once and reused across calls until close_v()
-			// runs. sw_sql is set before Open(), so if Open() fails, the next call skips
-			// reconnecting.
+			// runs. sw_sql is set only once Open() and CreateCommand() have succeeded, so a failed
+			// open is retried on the next call.
 			if (OFF==sw_sql)
 			{
-				sw_sql=ON;
 				// The user ID and password are quoted before they go into the connection string.
 				connection_s=connection0_s+z_mt_n.connection_user_s(user_id_si,passwd_si);
 				exception_s="ConnectionString";		Connection_n.ConnectionString=connection_s;
 				exception_s="Open()";	Connection_n.Open();
 				exception_s="CreateComand()";	Command_n=Connection_n.CreateCommand();
 				Command_n.CommandTimeout=z_n.timeout_sql;
+				sw_sql=ON;
 			}
 			if (z_n.starts_with_b(command_si,"FILE"))
 			{
@@ -313,7 +313,7 @@ public class ii_sql2i_l
 					Transaction_n.Rollback();
 				}
 			}
-			catch (Exception) { }
+			catch (Exception e) { z_n.err_s=z_n.message_s(e);	rc0=5; }
 			sw_transaction=0;
 		}
 		return rc0;
@@ -378,12 +378,12 @@ public class ii_sql2l_l
 			z_mt_n.trace_v(0,"#sql("+user_id_s+"):"+sql_si);
 			if (OFF==sw_sql)
 			{
-				sw_sql=ON;
 				connection_s=connection0_s+z_mt_n.connection_user_s(user_id_si,passwd_si);
 				exception_s="ConnectionString";		Connection_n.ConnectionString=connection_s;
 				exception_s="Open()";	Connection_n.Open();
 				exception_s="CreateComand()";	Command_n=Connection_n.CreateCommand();
 				Command_n.CommandTimeout=z_n.timeout_sql;
+				sw_sql=ON;
 			}
 			if (z_n.starts_with_b(command_si,"FILE"))
 			{
@@ -597,7 +597,7 @@ public class ii_sql2l_l
 					Transaction_n.Rollback();
 				}
 			}
-			catch (Exception) { }
+			catch (Exception e) { z_n.err_s=z_n.message_s(e);	rc0=5; }
 			sw_transaction=0;
 		}
 		return rc0;
