@@ -36,7 +36,8 @@ internal class ixmenu_l {
     for (int i = 5; z_n.count(arg_sxi) > i; i++) {
       if (z_mt_n.name_value_b(name_n, value_n, arg_sxi[i])) {
         z_mt_n.common_set_data_n(name_n.s, value_n.s);
-        if (-1 != z_n.index(ARG_SX, name_n.s)) { pass_sx[z_n.index(ARG_SX, name_n.s)] = value_n.s; }
+        int arg_i = z_n.index(ARG_SX, name_n.s);
+        if (-1 != arg_i) { pass_sx[arg_i] = value_n.s; }
       }
     }
     form_n = new ii_form_l(z_n, z_mt_n);
@@ -67,10 +68,10 @@ internal class ixmenu_l {
   // of today (pass_date_s), so that the job asks no second time; any other leaves the sign-in as it is.
   static void pass_v(string[] pass_sxi) {
     string person_s = z_n.person_s, permission_s = z_n.person_permission_s, date_s = z_mt_n.pass_date_s;
+    string now_s = z_n.date_time_s(z_n.date_time_now_s(), 0), time_s = z_n.substring_s(now_s, 8, 6);
     z_n.person_s = pass_sxi[0];
     z_n.person_permission_s = pass_sxi[1];
-    z_mt_n.pass_date_s = z_n.substring_s(z_n.date_time_s(z_n.date_time_now_s(), 0), 0, 8);
-    string time_s = z_n.substring_s(z_n.date_time_s(z_n.date_time_now_s(), 0), 8, 6);
+    z_mt_n.pass_date_s = z_n.substring_s(now_s, 0, 8);
     for (int i = 0; 10 > i; time_s = z_n.before_one_sec_s(time_s), i++) {
       if (z_n.equal_b(z_n.trim_s(z_mt_n.pass_menu_s(pass_sxi[3], time_s) + z_n.job_s), pass_sxi[4])) {
         z_n.person_name_s = pass_sxi[2];

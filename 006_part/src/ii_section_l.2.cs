@@ -526,8 +526,7 @@ public partial class ii_section_l
                                         try
                                         {
                                             RegistryKey registryKey = Registry.LocalMachine.OpenSubKey(value_n.s);
-                                            object registry_o = null == registryKey ? null : registryKey.GetValue(where_n.s);
-                                            jan_n.s = z_n.registry_s = null == registry_o ? "" : registry_o.ToString();
+                                            jan_n.s = z_n.registry_s = null == registryKey ? null : registryKey.GetValue(where_n.s)?.ToString();
                                             if (null == (object)jan_n.s)
                                             {
                                                 jan_n.s = z_n.registry_s = "";

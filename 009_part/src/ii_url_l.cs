@@ -14,10 +14,11 @@ public class ii_url_l
 		string url_si,							// $URL URLアドレス
 		string proxy_si)						// $PROXY Proxyアドレス
 	{
-		// The file is named after the text following the last '/' before any query; a URL ending in '/' saves
-		// as INDEX.HTML in the temp folder.
+		// The file is named after the text following the last '/' before any query; a URL ending
+		// in '/' saves as INDEX.HTML in the temp folder.
 		string i_s = z_n.get_tmp_path_s(z_n.dir_s),
-			p_s = z_n.substring_s(url_si.Split('?')[0],z_n.last_index(url_si.Split('?')[0],"/") + 1),
+			q_s = url_si.Split('?')[0],
+			p_s = z_n.substring_s(q_s,z_n.last_index(q_s,"/") + 1),
 			x_s = i_s + (!z_n.equal_b(p_s,"") ? p_s : "INDEX.HTML");
 		rc = 0;
 		byte[] readBytes = new byte[2048];
