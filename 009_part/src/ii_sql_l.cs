@@ -1863,7 +1863,7 @@ public int create_object(string object_si, string kind_si, string param_si, stri
 
     object_kind_s = kind_s(kind_si);
     if (z_n.db_c == 'M'
-    && rc_ii != use_on(usr_si))
+    && (rc_ii = use_on(usr_si)) != 0)
         {
         return  rc_ii;
         }
@@ -1940,7 +1940,7 @@ public int create_object(string object_si, string kind_si, string param_si, stri
             return  rc_ii;
             }
         }
-    if (rc_ii != use_off(usr_si))
+    if ((rc_ii = use_off(usr_si)) != 0)
         {
         return  rc_ii;
         }
