@@ -648,7 +648,7 @@ int get_index(string usr_si)
              + f_column_view_s()
              + f_index_view_s()
              + " WHERE"
-             + " T.TABLE_NAME='" + define_table_name_s + "'"
+             + " TB.TABLE_NAME='" + define_table_name_s + "'"
              + f_where_db_schema_s()
              + " AND U.ORDINAL_POSITION IS NOT NULL"
              + " ORDER BY 1,2"
@@ -886,7 +886,7 @@ int get_table(int sw_ii, string usr_si)
                )
              : "")
              + " WHERE"
-             + " T.TABLE_NAME='" + define_table_name_s + "'"
+             + " TB.TABLE_NAME='" + define_table_name_s + "'"
              + f_where_db_schema_s()
              + (sw_ii != 0 ? " AND(SUBSTRING(REVERSE(TRIM(I.INDEX_DSO_NAME)) FROM 1 FOR 1)='0' OR I.INDEX_DSO_NAME IS NULL)" : "")
              + " ORDER BY C.ORDINAL_POSITION";
@@ -929,10 +929,10 @@ public string f_column_view_s()
              + " LEFT JOIN RDBII_SYSTEM.RDBII_COLUMN C"
              + " ON C.DB_CODE=D.DB_CODE"
              + " AND C.SCHEMA_CODE=S.SCHEMA_CODE"
-             + " LEFT JOIN RDBII_SYSTEM.RDBII_TABLE T"
-             + " ON T.DB_CODE=C.DB_CODE"
-             + " AND T.SCHEMA_CODE=C.SCHEMA_CODE"
-             + " AND T.TABLE_CODE=C.TABLE_CODE"
+             + " LEFT JOIN RDBII_SYSTEM.RDBII_TABLE TB"
+             + " ON TB.DB_CODE=C.DB_CODE"
+             + " AND TB.SCHEMA_CODE=C.SCHEMA_CODE"
+             + " AND TB.TABLE_CODE=C.TABLE_CODE"
     ;
 }
 
@@ -1483,8 +1483,8 @@ public int table_1(string keys_si, string table_si)
             + " WHERE C.ZZZZZZ_DATA_NAME IN(" + in_s + ") AND C.ZZZZZZ_NAME<>'" + define_table_name_s + "'"
             + (z_n.equal_b(define_table_user_s, "") ? "" : " AND C.ZZZZZZ_USER='" + define_table_user_s + "'")
             + " GROUP BY C.ZZZZZZ_NAME HAVING COUNT(*)=" + z_n.count(keys_sx)
-            : "SELECT T.TABLE_NAME" + f_column_view_s() + " WHERE C.COLUMN_NAME IN(" + in_s + ") AND T.TABLE_NAME<>'" + define_table_name_s + "'"
-            + f_where_db_schema_s() + " GROUP BY T.TABLE_NAME HAVING COUNT(*)=" + z_n.count(keys_sx), "", "", "");
+            : "SELECT TB.TABLE_NAME" + f_column_view_s() + " WHERE C.COLUMN_NAME IN(" + in_s + ") AND TB.TABLE_NAME<>'" + define_table_name_s + "'"
+            + f_where_db_schema_s() + " GROUP BY TB.TABLE_NAME HAVING COUNT(*)=" + z_n.count(keys_sx), "", "", "");
     if (rc_ii != 0)
        {
        z_mt_n.sw_err = z_n.SW_ABORT;
