@@ -930,6 +930,9 @@ public class ii_write_l {
                 StreamWriter_n = new System.IO.StreamWriter(FileStream_n);
             else
                 StreamWriter_n = new System.IO.StreamWriter(FileStream_n, Encoding_u);
+            // Each record reaches the file as write_b writes it, so a full disk fails that write and
+            // nothing is left for close_v, which ignores errors.
+            StreamWriter_n.AutoFlush = true;
 
         } catch (System.Exception e) {
             z_n.err_s = z_n.message_s(e);

@@ -94,6 +94,9 @@ public class ii_write_l
 				StreamWriter_n = new StreamWriter(FileStream_n);
 			else
 				StreamWriter_n = new StreamWriter(FileStream_n,encoding);
+			// Each record reaches the file as write_b writes it, so a full disk fails that write and
+			// nothing is left for close_v, which ignores errors.
+			StreamWriter_n.AutoFlush = true;
 		}
 		catch (Exception e)
 		{
