@@ -67,6 +67,10 @@ public class ixtime_commands1_tests : IClassFixture<ixtime_db_fixture> {
             "=INSERT_FILE{?_M?_FILE_TABLE}{WCKEY,,WCNOTE}{F.TXT}{UTF-8};DBO_SQL{UPDATE ?_M?_FILE_TABLE SET WCNOTE=WCNOTE||?_NOW8?};");
         Assert.Equal("K8\tNOTE 8" + f_n.sql_s("SELECT TO_CHAR(CURRENT_DATE,'YYYYMMDD')"),
             f_n.sql_s("SELECT WCKEY,WCNOTE FROM " + ixtime_db_fixture.test_s + "_FILE_TABLE"));
+        // A record that a full disk refuses fails its write, and is not lost at the close.
+        ii_write_l write_n = new ii_write_l(new ii_z_l("TIME"));
+        Assert.True(write_n.open_b("/dev/full", "OT", ""));
+        Assert.False(write_n.write_b("K9"));
         Assert.Equal(new[] { "TIME JOB command (COPY_FILE)error", "TIME JOB command (MAKE_DIR)error" },
             error_sx("CMD15002", "=COPY_FILE{B.TXT}{A.TXT};", "=MAKE_DIR{D};"));
         tmp_s = screen_s("DEMO610201", "D6102.CSV");
